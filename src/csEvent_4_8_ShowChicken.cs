@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+
+public class csEvent_4_8_ShowChicken : csEventObjectBase 
+{
+	public override void Listener(string _tag = "", Dictionary<string, string> _info = null)
+	{
+		if(_tag == "ACTION")
+		{
+			// The chicken popup opens only while GetEndingChicken is unset.
+			string strCount = mInfoController.GetStringData("GetEndingChicken");
+			if(strCount == string.Empty)
+			{
+				AudioController.Play("sound_0_10_inventory_on");
+				mPlayController.mChickenPopup.ShowChicken();
+			}
+
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class csEvent_5_16_girl_animator : MonoBehaviour 
+{
+	public csTileMap_5_16_Controller mTileMapController = null;
+
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+
+	/// <summary>
+	/// The name must match the animation event. It forwards ANIM_EVENT_3.
+	/// </summary>
+	public void AnimationEvent2()
+	{
+		if(mTileMapController != null)
+		{
+			mTileMapController.Listener("ANIM_EVENT_3", null);
+		}
+	}
+}

@@ -1,0 +1,208 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Room controller that rebuilds the room from saved "Y" flags, spawns the girl when needed, and
+/// runs the chat choice that either gives the barcode item or kills the character.
+/// </summary>
+public class csTileMap_1_8_Controller : csEventTileMapBase
+{
+	public GameObject mPenguinDoll;
+
+	public List<csEventInfoMessage> mWifiMsg = new List<csEventInfoMessage>();
+
+	public csTileInfo mGirlTile;
+
+	public GameObject mWifiOnImage;
+
+	public GameObject mDoor;
+
+	public csItemHaveEvent mTile_3_3_Event;
+
+	public List<csEvent_1_8_ShowText> mTextList = new List<csEvent_1_8_ShowText>();
+
+	public GameObject mGirlStartSecondPos;
+
+	public csTileInfo mTile_7_2_info;
+
+	public override void CustomStart()
+	{
+		csBGMManager.GetInstance().PlayBGM("BGM_floor1_katalk_voicetalk_song");
+		string stringData = this.mInfoController.GetStringData("WifiOn");
+		string stringData2 = this.mInfoController.GetStringData("GetItemPenguinDoll");
+		string stringData3 = this.mInfoController.GetStringData("ShowTextCount");
+		string stringData4 = this.mInfoController.GetStringData("GirlFriendOn");
+		string stringData5 = this.mInfoController.GetStringData("Map_1_8_NextDoor");
+		string stringData6 = this.mInfoController.GetStringData("UsedItemChicken");
+		string stringData7 = this.mInfoController.GetStringData("RoomMoveKeybordOn");
+		// A collected doll is removed and its tile changes from an event tile to a walkable one,
+		// so the pickup cannot happen twice.
+		if (stringData2 == "Y")
+		{
+			this.mPenguinDoll.SetActive(false);
+			this.mTile_7_2_info.mHaveEvent = false;
+			this.mTile_7_2_info.mEnableMove = true;
+		}
+		if (stringData == "Y")
+		{
+			for (int i = 0; i < this.mWifiMsg.Count; i++)
+			{
+				this.mWifiMsg[i].mMessage = "text_1_8_6";
+				this.mWifiMsg[i].mSoundString = "sound_1_108_foley_three_pickup01";
+			}
+			this.mWifiOnImage.SetActive(false);
+		}
+		if (stringData4 == "Y")
+		{
+			// The fallen girl is spawned only once: not after the chicken item has been used, and
+			// not when the play controller already has a girl object.
+			if (stringData6 == string.Empty && this.mPlayController.mGirlObject == null)
+			{
+				GameObject gameObjectFromPrefabString = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
+				gameObjectFromPrefabString.GetComponent<csMonsterNavAni>().mStartPosition = this.mGirlTile.gameObject;
+				gameObjectFromPrefabString.GetComponent<csMonsterNavAni>().mTileController = base.gameObject.GetComponent<csTileController>();
+				gameObjectFromPrefabString.transform.position = this.mGirlTile.gameObject.transform.position;
+				gameObjectFromPrefabString.GetComponent<csMonsterNavAni>().SetCharAnimState("Fall_Left");
+				this.mPlayController.mGirlObject = gameObjectFromPrefabString;
+				// Her tile is blocked and marked as an event tile so that walking into her starts
+				// her event.
+				this.mGirlTile.mEnableMove = false;
+				this.mGirlTile.mHaveEvent = true;
+			}
+		}
+		else if (stringData3 != string.Empty)
+		{
+			base.Invoke("ShowText", 0.5f);
+		}
+		if (stringData5 == "Y")
+		{
+			this.mDoor.SetActive(true);
+			this.mTile_3_3_Event.mEventType = "DOOR";
+		}
+		if (stringData7 == "Y")
+		{
+			// The second spawn is skipped once the barcode has been obtained, so finishing the
+			// chat choice ends this scene for good.
+			string stringData8 = this.mInfoController.GetStringData("GetItemp_4Page_Barcode");
+			if (stringData8 != "Y")
+			{
+				this.mPlayController.HideKeyPad();
+				GameObject gameObjectFromPrefabString2 = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
+				gameObjectFromPrefabString2.GetComponent<csMonsterNavAni>().mStartPosition = this.mGirlStartSecondPos;
+				gameObjectFromPrefabString2.GetComponent<csMonsterNavAni>().mTileController = base.gameObject.GetComponent<csTileController>();
+				gameObjectFromPrefabString2.transform.position = this.mGirlStartSecondPos.transform.position;
+				csMonsterNavAni component = gameObjectFromPrefabString2.GetComponent<csMonsterNavAni>();
+				component.SetCharAnimState("RIGHT_idle");
+				component.MoveAndShowDirection(new Vector2(12f, 5f), "RIGHT", this, "Event_Ani_1");
+				this.mPlayController.mGirlObject = gameObjectFromPrefabString2;
+			}
+		}
+	}
+
+	public override void Listener(string _tag = "", Dictionary<string, string> _info = null)
+	{
+		if (_tag == "Event_Ani_1")
+		{
+			this.mPlayController.HideKeyPad();
+			List<ConversationData> list = new List<ConversationData>();
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_42", new object[0]), "hero_dismay", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_43", new object[0]), "girl_cry", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_44", new object[0]), "hero_dismay", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_45", new object[0]), "girl_dizziness", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_46", new object[0]), "hero_dismay", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_47", new object[0]), "girl_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_48", new object[0]), "hero_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_49", new object[0]), "girl_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_50", new object[0]), "hero_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_51", new object[0]), "girl_blush", false));
+			list.Add(ConversationData.CreateData(LO.SysString("sys_event_question"), "hero_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_52", new object[0]), "girl_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_53", new object[0]), "hero_smile", false));
+			this.mPlayController.ShowCharacterUserMessagePopup(list, this, "Event_Ani_2_1", 0f);
+		}
+		else if (_tag == "Event_Ani_2_1")
+		{
+			// The chat dialogue starts two seconds after the previous lines end, through
+			// ListenerReturn.
+			base.Invoke("ListenerReturn", 2f);
+			this.mPlayController.HideKeyPad();
+		}
+		else if (_tag == "Event_Ani_2")
+		{
+			List<ConversationData> list2 = new List<ConversationData>();
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_54", new object[0]), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_55", new object[0]), "hero_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_56", new object[0]), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_57", new object[0]), "hero_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_58", new object[0]), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_59", new object[0]), "hero_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_60", new object[0]), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.SysString("sys_event_ellipsis"), "hero_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_61", new object[0]), "boy_kakao", false));
+			this.mPlayController.ShowCharacterUserMessagePopup(list2, this, "Event_Ani_3", 2f);
+		}
+		else if (_tag == "Event_Ani_3")
+		{
+			List<string> list3 = new List<string>();
+			list3.Add(LO.String("text_1_8_62", new object[0]));
+			list3.Add(LO.String("text_1_8_64", new object[0]));
+			list3.Add(LO.String("text_1_8_66", new object[0]));
+			this.mPlayController.ShowActionPopup(list3, this, "Event_Ani_4");
+		}
+		else if (_tag == "Event_Ani_4")
+		{
+			// RESULT is the index of the chosen option: "0" and "1" lead to death and "2" leads to
+			// the reward. Any other value, or a missing key, ends the chain.
+			string a = _info["RESULT"];
+			if (a == "0")
+			{
+				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_63", new object[0]), "boy_kakao", this, "CharacterDie", 2f);
+			}
+			else if (a == "1")
+			{
+				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_65", new object[0]), "boy_kakao", this, "CharacterDie", 2f);
+			}
+			else if (a == "2")
+			{
+				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_67", new object[0]), "boy_kakao", this, "Event_Ani_5", 2f);
+			}
+		}
+		else if (_tag == "Event_Ani_5")
+		{
+			this.mPlayController.ShowMessagePopup(LO.String("text_1_8_68", new object[0]), this, string.Empty);
+			this.mInfoController.AddItemCount("item_1_8_4page_barcode", "1");
+			this.mInfoController.SetStringData("GetItemp_4Page_Barcode", "Y");
+			// The girl object spawned in CustomStart starts following the player, and the
+			// FollowGirl flag is saved so the follow state is kept.
+			csCharacterFollow component = this.mPlayController.mGirlObject.GetComponent<csCharacterFollow>();
+			component.mFirst = true;
+			component.mIsPlay = true;
+			this.mInfoController.SetStringData("FollowGirl", "Y");
+			AudioController.Play("sound_0_31_foley_four_retro_bonus_pickup_sfx");
+		}
+		else if (_tag == "CharacterDie")
+		{
+			this.mCharController.CharacterDie("Default", 0.5f, false);
+		}
+	}
+
+	private void ShowText()
+	{
+		string stringData = this.mInfoController.GetStringData("ShowTextCount");
+		// int.Parse throws on an empty or non-numeric value. The loop includes the count itself,
+		// so a count of 2 replays entries 0 to 2, and mTextList needs at least count+1 entries.
+		int num = int.Parse(stringData);
+		for (int i = 0; i <= num; i++)
+		{
+			this.mTextList[i].Listener("ShowText", null);
+		}
+	}
+
+	/// <summary>
+	/// Wrapper so Invoke, which only takes a method name, can start the Event_Ani_2 step.
+	/// </summary>
+	private void ListenerReturn()
+	{
+		this.Listener("Event_Ani_2", null);
+	}
+}
