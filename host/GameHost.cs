@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Sets the engine up (settings, the game's server, scenes, prefabs) and runs the commands.
+/// </summary>
+public static class GameHost
+{
+	static GameServer mServer;
+
+	public static void Start()
+	{
+		mServer = GameServer.Start();
+		string address = "127.0.0.1:" + mServer.Port;
+		WWW.HostMap["timer.example"] = address;
+		WWW.HostMap["ads.example"] = address;
+		Scenes.Register();
+		Engine.LoadScene(Scenes.Intro);
+	}
+
+	public static void Stop()
+	{
+		mServer.Stop();
+	}
+
+	/// <summary>Runs one command; false on quit.</summary>
+	public static bool Command(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+			return true;
+		string arg = words.Length > 1 ? words[1] : string.Empty;
+		switch (words[0])
+		{
+		case "wait":
+			Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+			break;
+		case "press":
+			Input.SetTouch(Scenes.PadButton(arg.ToUpperInvariant()).transform.position);
+			Engine.Step();
+			break;
+		case "release":
+			Input.ClearTouch();
+			Engine.Step();
+			break;
+		case "tap":
+			Tap(arg);
+			Engine.Step();
+			break;
+		case "type":
+			TypeText(arg);
+			Engine.Step();
+			break;
+		case "key":
+			Input.PressKey(arg == "space" ? KeyCode.Space : (KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+			Engine.Step();
+			break;
+		case "scene":
+			Application.LoadLevel(arg);
+			Engine.Step();
+			break;
+		case "look":
+			Console.Write(Look());
+			break;
+		case "quit":
+			return false;
+		default:
+			Console.WriteLine("unknown command: " + words[0]);
+			break;
+		}
+		return true;
+	}
+
+	/// <summary>A click on a UI button: calls the named handler on the named active object.</summary>
+	static void Tap(string arg)
+	{
+		string[] parts = arg.Split(' ');
+		GameObject target = GameObject.Find(parts[0]);
+		if (target == null)
+		{
+			Console.WriteLine("no active object " + parts[0]);
+			return;
+		}
+		foreach (Component c in target.GetComponents<Component>())
+		{
+			MethodInfo m = c.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
+			if (m != null)
+			{
+				m.Invoke(c, null);
+				return;
+			}
+		}
+		Console.WriteLine("no handler " + parts[1] + " on " + parts[0]);
+	}
+
+	/// <summary>Keyboard text into the active input field.</summary>
+	static void TypeText(string text)
+	{
+		UIInput input = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<UIInput>()).FirstOrDefault(i => i != null);
+		if (input == null)
+		{
+			Console.WriteLine("no active input");
+			return;
+		}
+		input.value = text;
+		if (input.label != null)
+			input.label.text = text;
+	}
+
+	/// <summary>What is on screen: the scene, the map and the player's tile, then the active labels and sprites.</summary>
+	public static string Look()
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		sb.AppendLine("scene: " + Engine.CurrentScene);
+		GameObject pgc = GameObject.Find("PlayGameController");
+		csPlayGameController pg = pgc == null ? null : pgc.GetComponent<csPlayGameController>();
+		if (pg != null && pg.mPlayerObject != null)
+		{
+			csCharacterController cc = pg.mPlayerObject.GetComponent<csCharacterController>();
+			sb.AppendLine("map: " + pg.mCurrentMapString);
+			if (cc != null && cc.mCurrentPlayerTile != null)
+				sb.AppendLine("player: " + cc.mCurrentIndex.x + "," + cc.mCurrentIndex.y + " facing " + cc.mCurrCharDirection + " on " + cc.mCurrentPlayerTile.name);
+		}
+		foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy))
+		{
+			UILabel label = o.GetComponent<UILabel>();
+			if (label != null && !string.IsNullOrEmpty(label.text))
+				sb.AppendLine("label " + o.name + ": " + label.text);
+			UISprite sprite = o.GetComponent<UISprite>();
+			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+				sb.AppendLine("sprite " + o.name + ": " + sprite.spriteName);
+		}
+		return sb.ToString();
+	}
+}

@@ -1,0 +1,64 @@
+// Stand-in for UnityEngine.Resources and TextAsset: text from files under Resources.Root, prefabs from the
+// host's registrations (or its PrefabFactory), else a blank placeholder asset named after the path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; }
+	}
+
+	public static class Resources
+	{
+		static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
+		static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
+		static Func<string, GameObject> factory;
+
+		// Folder of the text assets: <path>.xml or <path>.txt.
+		public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+		// Host hooks: builders run in asset mode (their objects are not in the scene; Instantiate copies them in).
+		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; loaded.Remove(path); }
+		public static Func<string, GameObject> PrefabFactory { get { return factory; } set { factory = value; loaded.Clear(); } }
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			if (systemTypeInstance == typeof(TextAsset))
+			{
+				foreach (string ext in new[] { ".xml", ".txt" })
+				{
+					string file = Path.Combine(Root, path + ext);
+					if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+				}
+				return null;
+			}
+			GameObject g = LoadPrefab(path);
+			if (systemTypeInstance == null || systemTypeInstance.IsInstanceOfType(g)) return g;
+			if (!typeof(Component).IsAssignableFrom(systemTypeInstance)) return null;
+			return g.GetComponent(systemTypeInstance) ?? Engine.AsAsset(() => g.AddComponent(systemTypeInstance));
+		}
+
+		static GameObject LoadPrefab(string path)
+		{
+			GameObject g;
+			if (loaded.TryGetValue(path, out g) && g != null) return g;
+			Func<GameObject> build;
+			g = Engine.AsAsset(() =>
+			{
+				if (prefabs.TryGetValue(path, out build)) return build();
+				GameObject made = factory == null ? null : factory(path);
+				return made ?? new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+			});
+			loaded[path] = g;
+			return g;
+		}
+
+		internal static void ClearCache() { loaded.Clear(); }
+	}
+}
