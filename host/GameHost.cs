@@ -18,6 +18,7 @@ public static class GameHost
 		WWW.HostMap["timer.example"] = address;
 		WWW.HostMap["ads.example"] = address;
 		Scenes.Register();
+		Resources.PrefabFactory = Prefabs.Build;
 		Engine.LoadScene(Scenes.Intro);
 	}
 

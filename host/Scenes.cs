@@ -14,6 +14,7 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene(Intro, () => Obj("IntroController").AddComponent<csIntroController>());
 		Engine.RegisterScene("SceneMain", BuildMain);
+		Engine.RegisterScene("ScenePlayGame", BuildPlayGame);
 	}
 
 	static void BuildMain()

@@ -12,26 +12,30 @@ using UnityEngine;
 public static class Wiring
 {
 	static readonly Type[] Skip = { typeof(csEventReceiver), typeof(MonoBehaviour), typeof(Behaviour), typeof(Component) };
+	// Set by the game at run time, never in a scene.
+	static readonly string[] RunTime = { "mGirlObject", "mBreadManObject", "mSubBoyObejct", "mPlayerObject" };
 
-	public static void Wire(GameObject root)
+	/// <summary>Wires the tree; in a prefab (asset) only the game's scripts, looking only inside it.</summary>
+	public static void Wire(GameObject root, bool asset = false)
 	{
 		foreach (Component c in root.GetComponentsInChildren<Component>(true))
-			WireComponent(c);
+			if (!asset || c is csEventReceiver)
+				WireComponent(c, asset ? root : null);
 	}
 
-	public static void WireComponent(Component c)
+	static void WireComponent(Component c, GameObject asset)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			Type t = f.FieldType;
 			bool isObject = t == typeof(GameObject);
-			if (!(isObject || typeof(Component).IsAssignableFrom(t)) || Skip.Contains(t) || (f.GetValue(c) as UnityEngine.Object) != null)
+			if (!(isObject || typeof(Component).IsAssignableFrom(t)) || Skip.Contains(t) || RunTime.Contains(f.Name) || (f.GetValue(c) as UnityEngine.Object) != null)
 				continue;
 			Transform named = Find(c.transform, f.Name);
 			bool engineType = t.Assembly == typeof(GameObject).Assembly;
 			if (named == null && !isObject && !engineType)
 			{
-				f.SetValue(c, Engine.Objects.Select(o => o.GetComponent(t)).FirstOrDefault(x => x != null));
+				f.SetValue(c, asset != null ? asset.GetComponentsInChildren<Component>(true).FirstOrDefault(t.IsInstanceOfType) : Engine.Objects.Select(o => o.GetComponent(t)).FirstOrDefault(x => x != null));
 				continue;
 			}
 			if (named == null)

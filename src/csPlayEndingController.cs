@@ -41,17 +41,16 @@ public class csPlayEndingController : csEventReceiver
 		{ "ENDING_TYPE_10", new string[] { "TileWork_1_7_generated",  "LEFT",  "7", "8" } },
 	};
 
-	void Start()
-	{
-		GameObject playObject = GameObject.Find("PlayGameController");
-		mPlayController = playObject.GetComponent<csPlayGameController>();
-		mInfoController = playObject.GetComponent<csGameInfoController>();
-	}
-
 	public override void Listener(string _tag = "", Dictionary<string, string> _info = null)
 	{
 		if(mRouteStart.ContainsKey(_tag))
 		{
+			// Found here rather than in Start: a replay from the album starts an ending while the
+			// scene is still starting up.
+			GameObject playObject = GameObject.Find("PlayGameController");
+			mPlayController = playObject.GetComponent<csPlayGameController>();
+			mInfoController = playObject.GetComponent<csGameInfoController>();
+
 			// Saved first, so the maps of the route see the ending even after a reload.
 			mEndingType = _tag;
 			mInfoController.SetStringData("CURRENT_ENDING_STATE_LEVEL", _tag);

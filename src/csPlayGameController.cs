@@ -81,6 +81,8 @@ public class csPlayGameController : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
+		// The hero's outfit (read by every hero message) is set up before anything is shown.
+		csCustomizeInfoManger.GetInstance();
 		string playSet = csPlayerSecure.GetInstance().GetString("CurrentPlayGameSet");
 		// Cleared so the next normal start is not taken for a replay.
 		csPlayerSecure.GetInstance().SetString("CurrentPlayGameSet", string.Empty);
@@ -153,24 +155,21 @@ public class csPlayGameController : MonoBehaviour
 	public void CurrentLoadMap()
 	{
 		mReturnPlayerInfoDic = null;
-		StoreMapState();
+		StoreMapState(mCurrentPlayerInfoDic);
 		LoadMap();
 	}
 
 	/// <summary>
 	/// Loads _tempInfo's map (the lift room) while mCurrentPlayerInfoDic, set by the caller, stays
-	/// the way back; the stored map state stays the way back too unless _saveMap.
+	/// the way back; the stored map state is the way back too unless _saveMap.
 	/// </summary>
 	public void TempMoveMap(Dictionary<string, string> _tempInfo, bool _saveMap)
 	{
 		mReturnPlayerInfoDic = mCurrentPlayerInfoDic;
+		StoreMapState(_saveMap ? _tempInfo : mReturnPlayerInfoDic);
 		// The player is placed from mCurrentPlayerInfoDic, so it holds the temporary map until the
 		// map has started.
 		mCurrentPlayerInfoDic = _tempInfo;
-		if(_saveMap)
-		{
-			StoreMapState();
-		}
 		LoadMap();
 	}
 
@@ -183,15 +182,15 @@ public class csPlayGameController : MonoBehaviour
 		mCurrentPlayerInfoDic["UserCurrentMapPosX"] = ((int)_pos.x).ToString();
 		mCurrentPlayerInfoDic["UserCurrentMapPosY"] = ((int)_pos.y).ToString();
 		mCurrentPlayerInfoDic["UserCurrentMapDirection"] = "DOWN";
-		StoreMapState();
+		StoreMapState(mCurrentPlayerInfoDic);
 		mPlayerObject.GetComponent<csCharacterController>().RefreshCharacterPosition();
 	}
 
-	void StoreMapState()
+	void StoreMapState(Dictionary<string, string> _info)
 	{
-		mInfoController.SetStringData("UserCurrentMapName", mCurrentPlayerInfoDic["NAME"]);
-		mInfoController.SetStringData("UserCurrentMapPosX", mCurrentPlayerInfoDic["UserCurrentMapPosX"]);
-		mInfoController.SetStringData("UserCurrentMapPosY", mCurrentPlayerInfoDic["UserCurrentMapPosY"]);
+		mInfoController.SetStringData("UserCurrentMapName", _info["NAME"]);
+		mInfoController.SetStringData("UserCurrentMapPosX", _info["UserCurrentMapPosX"]);
+		mInfoController.SetStringData("UserCurrentMapPosY", _info["UserCurrentMapPosY"]);
 	}
 
 	void LoadMap()
@@ -206,6 +205,8 @@ public class csPlayGameController : MonoBehaviour
 		mCurrentMapString = mCurrentPlayerInfoDic["NAME"];
 		mMapObject = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString(mCurrentMapString);
 		mMapObject.transform.parent = mMapContainer.transform;
+		// A prefab holds no scene object: the map is handed the player here.
+		mMapObject.GetComponent<csTileController>().mPlayerObject = mPlayerObject;
 
 		// The shadow belongs to one map; a dark map turns it on again in its CustomStart.
 		SetEnableShadow(false);
