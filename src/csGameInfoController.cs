@@ -137,17 +137,15 @@ public class csGameInfoController : MonoBehaviour {
 			{
 				this.SetStringData("BreadCurrentMapPosX", _info_x["BreadCurrentMapPosX"]);
 			}
-			if(_info_x.ContainsKey("BreadCurrentMapPosY"))
+			if(_info_y.ContainsKey("BreadCurrentMapPosY"))
 			{
-				// The key is checked in _info_x but read from _info_y, so _info_y must hold the
-				// same Y keys or this throws.
 				this.SetStringData("BreadCurrentMapPosY", _info_y["BreadCurrentMapPosY"]);
 			}
 			if(_info_x.ContainsKey("GirlCurrentMapPosX"))
 			{
 				this.SetStringData("GirlCurrentMapPosX", _info_x["GirlCurrentMapPosX"]);
 			}
-			if(_info_x.ContainsKey("GirlCurrentMapPosY"))
+			if(_info_y.ContainsKey("GirlCurrentMapPosY"))
 			{
 				this.SetStringData("GirlCurrentMapPosY", _info_y["GirlCurrentMapPosY"]);
 			}

@@ -30,9 +30,9 @@ public class csPopupCustomizeBuy : csEventReceiver
         Dictionary<string, string> _info = new Dictionary<string, string>();
         _info = csCustomizeInfoManger.GetInstance().mClothesInfo;
 
-        // Owned items come from keys PlayerClothes_1 to PlayerClothes_9. Their values are item
+        // Owned items come from keys PlayerClothes_0 to PlayerClothes_9. Their values are item
         // indices as strings, which is what mCustomizeKey holds.
-        for (int i = 1; i < 10; i++)
+        for (int i = 0; i < 10; i++)
         {
             if (_info.ContainsKey("PlayerClothes_" + i.ToString()))
             {
@@ -203,7 +203,7 @@ public class csPopupCustomizeBuy : csEventReceiver
                 mCurrentAccIndex = ItemIndex;
             }
             // Ownership is stored under the item's own index, so item 7 becomes PlayerClothes_7 =
-            // "7". Start only reads 1 to 9.
+            // "7".
             csPlayerSecure.GetInstance().SetString("PlayerClothes_" + ItemIndex.ToString(),ItemIndex.ToString());
         }
         // Runs after every attempt, including one where the player lacked gold.

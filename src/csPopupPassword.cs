@@ -189,22 +189,18 @@ public class csPopupPassword : MonoBehaviour
     		if(change == "1")
     		{
     			discriminationStr = "2";
+    			mStrPassWord += _buttonType;
     		}
     		else
     		{
     			discriminationStr = "1";	
     			
-    			// On the toggle back, the digit is removed twice and then appended once, leaving a
-    			// single occurrence moved to the end.
-    			mStrPassWord = mStrPassWord.Remove(mStrPassWord.IndexOf(_buttonType),1);
     			mStrPassWord = mStrPassWord.Remove(mStrPassWord.IndexOf(_buttonType),1);
     		}
     		
     		spriteName = spriteName.Remove(spriteName.Length - 1);
     		
     		mLockCover[num].normalSprite = spriteName + discriminationStr;
-    		
-    		mStrPassWord += _buttonType;
 	    	
     	}
     }

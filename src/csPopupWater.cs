@@ -36,7 +36,7 @@ public class csPopupWater : csEventReceiver
 	public override void Listener (string _tag , Dictionary<string, string> _info)
 	{
 		base.Listener (_tag, _info);
-		if(_tag == "AKYBUY")
+		if(_tag.StartsWith("TRYBUY"))
 		{
 			string _currentZem = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_ZEM");
 			// Water costs 20 gems per unit.

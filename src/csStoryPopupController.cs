@@ -116,12 +116,20 @@ public class csStoryPopupController : MonoBehaviour
 					tListener.Listener(tTag);
 				}
 			}
+			else
+				StartAnimationDone();
 		}
 	}
 	
 
 	public void StartAnimationDone()
 	{
+		// Shows the entry at the front and types its text in, as csPopupMessage does.
+		mCurrentData = mDataContainer[0];
+		SettingSpriteAtlas(mSpriteObject2, mCurrentData);
+		mMessageContainer = mCurrentData.mMessageContainer;
+		CancelInvoke("TryToShowString");
+		InvokeRepeating("TryToShowString", 0.01f, 0.01f);
 	}
 
 // 可視對話文字	
