@@ -16,10 +16,10 @@ public static class Prefabs
 	public const int Cells = 24;
 	static readonly Type[] GameTypes = typeof(csTileController).Assembly.GetTypes();
 
-	/// <summary>Where the doors that the code opens lead: "map x_y" to map, tile and facing.</summary>
+	/// <summary>Where the doors that the code opens lead: "map mTile_y_x" to map, tile x, y and facing.</summary>
 	public static readonly Dictionary<string, string[]> Doors = new Dictionary<string, string[]>
 	{
-		{ "1_2 6_0", new[] { "TileWork_1_7_generated", "7", "8", "DOWN" } },
+		{ "1_2 mTile_6_0", new[] { "TileWork_1_7_generated", "7", "8", "DOWN" } },
 	};
 
 	public static GameObject Build(string path)
@@ -28,6 +28,8 @@ public static class Prefabs
 		Match map = Regex.Match(name, @"^TileWork_(\d+(?:_\d+)+)_generated$");
 		if (map.Success)
 			return Map(name, map.Groups[1].Value);
+		if (path.StartsWith("SolrofenLibRes/"))
+			return AdPrefabs.Build(name);
 		GameObject go = new GameObject(name);
 		foreach (Type t in Components(name))
 			go.AddComponent(t);
@@ -90,20 +92,20 @@ public static class Prefabs
 		return tile;
 	}
 
-	/// <summary>Fields named after a tile (mTile_X_Y...) take that tile, or its component.</summary>
+	/// <summary>Fields named after a tile (mTile_&lt;row&gt;_&lt;column&gt;...) take that tile, or its component.</summary>
 	static void WireTiles(Component c, Dictionary<string, GameObject> grid, string key)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			Match m = Regex.Match(f.Name, @"^mTile_(\d+)_(\d+)");
 			GameObject tile;
-			if (!m.Success || !grid.TryGetValue(m.Groups[1].Value + "_" + m.Groups[2].Value, out tile))
+			if (!m.Success || !grid.TryGetValue(m.Groups[2].Value + "_" + m.Groups[1].Value, out tile))
 				continue;
 			if (f.FieldType == typeof(csItemHaveEvent))
 			{
 				csItemHaveEvent door = EventTile(tile).GetComponent<csItemHaveEvent>();
 				string[] to;
-				if (Doors.TryGetValue(key + " " + m.Groups[1].Value + "_" + m.Groups[2].Value, out to))
+				if (Doors.TryGetValue(key + " " + m.Value, out to))
 				{
 					door.mMoveMapName = to[0];
 					door.mMoveMapPos = new Vector2(int.Parse(to[1]), int.Parse(to[2]));

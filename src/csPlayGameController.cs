@@ -81,8 +81,8 @@ public class csPlayGameController : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		// The hero's outfit (read by every hero message) is set up before anything is shown.
-		csCustomizeInfoManger.GetInstance();
+		// The hero's outfit (read by every hero message) is read in before anything is shown.
+		csCustomizeInfoManger.GetInstance().CustomInit();
 		string playSet = csPlayerSecure.GetInstance().GetString("CurrentPlayGameSet");
 		// Cleared so the next normal start is not taken for a replay.
 		csPlayerSecure.GetInstance().SetString("CurrentPlayGameSet", string.Empty);
