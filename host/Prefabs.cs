@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -22,6 +23,30 @@ public static class Prefabs
 		{ "1_2 mTile_6_0", new[] { "TileWork_1_7_generated", "7", "8", "DOWN" } },
 	};
 
+	/// <summary>
+	/// What the designer put in map fields that the code indexes or takes components from, "map
+	/// field": the number of entries of a list (others get one), the tiles (row_column) that the
+	/// code implies, "hidden" for objects the code shows later, and the component the code takes.
+	/// </summary>
+	static readonly Dictionary<string, string> Parts = new Dictionary<string, string>
+	{
+		{ "1_1_2 mLetterObj", "4 hidden" }, { "1_1_3 mLetterObj", "4 hidden" }, { "1_6 mBookCase", "2" }, { "1_7 mkeybord", "2" },
+		{ "1_7 mEndingStartPos", "2" }, { "1_8 mTile_3_3_Event", "csEvent_1_8_NextDoor" },
+		{ "2_2 mDoor_13_14", "3_13 3_14" }, { "2_3 mHooliganNavAni", "3" }, { "2_3 mHooliganInfo", "3" },
+		{ "2_4 mBreadManStartPos", "csEvent_2_4_BreadMan" }, { "2_6 mMonster", "3 hidden csNyangkkoController" },
+		{ "2_6 mCharStartTile", "2" }, { "2_6 mGirlAnim", "3" }, { "2_8 mTile_21_18_Event", "csEvent_2_8_UnLockDoor" },
+		{ "2_9 mTile_13_12_Event", "csEvent_2_9_Door" }, { "2_9 mEvent_5_2", "csEvent_2_9_Mineral" }, { "2_9 mEvent_8_11", "csEvent_2_9_Mineral" },
+		{ "3_7 mMonsterTileInfo", "8_5" }, { "3_7 mEndingImage", "hidden SpriteRenderer" }, { "3_7 mEndingImage_2", "hidden SpriteRenderer" },
+		{ "3_10 mChairDoll", "8" }, { "4_2 mShockObject", "4 hidden" }, { "4_2 mStartPos", "3" }, { "4_2 mStartPos_2", "3" },
+		{ "4_4 mJointDollAnim", "2" }, { "4_4 mSetDollObject", "8 hidden" }, { "4_6 mHideObject", "csMoveableObject" },
+		{ "4_7 mShockObject", "3 hidden" }, { "4_7 mTile_5_0_Event", "csEvent_4_7_PasswordDoor" }, { "4_7 mTile_19_8_Event", "csEvent_4_7_RoomDoor" },
+		{ "5_19 mDoctorObject", "csMonsterNavAni" },
+	};
+
+	static readonly Type[] Character = { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterNavAni) };
+	static readonly Type[] Follower = Character.Concat(new[] { typeof(csCharacterFollow) }).ToArray();
+	static readonly Type[] Monster = { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterDirection), typeof(csSkullKillPlayer), typeof(csMonsterNav) };
+
 	public static GameObject Build(string path)
 	{
 		string name = path.Substring(path.LastIndexOf('/') + 1);
@@ -30,23 +55,53 @@ public static class Prefabs
 			return Map(name, map.Groups[1].Value);
 		if (path.StartsWith("SolrofenLibRes/"))
 			return AdPrefabs.Build(name);
-		GameObject go = new GameObject(name);
-		foreach (Type t in Components(name))
-			go.AddComponent(t);
-		return go;
+		return Thing(name, null, Components(name), null);
 	}
 
 	static Type[] Components(string name)
 	{
-		if (name.StartsWith("Character") || name.StartsWith("character_") || name == "Monster_BreadMan_Base")
-			return new[] { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterNavAni), typeof(csCharacterFollow) };
-		if (name == "SkullBase" || name == "Monster_zzang_Base" || name == "monster_shuttle_ghost_Base")
-			return new[] { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterNav), typeof(csMonsterDirection), typeof(csSkullKillPlayer) };
-		if (name.StartsWith("monster_zombie_") || name.StartsWith("baseHamzziType"))
-			return new[] { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterNavAni) };
+		if (name == "baseHamzziType3")
+			return Follower.Concat(new[] { typeof(csCharacterController), typeof(csEvent_3_7_first_rat) }).ToArray();
+		if (name == "Monster_BreadMan_Base")
+			return Follower.Concat(new[] { typeof(csEvent_2_4_BreadThrow) }).ToArray();
+		if (name == "Character_Girl_Base" || name == "Character_Subboy_Base" || name.StartsWith("baseHamzziType"))
+			return Follower;
+		if (name.StartsWith("Character") || name.StartsWith("character_"))
+			return Character;
+		if (name == "SkullBase" || name == "Monster_zzang_Base" || name == "monster_shuttle_ghost_Base" || name.StartsWith("monster_zombie_"))
+			return Monster;
 		if (name == "Drink_Base")
 			return new[] { typeof(csDrinkMove) };
+		if (name == "object_bread_base")
+			return new[] { typeof(SpriteRenderer), typeof(csBreadObject), typeof(csMonster) };
+		if (name == "BombEffect")
+			return new[] { typeof(SpriteRenderer), typeof(csEvent_1_5_BombEffect) };
 		return new[] { typeof(SpriteRenderer) };
+	}
+
+	/// <summary>
+	/// A blank object with the given components (a character's or monster's whole set for one of
+	/// theirs); fields for its own other parts and for the map's tile controller are set, as the
+	/// prefab holds them.
+	/// </summary>
+	static GameObject Thing(string name, GameObject parent, IEnumerable<Type> components, csTileController tiles)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+			go.transform.parent = parent.transform;
+		foreach (Type t in components.SelectMany(t => new[] { Follower, Monster, Character }.FirstOrDefault(k => k.Last() == t) ?? new[] { t }))
+			if (go.GetComponent(t) == null)
+				go.AddComponent(t);
+		// Its fields point at its own parts (it is its own sprite) and at the map's tile controller.
+		foreach (Component c in go.GetComponents<Component>())
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				UnityEngine.Object part = f.FieldType == typeof(csTileController) ? tiles : f.FieldType == typeof(GameObject) && f.Name.EndsWith("Sprite") ? go
+					: typeof(Component).IsAssignableFrom(f.FieldType) ? go.GetComponent(f.FieldType) : null;
+				if (part != null && part != c)
+					f.SetValue(c, part);
+			}
+		return go;
 	}
 
 	static GameObject Map(string name, string key)
@@ -66,53 +121,158 @@ public static class Prefabs
 				grid[x + "_" + y] = tile;
 			}
 		}
-		// The map's scripts sit on its root; its events each on a tile of the second row.
-		foreach (Type t in GameTypes.Where(t => t.Name.ToLowerInvariant().StartsWith("cstilemap_" + key + "_")))
-			root.AddComponent(t);
+		MapBuild b = new MapBuild { Key = key, Root = root, Tiles = tiles, Grid = grid };
+		// The map's scripts sit on its root. Its events sit on the tiles that fields name, the
+		// others each on a tile of the second row (a pushable one on its own object standing there).
+		Component[] scripts = GameTypes.Where(t => t.Name.ToLowerInvariant().StartsWith("cstilemap_" + key + "_")).Select(t => root.AddComponent(t)).ToArray();
+		for (int pass = 0; pass < 2; pass++)
+			foreach (Component c in scripts)
+				b.Fill(c, pass);
 		int slot = 0;
 		foreach (Type t in GameTypes.Where(t => typeof(csEventObjectBase).IsAssignableFrom(t) && Regex.IsMatch(t.Name, "^csEve(nt|bt)_" + key + "_[A-Za-z]")))
 		{
-			GameObject tile = EventTile(grid[(1 + 2 * slot++) + "_1"]);
-			tile.AddComponent(t);
+			if (All(root, t).Any())
+				continue;
+			GameObject tile = grid[(1 + 2 * slot++) + "_1"];
+			if (t.GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Any(f => f.FieldType == typeof(csMoveableObject)))
+			{
+				tile = Thing(t.Name, root, new[] { typeof(SpriteRenderer), typeof(csMoveableObject) }, tiles);
+				tile.GetComponent<csMoveableObject>().mCurrentIndex = new Vector2(2 * slot - 1, 1);
+			}
+			else
+				EventTile(tile);
+			Component e = tile.AddComponent(t);
+			b.Fill(e, 0);
+			b.Fill(e, 1);
 		}
-		foreach (Component c in root.GetComponentsInChildren<Component>(true).ToArray())
-			WireTiles(c, grid, key);
+		foreach (Component c in All(root, typeof(csEventTileMapBase)).Concat(All(root, typeof(csEventObjectBase))).ToArray())
+			b.Fill(c, 2);
 		tiles.AddGameObjectInfo(grid);
 		Wiring.Wire(root, true);
 		return root;
 	}
 
+	static IEnumerable<Component> All(GameObject root, Type t)
+	{
+		return root.GetComponentsInChildren<Component>(true).Where(t.IsInstanceOfType);
+	}
+
+	/// <summary>An event's tile: not walkable, with the csItemHaveEvent that hands it ACTION and ITEMUSE.</summary>
 	static GameObject EventTile(GameObject tile)
 	{
 		csTileInfo info = tile.GetComponent<csTileInfo>();
-		info.mHaveEvent = true;
-		info.mEnableMove = false;
+		if (info != null)
+		{
+			info.mHaveEvent = true;
+			info.mEnableMove = false;
+		}
 		if (tile.GetComponent<csItemHaveEvent>() == null)
 			tile.AddComponent<csItemHaveEvent>();
 		return tile;
 	}
 
-	/// <summary>Fields named after a tile (mTile_&lt;row&gt;_&lt;column&gt;...) take that tile, or its component.</summary>
-	static void WireTiles(Component c, Dictionary<string, GameObject> grid, string key)
+	/// <summary>Fills one map's fields while it is built.</summary>
+	class MapBuild
 	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		public string Key;
+		public GameObject Root;
+		public csTileController Tiles;
+		public Dictionary<string, GameObject> Grid;
+		int mSpare;
+
+		/// <summary>
+		/// Pass 0: a field named after a tile (m&lt;Word&gt;_&lt;row&gt;_&lt;column&gt;...), or given tiles
+		/// in Parts, takes that tile, or its component. Pass 1: fields naming a place without one
+		/// (…Start…, …Pos…, …Tile…, a tile's part) take spare tiles of the last row, lists blank
+		/// objects, and a character the map walks an object of its own standing on a spare tile.
+		/// Pass 2, once the events are placed: lists of events take the map's events. The rest is
+		/// left to Wiring.
+		/// </summary>
+		public void Fill(Component c, int pass)
 		{
-			Match m = Regex.Match(f.Name, @"^mTile_(\d+)_(\d+)");
-			GameObject tile;
-			if (!m.Success || !grid.TryGetValue(m.Groups[2].Value + "_" + m.Groups[1].Value, out tile))
-				continue;
-			if (f.FieldType == typeof(csItemHaveEvent))
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				csItemHaveEvent door = EventTile(tile).GetComponent<csItemHaveEvent>();
-				string[] to;
-				if (Doors.TryGetValue(key + " " + m.Value, out to))
+				bool list = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+				Type type = list ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
+				string part;
+				Parts.TryGetValue(Key + " " + f.Name, out part);
+				string[] spec = (part ?? string.Empty).Split(' ');
+				List<GameObject> tiles = spec.Where(t => Regex.IsMatch(t, @"^\d+_\d+$")).Select(t => t.Split('_')).Select(t => Grid[t[1] + "_" + t[0]]).ToList();
+				Match m = Regex.Match(f.Name, @"^m(?!Type)[A-Za-z]+_(\d+)_(\d+)");
+				if (tiles.Count == 0 && !list && m.Success)
+					tiles.Add(Grid[m.Groups[2].Value + "_" + m.Groups[1].Value]);
+				bool events = list && typeof(csEventObjectBase).IsAssignableFrom(type);
+				if ((tiles.Count > 0) != (pass == 0) || events != (pass == 2) || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+					continue;
+				// A serialised list is never null.
+				IList entries = list ? (IList)f.GetValue(c) ?? (IList)Activator.CreateInstance(f.FieldType) : null;
+				if (list)
+					f.SetValue(c, entries);
+				if (list ? entries.Count > 0 : (f.GetValue(c) as UnityEngine.Object) != null)
+					continue;
+				if (events)
 				{
-					door.mMoveMapName = to[0];
-					door.mMoveMapPos = new Vector2(int.Parse(to[1]), int.Parse(to[2]));
-					door.mMoveMapDirection = to[3];
+					foreach (Component e in All(Root, type))
+						entries.Add(e);
+					continue;
+				}
+				List<Type> kit = spec.Select(n => GameTypes.Concat(typeof(GameObject).Assembly.GetTypes()).FirstOrDefault(t => t.Name == n)).Where(t => t != null).ToList();
+				if (type != typeof(GameObject))
+					kit.Add(type);
+				bool place = tiles.Count > 0 || (type == typeof(GameObject) && Regex.IsMatch(f.Name, "Start|Pos|Tile"))
+					|| type == typeof(csTileInfo) || type == typeof(csItemHaveEvent) || type == typeof(csEventInfoMessage);
+				if (!list && !place && part == null && type != typeof(csMonsterNavAni))
+					continue;
+				int count = tiles.Count > 0 ? tiles.Count : list ? spec.Select(n => { int k; return int.TryParse(n, out k) ? k : 1; }).Max() : 1;
+				for (int i = 0; i < count; i++)
+				{
+					GameObject go = !place ? Thing(f.Name + (list ? i.ToString() : string.Empty), Root, kit, Tiles) : i < tiles.Count ? tiles[i] : Spare();
+					csMonsterNavAni nav = go.GetComponent<csMonsterNavAni>();
+					if (place)
+						Tile(go, kit);
+					else if (nav != null)
+					{
+						nav.mStartPosition = Spare();
+						go.transform.position = nav.mStartPosition.transform.position;
+					}
+					if (spec.Contains("hidden"))
+						go.SetActive(false);
+					object value = type == typeof(GameObject) ? (object)go : go.GetComponent(type);
+					if (list)
+						entries.Add(value);
+					else
+						f.SetValue(c, value);
 				}
 			}
-			f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)tile : (tile.GetComponent(f.FieldType) ?? tile.AddComponent(f.FieldType)));
+		}
+
+		GameObject Spare()
+		{
+			return Grid[(mSpare % Cells) + "_" + (Cells - 1 - mSpare++ / Cells)];
+		}
+
+		/// <summary>Puts the parts on a tile; an event makes it an event tile, a message one to examine.</summary>
+		void Tile(GameObject tile, IEnumerable<Type> parts)
+		{
+			foreach (Type t in parts.Where(t => tile.GetComponent(t) == null))
+			{
+				if (t == typeof(csItemHaveEvent) || typeof(csEventObjectBase).IsAssignableFrom(t))
+					EventTile(tile);
+				Component added = tile.GetComponent(t) ?? tile.AddComponent(t);
+				if (t == typeof(csEventInfoMessage))
+					tile.GetComponent<csTileInfo>().mHaveEvent = true;
+				for (int pass = 0; pass < 2 && added is csEventObjectBase; pass++)
+					Fill(added, pass);
+			}
+			Vector3 p = tile.transform.localPosition;
+			string[] door;
+			csItemHaveEvent itemEvent = tile.GetComponent<csItemHaveEvent>();
+			if (itemEvent != null && Doors.TryGetValue(Key + " mTile_" + (int)-p.y + "_" + (int)p.x, out door))
+			{
+				itemEvent.mMoveMapName = door[0];
+				itemEvent.mMoveMapPos = new Vector2(int.Parse(door[1]), int.Parse(door[2]));
+				itemEvent.mMoveMapDirection = door[3];
+			}
 		}
 	}
 }
