@@ -90,7 +90,16 @@ public static class GameHost
 			MethodInfo m = c.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
 			if (m != null)
 			{
-				m.Invoke(c, null);
+				// A handler that throws is reported as the engine reports a script's error.
+				try
+				{
+					m.Invoke(c, null);
+				}
+				catch (TargetInvocationException e)
+				{
+					Engine.Errors.Add(e.InnerException);
+					Console.WriteLine("error: " + e.InnerException);
+				}
 				return;
 			}
 		}
@@ -124,14 +133,19 @@ public static class GameHost
 			sb.AppendLine("map: " + pg.mCurrentMapString);
 			if (cc != null && cc.mCurrentPlayerTile != null)
 				sb.AppendLine("player: " + cc.mCurrentIndex.x + "," + cc.mCurrentIndex.y + " facing " + cc.mCurrCharDirection + " on " + cc.mCurrentPlayerTile.name);
+			// Companions stand on the tile at world (x, -y), as the map placeholders lay them out.
+			foreach (GameObject f in new[] { pg.mGirlObject, pg.mBreadManObject, pg.mSubBoyObejct }.Where(f => f != null && f.activeInHierarchy))
+				sb.AppendLine("follower " + f.name + ": " + Mathf.RoundToInt(f.transform.position.x) + "," + Mathf.RoundToInt(-f.transform.position.y));
 		}
 		foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy))
 		{
 			UILabel label = o.GetComponent<UILabel>();
 			if (label != null && !string.IsNullOrEmpty(label.text))
 				sb.AppendLine("label " + o.name + ": " + label.text);
+			// A cover whose touch-blocking collider is off has faded out.
 			UISprite sprite = o.GetComponent<UISprite>();
-			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+			Collider blocker = o.GetComponent<Collider>();
+			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) && (blocker == null || blocker.enabled))
 				sb.AppendLine("sprite " + o.name + ": " + sprite.spriteName);
 		}
 		return sb.ToString();

@@ -11,10 +11,10 @@ public static partial class Scenes
 {
 	static readonly string[] PadNames = { "up", "under", "left", "right" };
 
-	/// <summary>The pad's collider for a direction: UP, DOWN, LEFT or RIGHT.</summary>
+	/// <summary>The pad's collider for a direction: UP, DOWN, LEFT or RIGHT (found while the pad is hidden too).</summary>
 	public static GameObject PadButton(string direction)
 	{
-		return GameObject.Find("ui_gameplay_" + (direction == "DOWN" ? "under" : direction.ToLowerInvariant()) + "_btn");
+		return GameObject.Find("PlayGameController").transform.Find("mGamePadController/mButtonListLeft/ui_gameplay_" + (direction == "DOWN" ? "under" : direction.ToLowerInvariant()) + "_btn").gameObject;
 	}
 
 	static void BuildPlayGame()
@@ -39,13 +39,15 @@ public static partial class Scenes
 		camera.AddComponent<csCameraTracking>().mTargetObject = player;
 		pg.mPlayerCamera = camera;
 
-		// The pad's buttons lie apart from the map, one screen point each.
+		// The pad's buttons lie apart from the map, one screen point each, on the list that
+		// HideKeyPad hides while a popup is open.
 		csGameJoyPadController pad = Add<csGameJoyPadController>("mGamePadController", root);
 		pad.mUICamera = camera.GetComponent<Camera>();
+		GameObject list = Obj("mButtonListLeft", pad.gameObject);
 		SpriteRenderer[] buttons = new SpriteRenderer[4];
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject button = Obj("ui_gameplay_" + PadNames[i] + "_btn", pad.gameObject);
+			GameObject button = Obj("ui_gameplay_" + PadNames[i] + "_btn", list);
 			button.transform.position = new Vector3(-100 - 2 * i, 100, 0);
 			button.AddComponent<BoxCollider2D>();
 			buttons[i] = button.AddComponent<SpriteRenderer>();
@@ -74,6 +76,8 @@ public static partial class Scenes
 
 		csPopupPassword password = Add<csPopupPassword>("mPasswordPopup", root);
 		Many(password.mTypePassword, password.gameObject, "mTypePassword", 3);
+		Add<UILabel>("mType_1_Label", password.gameObject);
+		Add<UILabel>("mType_2_Label", password.gameObject);
 		foreach (UIButton lockCover in Many(password.mLockCover, password.gameObject, "mLockCover", 10))
 			lockCover.normalSprite = "ui_lock_cover_1";
 
@@ -92,7 +96,8 @@ public static partial class Scenes
 		GameObject choices = Obj("mActionPopup", root);
 		Many(pg.mActionLabels, choices, "Choice", 3);
 		Add<csPopupRoomMove>("mRoomMovePopup", root);
-		Add<csPopupInputName>("mInputNamePopup", root);
+		UIInput nameInput = Add<UIInput>("mUiInput", Add<csPopupInputName>("mInputNamePopup", root).gameObject);
+		nameInput.label = Add<UILabel>("label", nameInput.gameObject);
 		Add<csStoryPopupController>("mStoryPopupController", root);
 		Add<csPopupCenterMessage>("mCenterMessagePopup", root);
 		Add<csPopupCustomizeBuy>("mCustomize", root);
