@@ -32,6 +32,9 @@ public static partial class Scenes
 		player.AddComponent<csCharacterNav>();
 		player.AddComponent<csBombPlayerController>();
 		player.AddComponent<csCharacterNyangkkoController>().enabled = false;
+		csPlayerFollow follow = player.AddComponent<csPlayerFollow>();
+		follow.mCharacterNav = player.GetComponent<csCharacterNav>();
+		follow.mMyCharController = player.GetComponent<csCharacterController>();
 		pg.mPlayerObject = player;
 
 		GameObject camera = Obj("Camera");
@@ -98,7 +101,9 @@ public static partial class Scenes
 		Add<csPopupRoomMove>("mRoomMovePopup", root);
 		UIInput nameInput = Add<UIInput>("mUiInput", Add<csPopupInputName>("mInputNamePopup", root).gameObject);
 		nameInput.label = Add<UILabel>("label", nameInput.gameObject);
-		Add<csStoryPopupController>("mStoryPopupController", root);
+		csStoryPopupController story = Add<csStoryPopupController>("mStoryPopupController", root);
+		Add<UISprite>("mSpriteObject1", story.gameObject);
+		Add<UISprite>("mSpriteObject2", story.gameObject);
 		Add<csPopupCenterMessage>("mCenterMessagePopup", root);
 		Add<csPopupCustomizeBuy>("mCustomize", root);
 		Add<csPopupChicken>("mChickenPopup", root);

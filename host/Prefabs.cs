@@ -43,6 +43,14 @@ public static class Prefabs
 		{ "5_19 mDoctorObject", "csMonsterNavAni" },
 	};
 
+	/// <summary>What the designer set on a map's pickups: one entry a copy of the event, on a tile of its own.</summary>
+	static readonly Dictionary<string, string[]> Copies = new Dictionary<string, string[]>
+	{
+		{ "csEvent_1_2_GetItem", new[] { "mItemKey=item_1_2_cable mIndex=0", "mItemKey=item_1_2_cable mIndex=1", "mItemKey=item_1_2_memory_chip mIndex=0", "mItemKey=item_1_2_memory_chip mIndex=1" } },
+		{ "csEvent_1_6_GetItem", new[] { "mItemKey=item_1_6_fish", "mItemKey=item_1_6_book", "mItemKey=item_1_6_flower" } },
+		{ "csEvent_2_4_GetItem", new[] { "mKeyStr=item_2_4_hot_six", "mKeyStr=item_2_4_choco_milk" } },
+	};
+
 	static readonly Type[] Character = { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterNavAni) };
 	static readonly Type[] Follower = Character.Concat(new[] { typeof(csCharacterFollow) }).ToArray();
 	static readonly Type[] Monster = { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterDirection), typeof(csSkullKillPlayer), typeof(csMonsterNav) };
@@ -129,10 +137,20 @@ public static class Prefabs
 			foreach (Component c in scripts)
 				b.Fill(c, pass);
 		int slot = 0;
+		List<KeyValuePair<Type, string>> copies = new List<KeyValuePair<Type, string>>();
 		foreach (Type t in GameTypes.Where(t => typeof(csEventObjectBase).IsAssignableFrom(t) && Regex.IsMatch(t.Name, "^csEve(nt|bt)_" + key + "_[A-Za-z]")))
 		{
 			if (All(root, t).Any())
 				continue;
+			string[] settings;
+			Copies.TryGetValue(t.Name, out settings);
+			foreach (string setting in settings ?? new[] { string.Empty })
+				copies.Add(new KeyValuePair<Type, string>(t, setting));
+		}
+		// Each type's first copy in type order, then the further copies.
+		foreach (KeyValuePair<Type, string> copy in copies.Where((c, i) => i == 0 || copies[i - 1].Key != c.Key).Concat(copies.Where((c, i) => i > 0 && copies[i - 1].Key == c.Key)).ToList())
+		{
+			Type t = copy.Key;
 			GameObject tile = grid[(1 + 2 * slot++) + "_1"];
 			if (t.GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Any(f => f.FieldType == typeof(csMoveableObject)))
 			{
@@ -142,6 +160,11 @@ public static class Prefabs
 			else
 				EventTile(tile);
 			Component e = tile.AddComponent(t);
+			foreach (string[] value in copy.Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(v => v.Split('=')))
+			{
+				FieldInfo f = t.GetField(value[0]);
+				f.SetValue(e, Convert.ChangeType(value[1], f.FieldType));
+			}
 			b.Fill(e, 0);
 			b.Fill(e, 1);
 		}

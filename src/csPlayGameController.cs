@@ -320,6 +320,12 @@ public class csPlayGameController : MonoBehaviour
 		}
 		mCarriedFollowers.Clear();
 
+		// The map is set up: its scripts hear it, as csTileController's MapSettingNotify implies.
+		foreach(csEventTileMapBase mapScript in mMapObject.GetComponents<csEventTileMapBase>())
+		{
+			mapScript.Listener("SettingDoneListener");
+		}
+
 		if(mAlbumEnding != string.Empty)
 		{
 			GameObject.Find("EndingGameController").GetComponent<csPlayEndingController>().Listener(mAlbumEnding, null);
