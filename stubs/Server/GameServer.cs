@@ -21,11 +21,9 @@ public class GameServer
 
 	TcpListener mListener;
 	Thread mThread;
-	int mTimerCount, mAdListCount, mCallCount, mClickCount;
+	int mCallCount, mClickCount;
 
 	public int Port { get; private set; }
-	public int TimerCount { get { return mTimerCount; } }
-	public int AdListCount { get { return mAdListCount; } }
 	public int CallCount { get { return mCallCount; } }
 	public int ClickCount { get { return mClickCount; } }
 	// The form fields (ad_pid, ad_type, local) of the last state call.
@@ -105,12 +103,10 @@ public class GameServer
 	{
 		if (path.EndsWith("/project/princess/timer.php"))
 		{
-			Interlocked.Increment(ref mTimerCount);
 			return DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
 		}
 		if (path.EndsWith("/market/adlist.php") || path.EndsWith("/others/adlist.php"))
 		{
-			Interlocked.Increment(ref mAdListCount);
 			return AdList();
 		}
 		if (path.EndsWith("/state/state_call.php") || path.EndsWith("/state/state_click.php"))

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		// Loads the scene at the end of the current frame (see Engine.LoadScene).
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
-		public static string loadedLevelName { get { return Engine.CurrentScene; } }
 		public static void OpenURL(string url) { Console.WriteLine("open url: " + url); }
 	}
 
@@ -16,13 +15,11 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return Engine.FrameTime; } }
 		public static float time { get { return (float)Engine.time; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("error: " + message); }
 	}
 
@@ -38,9 +35,5 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class SpaceAttribute : Attribute { public readonly float height; public SpaceAttribute() { height = 8; } public SpaceAttribute(float height) { this.height = height; } }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
 }

@@ -87,16 +87,6 @@ namespace UnityEngine
 				if (includeInactive || g.ActiveChain) list.AddRange(g.GetComponents<T>());
 			return list.ToArray();
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = mTransform; t != null; t = t.p)
-			{
-				T c = t.go.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{

@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public Vector2 position { get; internal set; }
 		public TouchPhase phase { get; internal set; }
-		public int fingerId { get { return 0; } }
 	}
 
 	public static class Input
@@ -42,8 +41,6 @@ namespace UnityEngine
 		}
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && touching; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && touching && began; }
-		public static Vector3 mousePosition { get { return touchPos; } }
 
 		internal static void EndFrame() { keysDown.Clear(); began = moved = false; }
 		internal static void Reset() { touching = false; EndFrame(); }

@@ -27,7 +27,6 @@ namespace UnityEngine
 		// Destroys the object (a GameObject with its children, or one component) at the end of the frame, or after t seconds.
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		// Copies the object's tree; the copy is named "<name>(Clone)".
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
@@ -43,16 +42,5 @@ namespace UnityEngine
 			if (g != null) g.transform.root.gameObject.keep = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (GameObject g in Engine.objects)
-			{
-				if (!g.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(g)) return g;
-				foreach (Component c in g.components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-			}
-			return null;
-		}
 	}
 }

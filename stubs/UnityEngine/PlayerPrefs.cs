@@ -39,9 +39,6 @@ namespace UnityEngine
 			return Data.TryGetValue(key, out v) ? v : defaultValue;
 		}
 		public static void SetString(string key, string value) { Data[key] = value ?? ""; Save(); }
-		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-		public static void DeleteAll() { Data.Clear(); Save(); }
 
 		public static void Save()
 		{

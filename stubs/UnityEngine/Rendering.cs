@@ -4,10 +4,8 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public static Camera main { get { return FindObjectOfType<Camera>(); } }
 		// Screen (x, y) is world (x, y).
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 	}
 
 	public class Material : Object

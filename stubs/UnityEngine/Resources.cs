@@ -14,19 +14,14 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
 		static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
 		static Func<string, GameObject> factory;
 
 		// Folder of the text assets: <path>.xml or <path>.txt.
 		public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-		// Host hooks: builders run in asset mode (their objects are not in the scene; Instantiate copies them in).
-		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; loaded.Remove(path); }
+		// Host hook: the builder runs in asset mode (its objects are not in the scene; Instantiate copies them in).
 		public static Func<string, GameObject> PrefabFactory { get { return factory; } set { factory = value; loaded.Clear(); } }
-
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -49,10 +44,8 @@ namespace UnityEngine
 		{
 			GameObject g;
 			if (loaded.TryGetValue(path, out g) && g != null) return g;
-			Func<GameObject> build;
 			g = Engine.AsAsset(() =>
 			{
-				if (prefabs.TryGetValue(path, out build)) return build();
 				GameObject made = factory == null ? null : factory(path);
 				return made ?? new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 			});

@@ -13,9 +13,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Quaternion rotation { get; set; } = Quaternion.identity;
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
 
 		public Vector3 position
 		{
@@ -55,7 +53,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public void Translate(Vector3 translation) { localPosition += translation; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 	}
 }

@@ -23,9 +23,8 @@ namespace UnityEngine
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
 		public string url { get; private set; }
-		public byte[] bytes { get; private set; }
+		byte[] bytes;
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		public WWW(string url) : this(url, null) { }
@@ -75,7 +74,6 @@ namespace UnityEngine
 			return map;
 		}
 
-		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 		public void Dispose() { }
 	}
