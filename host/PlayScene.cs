@@ -105,7 +105,8 @@ public static partial class Scenes
 		Add<UISprite>("mSpriteObject1", story.gameObject);
 		Add<UISprite>("mSpriteObject2", story.gameObject);
 		Add<csPopupCenterMessage>("mCenterMessagePopup", root);
-		Add<csPopupCustomizeBuy>("mCustomize", root);
+		csPopupCustomizeBuy customize = Add<csPopupCustomizeBuy>("mCustomize", root);
+		Many(customize.mPriceButton, customize.gameObject, "mPriceButton", 10);
 		Add<csPopupChicken>("mChickenPopup", root);
 		Add<csPopupBombItem>("mBombPopup", root);
 		Add<csDairyController>("mDairyPopup", root);

@@ -33,8 +33,8 @@ public static class Prefabs
 		{ "1_1_2 mLetterObj", "4 hidden" }, { "1_1_3 mLetterObj", "4 hidden" }, { "1_6 mBookCase", "2" }, { "1_7 mkeybord", "2" },
 		{ "1_7 mEndingStartPos", "2" }, { "1_8 mTile_3_3_Event", "csEvent_1_8_NextDoor" },
 		{ "2_2 mDoor_13_14", "3_13 3_14" }, { "2_3 mHooliganNavAni", "3" }, { "2_3 mHooliganInfo", "3" },
-		{ "2_4 mBreadManStartPos", "csEvent_2_4_BreadMan" }, { "2_6 mMonster", "3 hidden csNyangkkoController" },
-		{ "2_6 mCharStartTile", "2" }, { "2_6 mGirlAnim", "3" }, { "2_8 mTile_21_18_Event", "csEvent_2_8_UnLockDoor" },
+		{ "2_4 mBreadManStartPos", "csEvent_2_4_BreadMan" }, { "2_6 mMonster", "3 hidden csNyangkkoController Animator BoxCollider2D" },
+		{ "2_6 mCharStartTile", "2_2 2_5" }, { "2_6 mGirlAnim", "3" }, { "2_8 mTile_21_18_Event", "csEvent_2_8_UnLockDoor" },
 		{ "2_9 mTile_13_12_Event", "csEvent_2_9_Door" }, { "2_9 mEvent_5_2", "csEvent_2_9_Mineral" }, { "2_9 mEvent_8_11", "csEvent_2_9_Mineral" },
 		{ "3_7 mMonsterTileInfo", "8_5" }, { "3_7 mEndingImage", "hidden SpriteRenderer" }, { "3_7 mEndingImage_2", "hidden SpriteRenderer" },
 		{ "3_10 mChairDoll", "8" }, { "4_2 mShockObject", "4 hidden" }, { "4_2 mStartPos", "3" }, { "4_2 mStartPos_2", "3" },
@@ -63,7 +63,11 @@ public static class Prefabs
 			return Map(name, map.Groups[1].Value);
 		if (path.StartsWith("SolrofenLibRes/"))
 			return AdPrefabs.Build(name);
-		return Thing(name, null, Components(name), null);
+		GameObject thing = Thing(name, null, Components(name), null);
+		// The blast's clip ends with the event DestroyEffect.
+		if (name == "BombEffect")
+			thing.GetComponent<Animator>().BindEvent("", "DestroyEffect", 0.5f);
+		return thing;
 	}
 
 	static Type[] Components(string name)
@@ -83,7 +87,7 @@ public static class Prefabs
 		if (name == "object_bread_base")
 			return new[] { typeof(SpriteRenderer), typeof(csBreadObject), typeof(csMonster) };
 		if (name == "BombEffect")
-			return new[] { typeof(SpriteRenderer), typeof(csEvent_1_5_BombEffect) };
+			return new[] { typeof(SpriteRenderer), typeof(Animator), typeof(csEvent_1_5_BombEffect) };
 		return new[] { typeof(SpriteRenderer) };
 	}
 

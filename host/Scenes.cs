@@ -22,7 +22,7 @@ public static partial class Scenes
 		csPopupAlbum album = Obj("PopupAlbum").AddComponent<csPopupAlbum>();
 		album.mBase = Obj("AlbumBase", album.gameObject);
 		for (int i = 0; i < 12; i++)
-			album.mAlbumItem.Add(Obj("AlbumItem" + i, album.mBase).AddComponent<UIButton>());
+			album.mAlbumItem.Add(Add<UISprite>("AlbumItem" + i, album.mBase).gameObject.AddComponent<UIButton>());
 		album.mBase.SetActive(false);
 
 		csMainMessageSet options = Obj("MainMessageSet").AddComponent<csMainMessageSet>();
@@ -32,6 +32,10 @@ public static partial class Scenes
 			button.AddComponent<Animator>();
 			options.mButtonObject.Add(button);
 		}
+
+		// The developers' invincibility switch.
+		csTestMuzukButton invincible = Obj("TestMuzukButton").AddComponent<csTestMuzukButton>();
+		invincible.mSpriteObject = Obj("mSpriteObject", invincible.gameObject);
 	}
 
 	/// <summary>A new object in the scene, under a parent if one is given.</summary>

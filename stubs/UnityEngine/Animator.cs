@@ -23,6 +23,8 @@ namespace UnityEngine
 		}
 		public string currentState { get { return state; } }
 
+		// The default state starts on enable: events bound to "" fire then.
+		void OnEnable() { if (state == "") Enter(""); }
 		public void SetTrigger(string name) { Enter(name); }
 
 		void Enter(string name)

@@ -72,6 +72,8 @@ namespace UnityEngine
 
 		public static void Step()
 		{
+			// What the host's commands destroyed between frames goes first, as at the end of the frame before.
+			DestroyDue();
 			frame++;
 			time = frame * (double)FrameTime;
 			foreach (Component c in scripts.ToArray())
@@ -81,8 +83,7 @@ namespace UnityEngine
 			RunCoroutines();
 			Message("LateUpdate");
 			Physics2D.Collisions();
-			foreach (KeyValuePair<Object, double> d in destroys.ToArray())
-				if (d.Value <= time + Eps) { destroys.Remove(d); DestroyNow(d.Key); }
+			DestroyDue();
 			if (pendingLevel != null)
 			{
 				string level = pendingLevel;
@@ -92,6 +93,12 @@ namespace UnityEngine
 			}
 			Input.EndFrame();
 			scripts.RemoveAll(c => c.destroyed);
+		}
+
+		static void DestroyDue()
+		{
+			foreach (KeyValuePair<Object, double> d in destroys.ToArray())
+				if (d.Value <= time + Eps) { destroys.Remove(d); DestroyNow(d.Key); }
 		}
 
 		static void Message(string name)

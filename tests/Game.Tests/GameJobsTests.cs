@@ -1,0 +1,425 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs played through the host's scenes as a player would (issue 5): costumes, ending food and
+/// endings (J16-J20, J33), the shop (J23-J25), the bomb game (J26, J27), coins (J28), monsters
+/// and the invincibility switch (J29, J36), the diary (J34); and the rules under them.
+/// </summary>
+public class GameJobsTests
+{
+	static string Saved(string key)
+	{
+		return csPlayerSecure.GetInstance().GetString(key);
+	}
+
+	static void Save(string key, string value)
+	{
+		csPlayerSecure.GetInstance().SetString(key, value);
+	}
+
+	static HostRun Run()
+	{
+		HostRun run = new HostRun();
+		run.Run("wait 0.1");
+		return run;
+	}
+
+	/// <summary>Continues save slot "0" on a map: the player on tile x,y; flags and items as XML elements.</summary>
+	static string Play(HostRun run, string map, int x, int y, string flags = "", string items = "")
+	{
+		Save("CurrentUserGameDataIndex0", "<root><UserCurrentMapName>TileWork_" + map + "_generated</UserCurrentMapName><UserCurrentMapPosX>"
+			+ x + "</UserCurrentMapPosX><UserCurrentMapPosY>" + y + "</UserCurrentMapPosY>" + flags + "</root>");
+		Save("CurrentUserGameItemIndex0", "<root>" + items + "</root>");
+		return run.Run("scene ScenePlayGame", "wait 1");
+	}
+
+	/// <summary>Plays the map with the player below the tile of event T, turned to face it.</summary>
+	static string Face<T>(HostRun run, string map, string flags = "", string items = "") where T : Component
+	{
+		Play(run, map, 1, 2, flags, items);
+		int x = Engine.Objects.Select(o => o.GetComponent<T>()).First(e => e != null).GetComponent<csTileInfo>().mTileIndexX;
+		Play(run, map, x, 2, flags, items);
+		return run.Run("press UP", "release");
+	}
+
+	static csCharacterController Player()
+	{
+		return GameObject.Find("Player").GetComponent<csCharacterController>();
+	}
+
+	/// <summary>Taps through the messages until the screen shows the text (for at most max seconds).</summary>
+	static string Until(HostRun run, string text, int max)
+	{
+		string screen = run.Run();
+		for (int i = 0; i < max && !screen.Contains(text); i++)
+			screen = run.Run(GameObject.Find("mMessagePopupController") != null ? "tap mMessagePopupController MessageButtonAction" : "wait 0.5", "wait 0.5");
+		return screen;
+	}
+
+	// ---- J16: costumes ----
+
+	// Left out of the run until the change in issue 5's report is made: the costume popup's ten price buttons (host/PlayScene.cs).
+	[Fact]
+	public void J16_GoldBuysACostumeInTheSpecialRoomAndThePlayerWearsIt()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_GOLD", "60000");
+			Face<csEvent_4_9_ShowCustomize>(run, "4_9");
+			run.Run("tap mGamePadController ButtonAction_A");
+			Assert.NotNull(GameObject.Find("mCustomize"));
+
+			run.Run("tap mCustomize Button1", "tap mCustomize ButtonClose");
+			Assert.Equal("10000", Saved("CURRENT_PLAYER_GOLD"));
+			Assert.Equal("0 0", Saved("PlayerClothes_0") + " " + Saved("PlayerCurrentAcc"));
+			Assert.Null(GameObject.Find("mCustomize"));
+		}
+	}
+
+	[Fact]
+	public void GoldShortOfACostumeBuysNothingAndTheStoreItLeadsToRefusesAnUnpaidCoinPack()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_GOLD", "49999");
+			Face<csEvent_4_9_ShowCustomize>(run, "4_9");
+			string screen = run.Run("tap mGamePadController ButtonAction_A", "tap mCustomize Button1");
+			Assert.Equal("49999", Saved("CURRENT_PLAYER_GOLD"));
+			Assert.Equal(" 11", Saved("PlayerClothes_0") + " " + Saved("PlayerCurrentAcc"));
+			Assert.Contains("label mMessageaLabel: Not enough coins. Go to the coin store?", screen);
+
+			// OK leads to the gold page, where the store refuses the pack (J23).
+			run.Run("tap mMessageControllerLayer ButtonActionOk");
+			Assert.NotNull(GameObject.Find("GoldPage"));
+			Assert.Null(GameObject.Find("HeartPage"));
+			screen = run.Run("tap GoldPageBuy0 ButtonAction", "wait 1");
+			Assert.Equal("49999", Saved("CURRENT_PLAYER_GOLD"));
+			Assert.Contains("label mMessageLabel: The purchase was not paid. No coins were added.", screen);
+		}
+	}
+
+	// ---- J17, J18: ending food and the ending it chooses ----
+
+	[Fact]
+	public void J17_GoldBuysEndingFoodOnceInTheChickenShop()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_GOLD", "30000");
+			Face<csEvent_4_8_ShowChicken>(run, "4_8");
+			string screen = run.Run("tap mGamePadController ButtonAction_A", "tap mChickenPopup Chicken_1", "wait 1");
+			Assert.Equal("20000", Saved("CURRENT_PLAYER_GOLD"));
+			Assert.Contains("label mMessageLabel: text_4_8_9", screen);
+			csGameInfoController info = GameObject.Find("PlayGameController").GetComponent<csGameInfoController>();
+			Assert.Equal("1 Y", info.ItemCount("item_4_8_basak_chichen") + " " + info.GetStringData("GetEndingChicken"));
+
+			// The shop opens only until the ending food is bought.
+			run.Run("tap mMessagePopupController MessageButtonAction", "tap mMessagePopupController MessageButtonAction", "wait 1", "tap mGamePadController ButtonAction_A");
+			Assert.Null(GameObject.Find("mChickenPopup"));
+		}
+	}
+
+	const string At44 = "<Map_4_4_StartAni>Y</Map_4_4_StartAni><FollowGirl>Y</FollowGirl><FollowSubboy>Y</FollowSubboy>";
+
+	/// <summary>On map 4_4, dressed as given, uses the only item held on the chicken tile.</summary>
+	static string FeedChicken(HostRun run, string item, string clothes, string acc)
+	{
+		Save("PlayerCurrentClothes", clothes);
+		Save("PlayerCurrentAcc", acc);
+		Face<csEvent_4_4_UsedChicken>(run, "4_4", At44, "<" + item + ">1</" + item + ">");
+		return run.Run("tap mGamePadController ButtonAction_B", "tap ItemButton0 ButtonAction", "tap mInventoryPopupController ButtonActionUse", "wait 2");
+	}
+
+	[Fact]
+	public void J18_FeedingTheChickenInTheRightOutfitChoosesItsEnding()
+	{
+		using (HostRun run = Run())
+		{
+			string screen = FeedChicken(run, "item_4_8_basak_chichen", "7", "4");
+			Assert.Equal("Y", Saved("PlayerEndingSuccess_1"));
+			Assert.Contains("map: TileWork_5_1_generated", screen);
+			csGameInfoController info = GameObject.Find("PlayGameController").GetComponent<csGameInfoController>();
+			Assert.Equal("0 ENDING_TYPE_1", info.ItemCount("item_4_8_basak_chichen") + " " + info.GetStringData("CURRENT_ENDING_STATE_LEVEL"));
+			Assert.Null(GameObject.Find("PlayGameController").GetComponent<csPlayGameController>().mGirlObject);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void AnEndingIsRecordedForTheAlbumOnlyWhenTheOutfitReachesIt()
+	{
+		using (HostRun run = Run())
+		{
+			// The clothes of ending 6 without its accessory: nothing happens and the food is kept.
+			string screen = FeedChicken(run, "item_4_8_gay_chichen", "2", "11");
+			Assert.Contains("map: TileWork_4_4_generated", screen);
+			Assert.All(Enumerable.Range(1, 12), i => Assert.Equal("", Saved("PlayerEndingSuccess_" + i)));
+			Assert.Equal("1", GameObject.Find("PlayGameController").GetComponent<csGameInfoController>().ItemCount("item_4_8_gay_chichen"));
+		}
+	}
+
+	// ---- J19, J33: an ending's cutscene chain, with its picture ----
+
+	[Fact]
+	public void J19_AnEndingPlaysItsScenesAcrossMapsShowsItsPictureAndReturnsToTheMainScene()
+	{
+		using (HostRun run = Run())
+		{
+			// Ending 1 as the ending controller starts it on its first map.
+			Play(run, "5_1", 6, 8, "<CURRENT_ENDING_STATE_LEVEL>ENDING_TYPE_1</CURRENT_ENDING_STATE_LEVEL>");
+			Assert.Contains("map: TileWork_5_15_generated", Until(run, "map: TileWork_5_15_generated", 30));
+			// J33: the ending's picture, which closes by itself.
+			string screen = Until(run, "sprite mSpriteObject2", 60);
+			Assert.Contains("map: TileWork_5_16_generated", screen);
+			Assert.Contains("sprite mSpriteObject2: fling_fin", screen);
+			Assert.Contains("scene: SceneMain", Until(run, "scene: SceneMain", 20));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	// ---- J20: the album ----
+
+	[Fact]
+	public void J20_TheAlbumShowsAndReplaysOnlyFinishedEndings()
+	{
+		using (HostRun run = new HostRun())
+		{
+			Save("PlayerEndingSuccess_1", "Y");
+			string screen = run.Run("wait 0.1", "tap PopupAlbum ShowAlbum");
+			Assert.Contains("sprite AlbumItem0: ui_album_ending_1", screen);
+			Assert.DoesNotContain("AlbumItem1:", screen);
+
+			Assert.Contains("scene: SceneMain", run.Run("tap PopupAlbum ButtonActionAlbum1", "wait 1"));
+			screen = run.Run("tap PopupAlbum ButtonActionAlbum0", "wait 3");
+			Assert.Contains("map: TileWork_5_1_generated", screen);
+			Assert.Equal("ENDING_TYPE_1", GameObject.Find("PlayGameController").GetComponent<csGameInfoController>().GetStringData("CURRENT_ENDING_STATE_LEVEL"));
+		}
+	}
+
+	// ---- J24, J25: gems buy speed and water ----
+
+	/// <summary>Short of gold for a costume, the player follows the message to the store, then picks a page.</summary>
+	static void OpenStorePage(HostRun run, string tab)
+	{
+		Face<csEvent_4_9_ShowCustomize>(run, "4_9");
+		run.Run("tap mGamePadController ButtonAction_A", "tap mCustomize Button1", "tap mMessageControllerLayer ButtonActionOk");
+		// A tab button: its page is the button's argument, which tap cannot pass.
+		GameObject.Find("mCashPopupController").GetComponent<csCashStorePopupController>().ShowTab(tab);
+		run.Run("wait 0.1");
+	}
+
+	[Fact]
+	public void J24_GemsBuyTheNextSpeedLevelAndThePlayerWalksFaster()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_ZEM", "70");
+			OpenStorePage(run, "2");
+			run.Run("tap SpeedPageBuy ButtonAction", "tap SpeedPageBuy ButtonAction", "tap SpeedPageBuy ButtonAction");
+			// 20 gems for level 16, 40 for 17; the 10 left buy nothing.
+			Assert.Equal("17 10", Saved("CURRENT_PLAYER_SPEED") + " " + Saved("CURRENT_PLAYER_ZEM"));
+			Assert.Equal(1.7f, Player().mSpeed, 3);
+			Assert.NotNull(GameObject.Find("mSpeedLevelGuage17"));
+			Assert.Null(GameObject.Find("mSpeedLevelGuage18"));
+		}
+	}
+
+	[Fact]
+	public void J25_GemsBuyWaterUpToFiveAndNoGemsGoPastIt()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_ZEM", "100");
+			Save("CURRENT_PLAYER_WATER", "4");
+			OpenStorePage(run, "3");
+			run.Run("tap WaterPageBuy0 ButtonAction", "tap WaterPageBuy0 ButtonAction");
+			Assert.Equal("5 80", Saved("CURRENT_PLAYER_WATER") + " " + Saved("CURRENT_PLAYER_ZEM"));
+		}
+	}
+
+	// ---- J26, J27: the bomb game on map 1_5 ----
+
+	/// <summary>Map 1_5 with the bomb game started at its start tile; bombs reach fire tiles.</summary>
+	static void StartBombGame(HostRun run, string fire)
+	{
+		Save("BombFireCount", fire);
+		Face<csEvent_1_5_BombStart>(run, "1_5");
+		run.Run("tap mGamePadController ButtonAction_A", "wait 1", "tap mMessagePopupController MessageButtonAction", "wait 0.5", "tap mMessagePopupController MessageButtonAction", "wait 1");
+	}
+
+	[Fact]
+	public void J26_ABombBlowsUpThreeSecondsLaterAndKillsThePlayerStandingOnIt()
+	{
+		using (HostRun run = Run())
+		{
+			StartBombGame(run, "1");
+			run.Run("tap mGamePadController ButtonAction_A", "wait 2.5");
+			Assert.Null(GameObject.Find("mGameOverPanel"));
+			run.Run("wait 1.5");
+			Assert.NotNull(GameObject.Find("mGameOverPanel"));
+			Assert.NotNull(GameObject.Find("mGameOverRetryButton"));
+		}
+	}
+
+	// Left out of the run until the change in issue 5's report is made: the blast clip's DestroyEffect event on the BombEffect placeholder (host/Prefabs.cs, stubs Animator).
+	[Fact]
+	public void ABombsBlastStopsAtAWallAndItsFlamesGoOut()
+	{
+		using (HostRun run = Run())
+		{
+			// The bomb under the blocked tile above the player, which reaches three tiles.
+			StartBombGame(run, "3");
+			Vector2 bomb = Player().mCurrentIndex;
+			run.Run("tap mGamePadController ButtonAction_A", "press DOWN", "release", "wait 1", "press RIGHT", "release", "wait 2");
+			Vector3[] flames = Engine.Objects.Where(o => o.name == "BombEffect(Clone)").Select(o => o.transform.position).ToArray();
+			Assert.Contains(new Vector3(bomb.x, -bomb.y - 3, 0), flames);
+			Assert.Contains(new Vector3(bomb.x + 3, -bomb.y, 0), flames);
+			Assert.DoesNotContain(new Vector3(bomb.x, -bomb.y + 2, 0), flames);
+			Assert.Equal(10, flames.Length);
+
+			// Once the flames are out, the player walks through the blast's tiles.
+			run.Run("wait 1", "press LEFT", "release", "wait 1");
+			Assert.Equal(new Vector2(bomb.x, bomb.y + 1), Player().mCurrentIndex);
+			run.Run("wait 1");
+			Assert.Null(GameObject.Find("mGameOverPanel"));
+		}
+	}
+
+	[Fact]
+	public void J27_GoldUpgradesTheBombsFireAndTheNextLevelCostsMore()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_GOLD", "3500");
+			Face<csEvent_1_5_ShowBombItem>(run, "1_5");
+			string screen = run.Run("tap mGamePadController ButtonAction_A");
+			Assert.Contains("label mFireLabel: 1", screen);
+
+			screen = run.Run("tap mBombPopup ButtonFireAdd", "tap mBombPopup ButtonFireAdd");
+			Assert.Equal("500 3", Saved("CURRENT_PLAYER_GOLD") + " " + Saved("BombFireCount"));
+			Assert.Contains("label mFireLabel: 3", screen);
+			Assert.Contains("sprite mPowerPrice_sprite: ui_boom_btn_4000", screen);
+			screen = run.Run("tap mBombPopup ButtonCountAdd");
+			Assert.Equal("500 1", Saved("CURRENT_PLAYER_GOLD") + " " + Saved("BombCount"));
+			Assert.Contains("label mMessageaLabel: Not enough coins. Go to the coin store?", screen);
+		}
+	}
+
+	// ---- J28: coins ----
+
+	[Fact]
+	public void J28_TheCoinInTheChickenShopIsPickedUpIntoGoldOnce()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_GOLD", "50");
+			Face<csEvent_4_8_GetCoin>(run, "4_8");
+			string screen = run.Run("tap mGamePadController ButtonAction_A", "wait 1");
+			Assert.Contains("label mMessageLabel: text_4_8_8", screen);
+			Assert.Equal("150", Saved("CURRENT_PLAYER_GOLD"));
+			run.Run("tap mMessagePopupController MessageButtonAction", "tap mMessagePopupController MessageButtonAction", "wait 1", "tap mGamePadController ButtonAction_A", "wait 1");
+			Assert.Equal("150", Saved("CURRENT_PLAYER_GOLD"));
+		}
+	}
+
+	// ---- J29, J36: monsters, game over and the invincibility switch ----
+
+	const string SkullHunts = "<CreateSkull>Y</CreateSkull>";
+
+	[Fact]
+	public void J29_TheSkullReachesThePlayerAndTheGameOverPanelOffersARetry()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "1_1_2", 6, 6, SkullHunts);
+			Assert.Null(GameObject.Find("mGameOverPanel"));
+			run.Run("wait 3");
+			Assert.NotNull(GameObject.Find("mGameOverPanel"));
+			Assert.NotNull(GameObject.Find("mGameOverRetryButton"));
+			Assert.False(Player().mIsEnable);
+		}
+	}
+
+	// Left out of the run until the change in issue 5's report is made: destroys asked for between frames done before the next frame starts (stubs/UnityEngine/Engine.cs).
+	[Fact]
+	public void RetryAfterAGameOverEntersTheMapAgainWhereThePlayerEnteredIt()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "1_1_2", 6, 6, SkullHunts);
+			string screen = run.Run("press LEFT", "release", "wait 3", "tap PlayGameController ButtonActionRetry", "wait 0.5");
+			Assert.Null(GameObject.Find("mGameOverPanel"));
+			Assert.Contains("player: 6,6", screen);
+			Assert.True(Player().mIsEnable);
+		}
+	}
+
+	[Fact]
+	public void J36_WithTheInvincibilitySwitchOnTheSkullKillsNobody()
+	{
+		using (HostRun run = Run())
+		{
+			run.Run("tap TestMuzukButton ButtonAction");
+			Assert.Equal("Y", Saved("CharDieCheck"));
+			Play(run, "1_1_2", 6, 6, SkullHunts);
+			run.Run("wait 4");
+			Assert.Null(GameObject.Find("mGameOverPanel"));
+			Assert.True(Player().mIsEnable);
+		}
+	}
+
+	// ---- J34: the diary ----
+
+	[Fact]
+	public void J34_TheDiaryShowsAnEntryUntilClosed()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "1_2", 6, 6);
+			// Nothing in the game opens the diary: it is called as its caller would.
+			csDairyController diary = GameObject.Find("PlayGameController").transform.Find("mDairyPopup").GetComponent<csDairyController>();
+			diary.ShowDairyData(new System.Collections.Generic.Dictionary<string, string> { { "MESSAGE", "Rain all day." }, { "DATE", "3 May" }, { "TITLE", "Day 1" } });
+			string screen = run.Run();
+			Assert.Contains("label mMessage: Rain all day.", screen);
+			Assert.Contains("label mTitle: Day 1", screen);
+			Assert.DoesNotContain("Rain all day.", run.Run("tap mDairyPopup ButtonActionClose"));
+		}
+	}
+
+	// ---- J37: the cat run on map 2_6 ----
+
+	const string CatRun = "<Map_2_6_StartAni>Y</Map_2_6_StartAni>";
+
+	// Left out of the run until the change in issue 5's report is made: map 2_6's cat room (host/Prefabs.cs).
+	[Fact]
+	public void J37_TheCatRunsToTheDoorAndTheHeroWalksOnFromTheTilesThere()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "2_6", 2, 2, CatRun);
+			Assert.False(Player().enabled);
+			run.Run("press LEFT", "wait 0.5", "release", "wait 1");
+			// Back on the tiles at 3,6 (and a step on, as LEFT was still held).
+			Assert.True(Player().enabled);
+			Assert.Equal(6, Player().mCurrentIndex.y);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	// Left out of the run until the change in issue 5's report is made: map 2_6's cat room (host/Prefabs.cs).
+	[Fact]
+	public void AMonsterThatReachesTheCatEndsTheGame()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "2_6", 2, 2, CatRun);
+			run.Run("wait 5");
+			Assert.Null(GameObject.Find("mGameOverPanel"));
+			run.Run("wait 2");
+			Assert.NotNull(GameObject.Find("mGameOverPanel"));
+		}
+	}
+}
