@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources and TextAsset: text from files under Resources.Root, prefabs from the
-// host's registrations (or its PrefabFactory), else a blank placeholder asset named after the path.
+// host's PrefabFactory, else a blank placeholder asset named after the path.
 using System;
 using System.Collections.Generic;
 using System.IO;
