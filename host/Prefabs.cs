@@ -40,7 +40,21 @@ public static class Prefabs
 		{ "3_10 mChairDoll", "8" }, { "4_2 mShockObject", "4 hidden" }, { "4_2 mStartPos", "3" }, { "4_2 mStartPos_2", "3" },
 		{ "4_4 mJointDollAnim", "2" }, { "4_4 mSetDollObject", "8 hidden" }, { "4_6 mHideObject", "csMoveableObject" },
 		{ "4_7 mShockObject", "3 hidden" }, { "4_7 mTile_5_0_Event", "csEvent_4_7_PasswordDoor" }, { "4_7 mTile_19_8_Event", "csEvent_4_7_RoomDoor" },
-		{ "5_19 mDoctorObject", "csMonsterNavAni" },
+		{ "5_19 mDoctorObject", "csMonsterNavAni" }, { "4_2 mFightObject", "hidden csEvent_2_4_Fight" },
+		{ "1_7 mGirlFall", "hidden csEvent_1_7_EndingGirlAniFun" }, { "1_7 mBoyFall", "hidden csEvent_1_7_EndingGirlAniFun" },
+		{ "5_7 mDoorAnim", "csEvent_5_7_Door" },
+	};
+
+	/// <summary>
+	/// Scripts whose object's clip ends with an animation event: the clip's trigger ("" the default
+	/// clip, played when the object shows), the method and the clip's length.
+	/// </summary>
+	static readonly Dictionary<Type, (string Trigger, string Method, float Length)> ClipEnds = new Dictionary<Type, (string, string, float)>
+	{
+		{ typeof(csEvent_1_5_BombEffect), ("", "DestroyEffect", 0.5f) },
+		{ typeof(csEvent_2_4_Fight), ("", "DestroyObj", 1f) },
+		{ typeof(csEvent_1_7_EndingGirlAniFun), ("", "DestroyObject", 1f) },
+		{ typeof(csEvent_5_7_Door), ("open", "AnimEnd", 1f) },
 	};
 
 	/// <summary>What the designer set on a map's pickups: one entry a copy of the event, on a tile of its own.</summary>
@@ -63,11 +77,7 @@ public static class Prefabs
 			return Map(name, map.Groups[1].Value);
 		if (path.StartsWith("SolrofenLibRes/"))
 			return AdPrefabs.Build(name);
-		GameObject thing = Thing(name, null, Components(name), null);
-		// The blast's clip ends with the event DestroyEffect.
-		if (name == "BombEffect")
-			thing.GetComponent<Animator>().BindEvent("", "DestroyEffect", 0.5f);
-		return thing;
+		return Thing(name, null, Components(name), null);
 	}
 
 	static Type[] Components(string name)
@@ -113,6 +123,9 @@ public static class Prefabs
 				if (part != null && part != c)
 					f.SetValue(c, part);
 			}
+		// Its clip ends with the script's event.
+		foreach (Type t in ClipEnds.Keys.Where(t => go.GetComponent(t) != null))
+			(go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).BindEvent(ClipEnds[t].Trigger, ClipEnds[t].Method, ClipEnds[t].Length);
 		return go;
 	}
 
@@ -264,6 +277,10 @@ public static class Prefabs
 					}
 					if (spec.Contains("hidden"))
 						go.SetActive(false);
+					// Its clip-end scripts report back to the script that holds it.
+					foreach (Component own in go.GetComponents<Component>().Where(o => ClipEnds.ContainsKey(o.GetType())))
+						foreach (FieldInfo r in own.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(r => r.FieldType.IsInstanceOfType(c) && r.GetValue(own) == null))
+							r.SetValue(own, c);
 					object value = type == typeof(GameObject) ? (object)go : go.GetComponent(type);
 					if (list)
 						entries.Add(value);

@@ -104,8 +104,9 @@ public class csPlayGameController : MonoBehaviour
 			{
 				mAlbumEnding = ending;
 			}
-			// 4_4 is entered from 4_8 at this tile, which is where endings 9 and 11 begin.
-			StartMap("TileWork_4_4_generated", "1", "11", "RIGHT");
+			// 4_4 is entered from 4_8 at this tile, which is where endings 9 and 11 begin. Ending 7
+			// walks the hero out to it, so he starts one step in, where the map's intro walk ends.
+			StartMap("TileWork_4_4_generated", number == "7" ? "2" : "1", "11", "RIGHT");
 		}
 		else if(mInfoController.LoadData("0"))
 		{
