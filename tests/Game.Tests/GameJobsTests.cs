@@ -30,9 +30,7 @@ public class GameJobsTests
 	/// <summary>Continues save slot "0" on a map: the player on tile x,y; flags and items as XML elements.</summary>
 	static string Play(HostRun run, string map, int x, int y, string flags = "", string items = "")
 	{
-		Save("CurrentUserGameDataIndex0", "<root><UserCurrentMapName>TileWork_" + map + "_generated</UserCurrentMapName><UserCurrentMapPosX>"
-			+ x + "</UserCurrentMapPosX><UserCurrentMapPosY>" + y + "</UserCurrentMapPosY>" + flags + "</root>");
-		Save("CurrentUserGameItemIndex0", "<root>" + items + "</root>");
+		run.SaveSlot(map, x, y, flags, items);
 		return run.Run("scene ScenePlayGame", "wait 1");
 	}
 

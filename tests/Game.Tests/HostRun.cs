@@ -22,6 +22,14 @@ public sealed class HostRun : IDisposable
 		GameHost.Start();
 	}
 
+	/// <summary>Writes save slot "0", which the play scene continues: the map, the player's tile, flags and item counts as XML elements.</summary>
+	public void SaveSlot(string map, object x, object y, string flags = "", string items = "")
+	{
+		csPlayerSecure.GetInstance().SetString("CurrentUserGameDataIndex0", "<root><UserCurrentMapName>TileWork_" + map + "_generated</UserCurrentMapName><UserCurrentMapPosX>"
+			+ x + "</UserCurrentMapPosX><UserCurrentMapPosY>" + y + "</UserCurrentMapPosY>" + flags + "</root>");
+		csPlayerSecure.GetInstance().SetString("CurrentUserGameItemIndex0", "<root>" + items + "</root>");
+	}
+
 	/// <summary>Runs commands, one a line, and returns what `look` shows after them.</summary>
 	public string Run(params string[] commands)
 	{

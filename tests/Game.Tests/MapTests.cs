@@ -32,8 +32,7 @@ public class MapTests
 			{
 				// The game continues save slot "0" on its map.
 				run.Run("wait 1");
-				csPlayerSecure.GetInstance().SetString("CurrentUserGameDataIndex0", "<root><UserCurrentMapName>" + map + "</UserCurrentMapName><UserCurrentMapPosX>"
-					+ m[1] + "</UserCurrentMapPosX><UserCurrentMapPosY>" + m[2] + "</UserCurrentMapPosY>" + (m.Length > 3 ? m[3] : "") + "</root>");
+				run.SaveSlot(m[0], m[1], m[2], m.Length > 3 ? m[3] : "");
 				string screen = run.Run("scene ScenePlayGame", "wait 5");
 				if (!screen.Contains("map: " + map + "\n"))
 					failures.Add(m[0] + ": not on the map");

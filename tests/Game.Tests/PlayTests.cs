@@ -8,13 +8,11 @@ using Xunit;
 /// </summary>
 public class PlayTests
 {
-	/// <summary>Writes save slot "0": the map, the player's tile, flags and item counts (XML elements).</summary>
+	/// <summary>A start with save slot "0" written on a map.</summary>
 	static HostRun Slot(string map, int x, int y, string flags = "", string items = "")
 	{
 		HostRun run = new HostRun();
-		csPlayerSecure.GetInstance().SetString("CurrentUserGameDataIndex0", "<root><UserCurrentMapName>TileWork_" + map + "_generated</UserCurrentMapName><UserCurrentMapPosX>"
-			+ x + "</UserCurrentMapPosX><UserCurrentMapPosY>" + y + "</UserCurrentMapPosY>" + flags + "</root>");
-		csPlayerSecure.GetInstance().SetString("CurrentUserGameItemIndex0", "<root>" + items + "</root>");
+		run.SaveSlot(map, x, y, flags, items);
 		return run;
 	}
 
