@@ -40,7 +40,8 @@ public static class Prefabs
 		{ "3_10 mChairDoll", "8" }, { "4_2 mShockObject", "4 hidden" }, { "4_2 mStartPos", "3" }, { "4_2 mStartPos_2", "3" },
 		{ "4_4 mJointDollAnim", "2" }, { "4_4 mSetDollObject", "8 hidden" }, { "4_6 mHideObject", "csMoveableObject" },
 		{ "4_7 mShockObject", "3 hidden" }, { "4_7 mTile_5_0_Event", "csEvent_4_7_PasswordDoor" }, { "4_7 mTile_19_8_Event", "csEvent_4_7_RoomDoor" },
-		{ "5_19 mDoctorObject", "csMonsterNavAni" }, { "4_2 mFightObject", "hidden csEvent_2_4_Fight" },
+		{ "5_19 mDoctorObject", "csMonsterNavAni" }, { "4_2 mFightObject", "hidden csEvent_2_4_Fight" }, { "2_3 mFightObject", "hidden csEvent_2_4_Fight" },
+		{ "2_6 mFightObj", "hidden csEvent_2_4_Fight" }, { "2_8 mFightObject", "hidden csEvent_2_4_Fight" },
 		{ "1_7 mGirlFall", "hidden csEvent_1_7_EndingGirlAniFun" }, { "1_7 mBoyFall", "hidden csEvent_1_7_EndingGirlAniFun" },
 		{ "5_7 mDoorAnim", "csEvent_5_7_Door" },
 	};
