@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -85,25 +84,8 @@ public static class GameHost
 			Console.WriteLine("no active object " + parts[0]);
 			return;
 		}
-		foreach (Component c in target.GetComponents<Component>())
-		{
-			MethodInfo m = c.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
-			if (m != null)
-			{
-				// A handler that throws is reported as the engine reports a script's error.
-				try
-				{
-					m.Invoke(c, null);
-				}
-				catch (TargetInvocationException e)
-				{
-					Engine.Errors.Add(e.InnerException);
-					Console.WriteLine("error: " + e.InnerException);
-				}
-				return;
-			}
-		}
-		Console.WriteLine("no handler " + parts[1] + " on " + parts[0]);
+		// By name, as the engine sends messages: a handler that throws is reported as a script's error.
+		target.SendMessage(parts[1]);
 	}
 
 	/// <summary>Keyboard text into the active input field.</summary>
