@@ -213,6 +213,28 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void J15_TheLiftFromFloorOneRidesThereAndBackAndTheOpenedDoorsStayOpen()
+	{
+		// A restart on 1_2 with both doors opened: the centre door (4,3) rides to the lift room,
+		// whose lift door (x 5) brings the player back; the Kakao door (0,6) leads on.
+		using (HostRun run = Continue("1_2", 4, 4, "<OpenCenterDoor_1_2>Y</OpenCenterDoor_1_2><OpenKakaoDoor_1_2>Y</OpenKakaoDoor_1_2>"))
+		{
+			string[] ride = { "press UP", "release", "tap mGamePadController ButtonAction_A", "wait 3" };
+			string screen = run.Run(ride);
+			Assert.Contains("map: TileWork_1_7_generated", screen);
+			Assert.Contains("player: 7,14 facing UP", screen);
+			run.Run("press UP", "wait 9", "release", "wait 1", "press LEFT", "wait 1.2", "release", "wait 1");
+			screen = run.Run(ride);
+			Assert.Contains("map: TileWork_1_2_generated", screen);
+			Assert.Contains("player: 4,4 facing DOWN", screen);
+			Assert.DoesNotContain("mBlackCover", screen);
+			run.Run("press DOWN", "wait 1", "release", "wait 1", "press LEFT", "wait 2", "release", "wait 1");
+			Assert.Contains("map: TileWork_1_7_generated", run.Run("tap mGamePadController ButtonAction_A", "wait 1"));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
 	public void J30_TheBlackCoverFadesInBeforeTheMapChangesAndOutAfter()
 	{
 		// Floor 2's lift door (tile 16,3) leads to the lift room behind the black cover.
