@@ -115,9 +115,17 @@ public static class GameHost
 			sb.AppendLine("map: " + pg.mCurrentMapString);
 			if (cc != null && cc.mCurrentPlayerTile != null)
 				sb.AppendLine("player: " + cc.mCurrentIndex.x + "," + cc.mCurrentIndex.y + " facing " + cc.mCurrCharDirection + " on " + cc.mCurrentPlayerTile.name);
-			// Companions stand on the tile at world (x, -y), as the map placeholders lay them out.
-			foreach (GameObject f in new[] { pg.mGirlObject, pg.mBreadManObject, pg.mSubBoyObejct }.Where(f => f != null && f.activeInHierarchy))
-				sb.AppendLine("follower " + f.name + ": " + Mathf.RoundToInt(f.transform.position.x) + "," + Mathf.RoundToInt(-f.transform.position.y));
+			// In map 2_6's cat run he moves freely, in world units.
+			csCharacterNyangkkoController cat = pg.mPlayerObject.GetComponent<csCharacterNyangkkoController>();
+			if (cat != null && cat.enabled)
+				sb.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "cat: {0:0.00},{1:0.00} facing {2}{3}", pg.mPlayerObject.transform.position.x, pg.mPlayerObject.transform.position.y, cat.mCurrCharDirection, cat.mIsJump ? " jumping" : ""));
+			// Companions: the map's tile nearest to them.
+			csTileInfo[] grid = cc != null && cc.mCurrentPlayerTile != null ? cc.mCurrentPlayerTile.transform.parent.GetComponentsInChildren<csTileInfo>(true) : new csTileInfo[0];
+			foreach (GameObject f in new[] { pg.mGirlObject, pg.mBreadManObject, pg.mSubBoyObejct }.Where(f => f != null && f.activeInHierarchy && grid.Length > 0))
+			{
+				csTileInfo near = grid.OrderBy(t => Vector2.Distance(t.transform.position, f.transform.position)).First();
+				sb.AppendLine("follower " + f.name + ": " + near.mTileIndexX + "," + near.mTileIndexY);
+			}
 		}
 		foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy))
 		{

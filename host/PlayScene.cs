@@ -24,8 +24,9 @@ public static partial class Scenes
 		root.AddComponent<csGameInfoController>();
 
 		GameObject player = Obj("Player");
-		player.AddComponent<Rigidbody2D>();
-		player.AddComponent<BoxCollider2D>();
+		// Seen from above, he falls only in the cat run of map 2_6, whose tiles the box fits.
+		player.AddComponent<Rigidbody2D>().gravityScale = 0;
+		player.AddComponent<BoxCollider2D>().size = new Vector2(Prefabs.CatTile, Prefabs.CatTile);
 		player.AddComponent<Animator>();
 		player.AddComponent<SpriteRenderer>();
 		player.AddComponent<csCharacterController>();

@@ -15,6 +15,7 @@ using UnityEngine;
 public static class Prefabs
 {
 	public const int Cells = 24;
+	public const float CatTile = 0.32f;
 	static readonly Type[] GameTypes = typeof(csTileController).Assembly.GetTypes();
 
 	/// <summary>Where the doors that the code opens lead: "map mTile_y_x" to map, tile x, y and facing.</summary>
@@ -34,7 +35,7 @@ public static class Prefabs
 		{ "1_7 mEndingStartPos", "2" }, { "1_8 mTile_3_3_Event", "csEvent_1_8_NextDoor" },
 		{ "2_2 mDoor_13_14", "3_13 3_14" }, { "2_3 mHooliganNavAni", "3" }, { "2_3 mHooliganInfo", "3" },
 		{ "2_4 mBreadManStartPos", "csEvent_2_4_BreadMan" }, { "2_6 mMonster", "3 hidden csNyangkkoController Animator BoxCollider2D" },
-		{ "2_6 mCharStartTile", "2_2 2_5" }, { "2_6 mGirlAnim", "3" }, { "2_8 mTile_21_18_Event", "csEvent_2_8_UnLockDoor" },
+		{ "2_6 mCharStartTile", "6_4 6_17" }, { "2_6 mGirlAnim", "3" }, { "2_8 mTile_21_18_Event", "csEvent_2_8_UnLockDoor" },
 		{ "2_9 mTile_13_12_Event", "csEvent_2_9_Door" }, { "2_9 mEvent_5_2", "csEvent_2_9_Mineral" }, { "2_9 mEvent_8_11", "csEvent_2_9_Mineral" },
 		{ "3_7 mMonsterTileInfo", "8_5" }, { "3_7 mEndingImage", "hidden SpriteRenderer" }, { "3_7 mEndingImage_2", "hidden SpriteRenderer" },
 		{ "3_10 mChairDoll", "8" }, { "4_2 mShockObject", "4 hidden" }, { "4_2 mStartPos", "3" }, { "4_2 mStartPos_2", "3" },
@@ -44,6 +45,7 @@ public static class Prefabs
 		{ "2_6 mFightObj", "hidden csEvent_2_4_Fight" }, { "2_8 mFightObject", "hidden csEvent_2_4_Fight" },
 		{ "1_7 mGirlFall", "hidden csEvent_1_7_EndingGirlAniFun" }, { "1_7 mBoyFall", "hidden csEvent_1_7_EndingGirlAniFun" },
 		{ "5_7 mDoorAnim", "csEvent_5_7_Door" },
+		{ "2_6 mDistance", "6_10" },
 	};
 
 	/// <summary>
@@ -78,7 +80,14 @@ public static class Prefabs
 			return Map(name, map.Groups[1].Value);
 		if (path.StartsWith("SolrofenLibRes/"))
 			return AdPrefabs.Build(name);
-		return Thing(name, null, Components(name), null);
+		GameObject thing = Thing(name, null, Components(name), null);
+		// Seen from above, a body (the bread man) does not fall; its box is a tile of the game's own units.
+		if (thing.GetComponent<Rigidbody2D>() != null)
+		{
+			thing.GetComponent<Rigidbody2D>().gravityScale = 0;
+			thing.GetComponent<BoxCollider2D>().size = new Vector2(CatTile, CatTile);
+		}
+		return thing;
 	}
 
 	static Type[] Components(string name)
@@ -86,7 +95,7 @@ public static class Prefabs
 		if (name == "baseHamzziType3")
 			return Follower.Concat(new[] { typeof(csCharacterController), typeof(csEvent_3_7_first_rat) }).ToArray();
 		if (name == "Monster_BreadMan_Base")
-			return Follower.Concat(new[] { typeof(csEvent_2_4_BreadThrow) }).ToArray();
+			return Follower.Concat(new[] { typeof(csEvent_2_4_BreadThrow), typeof(Rigidbody2D), typeof(BoxCollider2D) }).ToArray();
 		if (name == "Character_Girl_Base" || name == "Character_Subboy_Base" || name.StartsWith("baseHamzziType"))
 			return Follower;
 		if (name.StartsWith("Character") || name.StartsWith("character_"))
@@ -142,7 +151,7 @@ public static class Prefabs
 			{
 				GameObject tile = new GameObject("tile");
 				tile.transform.parent = root.transform;
-				tile.transform.localPosition = new Vector3(x, -y, 0);
+				tile.transform.localPosition = key == "2_6" ? new Vector3((x + 0.5f) * CatTile, -(y + 0.5f) * CatTile, 0) : new Vector3(x, -y, 0);
 				tile.AddComponent<csTileInfo>();
 				grid[x + "_" + y] = tile;
 			}
@@ -189,8 +198,24 @@ public static class Prefabs
 		foreach (Component c in All(root, typeof(csEventTileMapBase)).Concat(All(root, typeof(csEventObjectBase))).ToArray())
 			b.Fill(c, 2);
 		tiles.AddGameObjectInfo(grid);
+		if (key == "2_6")
+			CatRun(root, tiles);
 		Wiring.Wire(root, true);
 		return root;
+	}
+
+	/// <summary>
+	/// Map 2_6's cat run is side-on, in the game's own units (CatTile a tile, the cat's doors at x
+	/// 1.12 and 5.92, y -2.08): a floor under row 6 ends the cat's jump, and the monsters, the
+	/// cat and the bread man are a tile big.
+	/// </summary>
+	static void CatRun(GameObject root, csTileController tiles)
+	{
+		GameObject floor = Thing("floor", root, new[] { typeof(BoxCollider2D), typeof(csEvent_2_6_CharJump) }, tiles);
+		floor.transform.localPosition = new Vector3(11 * CatTile, -7.5f * CatTile, 0);
+		floor.GetComponent<BoxCollider2D>().size = new Vector2(22 * CatTile, CatTile);
+		foreach (GameObject monster in root.GetComponent<csTileMap_2_6_Contoller>().mMonster)
+			monster.GetComponent<BoxCollider2D>().size = new Vector2(CatTile, CatTile);
 	}
 
 	static IEnumerable<Component> All(GameObject root, Type t)

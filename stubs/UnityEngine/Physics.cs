@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's 2D physics parts: Rigidbody2D, Collider2D/BoxCollider2D, Collision2D, Physics2D
-// (a point test for Raycast, OnCollisionEnter2D on first overlap; no movement), and the 3D Collider/BoxCollider.
+// (a point test for Raycast, OnCollisionEnter2D on first touch; a body falls under its gravityScale and stops on top
+// of a collider it lands on; no other movement), and the 3D Collider/BoxCollider.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,6 +8,7 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public float gravityScale = 1f;
+		internal float fall;	// its speed downwards, units a second
 	}
 
 	public class Collider : Component
@@ -25,10 +27,12 @@ namespace UnityEngine
 			Vector2 c = (Vector2)transform.position + offset, s = Size;
 			return Mathf.Abs(p.x - c.x) <= s.x / 2 && Mathf.Abs(p.y - c.y) <= s.y / 2;
 		}
+		internal float Top { get { return transform.position.y + offset.y + Size.y / 2; } }
+		// Overlapping or touching: a body resting on a collider stays in touch with it.
 		internal bool Overlaps(Collider2D o)
 		{
 			Vector2 a = (Vector2)transform.position + offset, b = (Vector2)o.transform.position + o.offset;
-			return Mathf.Abs(a.x - b.x) * 2 < Size.x + o.Size.x && Mathf.Abs(a.y - b.y) * 2 < Size.y + o.Size.y;
+			return Mathf.Abs(a.x - b.x) * 2 < Size.x + o.Size.x + Physics2D.Touch && Mathf.Abs(a.y - b.y) * 2 < Size.y + o.Size.y + Physics2D.Touch;
 		}
 	}
 
@@ -57,6 +61,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		internal static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+		internal const float Gravity = 9.81f, Touch = 0.001f;
 
 		static List<Collider2D> Colliders()
 		{
@@ -76,10 +81,13 @@ namespace UnityEngine
 			return new RaycastHit2D();
 		}
 
-		// OnCollisionEnter2D to both objects when two colliders, one with a Rigidbody2D, first overlap.
+		// Bodies fall for a frame; then OnCollisionEnter2D to both objects when two colliders, one with a
+		// Rigidbody2D, first touch.
 		internal static void Collisions()
 		{
 			List<Collider2D> all = Colliders();
+			foreach (Collider2D a in all)
+				Fall(a, all);
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Count; i++)
 			{
@@ -96,6 +104,22 @@ namespace UnityEngine
 				}
 			}
 			touching = now;
+		}
+
+		// A body with gravity falls; landing on a collider that it was above, it stops on top of it.
+		static void Fall(Collider2D a, List<Collider2D> all)
+		{
+			Rigidbody2D body = a.GetComponent<Rigidbody2D>();
+			if (body == null || body.destroyed || body.gravityScale == 0) return;
+			float bottom = a.Top - a.Size.y;
+			body.fall += Gravity * body.gravityScale * Engine.FrameTime;
+			a.transform.position -= new Vector3(0, body.fall * Engine.FrameTime, 0);
+			Collider2D ground = null;
+			foreach (Collider2D b in all)
+				if (b.gameObject != a.gameObject && a.Overlaps(b) && bottom >= b.Top - Touch && (ground == null || b.Top > ground.Top)) ground = b;
+			if (ground == null) return;
+			a.transform.position += new Vector3(0, ground.Top - (a.Top - a.Size.y), 0);
+			body.fall = 0;
 		}
 
 		static void Send(Collider2D to, Collider2D other)

@@ -391,30 +391,40 @@ public class GameJobsTests
 
 	const string CatRun = "<Map_2_6_StartAni>Y</Map_2_6_StartAni>";
 
-	// Left out of the run until the change in issue 5's report is made: map 2_6's cat room (host/Prefabs.cs).
 	[Fact]
-	public void J37_TheCatRunsToTheDoorAndTheHeroWalksOnFromTheTilesThere()
+	public void J37_TheFirstVisitPlaysIntoTheCatRunWhoseJumpLandsAndWhoseDoorHandsBackToTheHero()
 	{
 		using (HostRun run = Run())
 		{
-			Play(run, "2_6", 2, 2, CatRun);
-			Assert.False(Player().enabled);
-			run.Run("press LEFT", "wait 0.5", "release", "wait 1");
-			// Back on the tiles at 3,6 (and a step on, as LEFT was still held).
+			Play(run, "2_6", 17, 6, "<FollowGirl>Y</FollowGirl><FollowBread>Y</FollowBread><WhoFirstFollow>Bread</WhoFirstFollow>");
+			// The talk, the bread man's walk into the monsters and their fight, then the black cover.
+			Until(run, "text_2_6_18", 80);
+			Assert.Contains("cat: 5.60,-2.08 facing LEFT\n", run.Run("tap mMessagePopupController MessageButtonAction", "wait 1.5"));
+			// He runs at the monsters coming from the left door and jumps over the first ones.
+			run.Run("press LEFT", "wait 1.4", "tap mGamePadController ButtonAction_A", "wait 0.5");
+			GameObject first = Engine.Objects.First(o => o.name == "mMonster0");
+			Assert.Contains("jumping", run.Run());
+			Assert.True(Player().transform.position.y > first.transform.position.y + 0.5f);
+			// He lands at the left door: the hero walks on from tile 3,6, the girl after him.
+			string screen = run.Run("wait 0.5");
+			Assert.Contains("player: 3,6 ", screen);
 			Assert.True(Player().enabled);
-			Assert.Equal(6, Player().mCurrentIndex.y);
+			Assert.True(Player().transform.position.x < first.transform.position.x);
+			screen = run.Run("release", "wait 1");
+			Assert.Contains("player: 2,6 ", screen);
+			Assert.Contains("follower Character_Girl_Base(Clone): 3,6", screen);
+			Assert.Null(GameObject.Find("mGameOverPanel"));
 			Assert.Empty(Engine.Errors);
 		}
 	}
 
-	// Left out of the run until the change in issue 5's report is made: map 2_6's cat room (host/Prefabs.cs).
 	[Fact]
 	public void AMonsterThatReachesTheCatEndsTheGame()
 	{
 		using (HostRun run = Run())
 		{
-			Play(run, "2_6", 2, 2, CatRun);
-			run.Run("wait 5");
+			Play(run, "2_6", 17, 6, CatRun);
+			run.Run("wait 12");
 			Assert.Null(GameObject.Find("mGameOverPanel"));
 			run.Run("wait 2");
 			Assert.NotNull(GameObject.Find("mGameOverPanel"));
