@@ -39,6 +39,11 @@ public static class GameHost
 			Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 			break;
 		case "press":
+			if (GameObject.Find("PlayGameController") == null)
+			{
+				Console.WriteLine("no pad");
+				break;
+			}
 			Input.SetTouch(Scenes.PadButton(arg.ToUpperInvariant()).transform.position);
 			Engine.Step();
 			break;

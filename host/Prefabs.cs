@@ -18,10 +18,26 @@ public static class Prefabs
 	public const float CatTile = 0.32f;
 	static readonly Type[] GameTypes = typeof(csTileController).Assembly.GetTypes();
 
+	// The lift hall, where every floor's lift arrives (declared before the doors that lead there).
+	static readonly string[] LiftHall = { "TileWork_1_7_generated", "7", "14", "UP" };
+
 	/// <summary>Where the doors that the code opens lead: "map mTile_y_x" to map, tile x, y and facing.</summary>
 	public static readonly Dictionary<string, string[]> Doors = new Dictionary<string, string[]>
 	{
 		{ "1_2 mTile_6_0", new[] { "TileWork_1_7_generated", "7", "8", "DOWN" } },
+		// The hydrant door opens with the bread man and the girl beside the hero; 2_6 starts with the three of them, entered at 17,6.
+		{ "2_2 mTile_3_13", new[] { "TileWork_2_6_generated", "17", "6", "LEFT" } },
+		{ "2_2 mTile_3_14", new[] { "TileWork_2_6_generated", "17", "6", "LEFT" } },
+		// 4_2 unlocks its tile 16_12 on the flag that this door's code sets: the door's other side.
+		{ "4_7 mTile_5_0", new[] { "TileWork_4_2_generated", "12", "15", "UP" } },
+		// The special room's key opens it; 4_9 plays the special room's music.
+		{ "4_7 mTile_19_8", new[] { "TileWork_4_9_generated", "5", "5", "DOWN" } },
+		// No map's script reads these doors' flags: the lift hall, where every floor's lift arrives.
+		{ "1_1_3 mTile_3_5", LiftHall },
+		{ "1_8 mTile_3_3", LiftHall },
+		{ "2_8 mTile_21_18", LiftHall },
+		{ "2_9 mTile_13_12", LiftHall },
+		{ "3_4 mTile_1_1", LiftHall },
 	};
 
 	/// <summary>
@@ -38,14 +54,15 @@ public static class Prefabs
 		{ "2_6 mCharStartTile", "6_4 6_17" }, { "2_6 mGirlAnim", "3" }, { "2_8 mTile_21_18_Event", "csEvent_2_8_UnLockDoor" },
 		{ "2_9 mTile_13_12_Event", "csEvent_2_9_Door" }, { "2_9 mEvent_5_2", "csEvent_2_9_Mineral" }, { "2_9 mEvent_8_11", "csEvent_2_9_Mineral" },
 		{ "3_7 mMonsterTileInfo", "8_5" }, { "3_7 mEndingImage", "hidden SpriteRenderer" }, { "3_7 mEndingImage_2", "hidden SpriteRenderer" },
-		{ "3_10 mChairDoll", "8" }, { "4_2 mShockObject", "4 hidden" }, { "4_2 mStartPos", "3" }, { "4_2 mStartPos_2", "3" },
+		{ "3_10 mChairDoll", "8" }, { "4_2 mShockObject", "4 hidden csEvent_1_Shock" }, { "4_2 mStartPos", "3" }, { "4_2 mStartPos_2", "3" },
 		{ "4_4 mJointDollAnim", "2" }, { "4_4 mSetDollObject", "8 hidden" }, { "4_6 mHideObject", "csMoveableObject" },
-		{ "4_7 mShockObject", "3 hidden" }, { "4_7 mTile_5_0_Event", "csEvent_4_7_PasswordDoor" }, { "4_7 mTile_19_8_Event", "csEvent_4_7_RoomDoor" },
+		{ "4_7 mShockObject", "3 hidden csEvent_1_Shock" }, { "4_7 mTile_5_0_Event", "csEvent_4_7_PasswordDoor" }, { "4_7 mTile_19_8_Event", "csEvent_4_7_RoomDoor" },
 		{ "5_19 mDoctorObject", "csMonsterNavAni" }, { "4_2 mFightObject", "hidden csEvent_2_4_Fight" }, { "2_3 mFightObject", "hidden csEvent_2_4_Fight" },
 		{ "2_6 mFightObj", "hidden csEvent_2_4_Fight" }, { "2_8 mFightObject", "hidden csEvent_2_4_Fight" },
 		{ "1_7 mGirlFall", "hidden csEvent_1_7_EndingGirlAniFun" }, { "1_7 mBoyFall", "hidden csEvent_1_7_EndingGirlAniFun" },
 		{ "5_7 mDoorAnim", "csEvent_5_7_Door" },
 		{ "2_6 mDistance", "6_10" },
+		{ "1_1_5 mSoupAnim", "csEvent_1_1_5_SoupAnim" }, { "1_8 mDoor", "hidden Animator" },
 	};
 
 	/// <summary>
@@ -58,6 +75,14 @@ public static class Prefabs
 		{ typeof(csEvent_2_4_Fight), ("", "DestroyObj", 1f) },
 		{ typeof(csEvent_1_7_EndingGirlAniFun), ("", "DestroyObject", 1f) },
 		{ typeof(csEvent_5_7_Door), ("open", "AnimEnd", 1f) },
+		{ typeof(csEvent_1_1_5_SoupAnim), ("full", "StopAnim", 1f) },
+		{ typeof(csEvent_1_Shock), ("", "ActiveFalse", 1f) },
+	};
+
+	/// <summary>Events whose listener is another event of the map (a map without a script of its own).</summary>
+	static readonly Dictionary<Type, Type> Listeners = new Dictionary<Type, Type>
+	{
+		{ typeof(csEvent_1_1_5_SoupAnim), typeof(csEvent_1_1_5_Soup) },
 	};
 
 	/// <summary>What the designer set on a map's pickups: one entry a copy of the event, on a tile of its own.</summary>
@@ -66,6 +91,16 @@ public static class Prefabs
 		{ "csEvent_1_2_GetItem", new[] { "mItemKey=item_1_2_cable mIndex=0", "mItemKey=item_1_2_cable mIndex=1", "mItemKey=item_1_2_memory_chip mIndex=0", "mItemKey=item_1_2_memory_chip mIndex=1" } },
 		{ "csEvent_1_6_GetItem", new[] { "mItemKey=item_1_6_fish", "mItemKey=item_1_6_book", "mItemKey=item_1_6_flower" } },
 		{ "csEvent_2_4_GetItem", new[] { "mKeyStr=item_2_4_hot_six", "mKeyStr=item_2_4_choco_milk" } },
+	};
+
+	/// <summary>
+	/// The bomb game's field, "map": "wall x_y" (not walkable), "box:NAME x_y" (a breakable object on a
+	/// walkable tile's mBoomItem, its name ending in 'r'; the coin box is found by its name) and "walker
+	/// x_y" (a csBombEnemy standing there), laid apart from the start tile's blast.
+	/// </summary>
+	static readonly Dictionary<string, string> Arena = new Dictionary<string, string>
+	{
+		{ "1_5", "box:EVENT_object_name_8_8_flower 8_8 box:EVENT_object_name_6_5_flower 5_6 walker 6_6 wall 5_7 wall 6_5 wall 6_7 wall 7_6" },
 	};
 
 	static readonly Type[] Character = { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterNavAni) };
@@ -87,6 +122,9 @@ public static class Prefabs
 			thing.GetComponent<Rigidbody2D>().gravityScale = 0;
 			thing.GetComponent<BoxCollider2D>().size = new Vector2(CatTile, CatTile);
 		}
+		// The girl leads when she walks with others, as the code makes her wherever it orders them.
+		if (name == "Character_Girl_Base")
+			thing.GetComponent<csCharacterFollow>().mFirst = true;
 		return thing;
 	}
 
@@ -197,6 +235,44 @@ public static class Prefabs
 		}
 		foreach (Component c in All(root, typeof(csEventTileMapBase)).Concat(All(root, typeof(csEventObjectBase))).ToArray())
 			b.Fill(c, 2);
+		string arena;
+		Arena.TryGetValue(key, out arena);
+		string[] field = (arena ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		for (int i = 0; i < field.Length; i += 2)
+		{
+			GameObject tile = grid[field[i + 1]];
+			csTileInfo info = tile.GetComponent<csTileInfo>();
+			info.mEnableMove = field[i] != "wall";
+			if (field[i] == "wall")
+				continue;
+			bool walker = field[i] == "walker";
+			GameObject thing = Thing(walker ? "BombEnemy" : field[i].Substring(4), root, walker ? new[] { typeof(csMonsterNavAni), typeof(csBombEnemy) } : new[] { typeof(SpriteRenderer) }, tiles);
+			thing.transform.position = tile.transform.position;
+			info.mBoomItem = thing;
+			if (walker)
+			{
+				thing.GetComponent<csMonsterNavAni>().mStartPosition = tile;
+				thing.GetComponent<csBombEnemy>().mCurrentTileIndex = new Vector2(info.transform.localPosition.x, -info.transform.localPosition.y);
+			}
+		}
+		// An event's listener is the map's own script (not an ending's), or the event that Listeners names.
+		csEventTileMapBase script = root.GetComponents<csEventTileMapBase>().FirstOrDefault(s => !s.GetType().Name.Contains("Ending"));
+		foreach (Component e in All(root, typeof(csEventObjectBase)).ToArray())
+			foreach (FieldInfo f in e.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(csEventReceiver) && (f.GetValue(e) as UnityEngine.Object) == null))
+				f.SetValue(e, Listeners.ContainsKey(e.GetType()) ? All(root, Listeners[e.GetType()]).FirstOrDefault() : script);
+		// A door tile's destination.
+		foreach (KeyValuePair<string, GameObject> tile in grid)
+		{
+			string[] door;
+			csItemHaveEvent itemEvent = tile.Value.GetComponent<csItemHaveEvent>();
+			string[] at = tile.Key.Split('_');
+			if (itemEvent != null && Doors.TryGetValue(key + " mTile_" + at[1] + "_" + at[0], out door))
+			{
+				itemEvent.mMoveMapName = door[0];
+				itemEvent.mMoveMapPos = new Vector2(int.Parse(door[1]), int.Parse(door[2]));
+				itemEvent.mMoveMapDirection = door[3];
+			}
+		}
 		tiles.AddGameObjectInfo(grid);
 		if (key == "2_6")
 			CatRun(root, tiles);
@@ -333,15 +409,6 @@ public static class Prefabs
 					tile.GetComponent<csTileInfo>().mHaveEvent = true;
 				for (int pass = 0; pass < 2 && added is csEventObjectBase; pass++)
 					Fill(added, pass);
-			}
-			Vector3 p = tile.transform.localPosition;
-			string[] door;
-			csItemHaveEvent itemEvent = tile.GetComponent<csItemHaveEvent>();
-			if (itemEvent != null && Doors.TryGetValue(Key + " mTile_" + (int)-p.y + "_" + (int)p.x, out door))
-			{
-				itemEvent.mMoveMapName = door[0];
-				itemEvent.mMoveMapPos = new Vector2(int.Parse(door[1]), int.Parse(door[2]));
-				itemEvent.mMoveMapDirection = door[3];
 			}
 		}
 	}
