@@ -287,6 +287,26 @@ public class GameJobsTests
 	}
 
 	[Fact]
+	public void J26_ABlastKillsAWalkerAndThePlayerPicksUpItsCoin()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_GOLD", "0");
+			StartBombGame(run, "1");
+			Assert.Single(Engine.Objects, o => o.GetComponent<csBombEnemy>() != null);
+			// Down the start column to the box at the mouth of the walker's pen (a wall below it), a
+			// bomb there, and back up out of the blast.
+			run.Run("press DOWN", "wait 3", "release", "wait 1", "tap mGamePadController ButtonAction_A", "press UP", "wait 3", "release", "wait 2");
+			Assert.DoesNotContain(Engine.Objects, o => o.GetComponent<csBombEnemy>() != null);
+			Assert.Equal("0", Saved("CURRENT_PLAYER_GOLD"));
+			// Its coin lies where it stood, one step right of the box.
+			run.Run("press DOWN", "wait 3", "release", "press RIGHT", "wait 1", "release", "wait 1");
+			Assert.Equal("300", Saved("CURRENT_PLAYER_GOLD"));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
 	public void J27_GoldUpgradesTheBombsFireAndTheNextLevelCostsMore()
 	{
 		using (HostRun run = Run())

@@ -290,6 +290,37 @@ public class PlayTests
 		}
 	}
 
+	[Fact]
+	public void J12_TheBreadMansQuestionAnsweredYesMakesHimFollow()
+	{
+		// Map 2_2 after the hooligans, the question asked once before: his event (x 1) asks again.
+		using (HostRun run = Continue("2_2", 1, 2, "<EscapeHooligan>Y</EscapeHooligan><AskFollowBread>Y</AskFollowBread>"))
+		{
+			Assert.Contains("label Choice0: text_2_2_25", run.Run(Examine));
+			Assert.Contains("label mCharLabel0: text_2_2_18", run.Run("tap PlayGameController ButtonActionChoice0", "wait 1"));
+			run.Run(Next);
+			Assert.Contains("label mMessageLabel: text_2_2_20", run.Run(Next));
+			Assert.Equal("Y", Info().GetStringData("FollowBread"));
+			Assert.Equal("1", Info().ItemCount("item_2_2_sudoku"));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void J10_TheSpecialRoomKeyOpensTheDoorToTheSpecialRoom()
+	{
+		// Map 4_7's room door (8,19), faced from below.
+		using (HostRun run = Continue("4_7", 8, 20, "", "<item_4_7_special_room_key>1</item_4_7_special_room_key>"))
+		{
+			run.Run("press UP", "release");
+			run.Run(Use(0));
+			string screen = run.Run("tap mGamePadController ButtonAction_A", "wait 2");
+			Assert.Contains("map: TileWork_4_9_generated", screen);
+			Assert.Contains("player: 5,5", screen);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
 	// ---- rules ----
 
 	[Fact]
