@@ -235,6 +235,7 @@ public static class Prefabs
 		}
 		foreach (Component c in All(root, typeof(csEventTileMapBase)).Concat(All(root, typeof(csEventObjectBase))).ToArray())
 			b.Fill(c, 2);
+		// The bomb game's walls, boxes and walkers.
 		string arena;
 		Arena.TryGetValue(key, out arena);
 		string[] field = (arena ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
