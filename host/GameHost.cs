@@ -23,6 +23,7 @@ public static class GameHost
 
 	public static void Stop()
 	{
+		Engine.Quit();
 		mServer.Stop();
 	}
 

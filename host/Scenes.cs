@@ -33,6 +33,10 @@ public static partial class Scenes
 			options.mButtonObject.Add(button);
 		}
 
+		// What the main scene started: the hearts, brought up to the timer server's time, and the house ads.
+		csHeartInfoManager.GetInstance().ServerTimeRefresh();
+		csSolrofenLibManager.GetInstance();
+
 		// The developers' invincibility switch.
 		csTestMuzukButton invincible = Obj("TestMuzukButton").AddComponent<csTestMuzukButton>();
 		invincible.mSpriteObject = Obj("mSpriteObject", invincible.gameObject);

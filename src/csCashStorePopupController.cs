@@ -35,6 +35,27 @@ public class csCashStorePopupController : MonoBehaviour
 		}
 	}
 
+	// The tab buttons, one a page: 0 hearts, 1 gold, 2 speed, 3 water.
+	public void ButtonActionTab0()
+	{
+		ShowTab("0");
+	}
+
+	public void ButtonActionTab1()
+	{
+		ShowTab("1");
+	}
+
+	public void ButtonActionTab2()
+	{
+		ShowTab("2");
+	}
+
+	public void ButtonActionTab3()
+	{
+		ShowTab("3");
+	}
+
 	/// <summary>
 	/// The message popup for _type ("Store", "Chicken", "Battery"); its OK answers the listener
 	/// with "OK", whatever _tag is.

@@ -108,6 +108,7 @@ public class csPopupCustomizeBuy : csEventReceiver
         else if(_tag == "Close")
         {
             mPlayGameController.mCashPopupController.gameObject.SetActive(false);
+            mPlayGameController.ShowKeyPad();
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop: scenes, the frame loop with a fixed step, the component life
-// cycle, Invoke timers, coroutines, Destroy, Instantiate and 2D collisions. The host drives it (host hooks).
+// cycle (with the application's focus at a script's start and its quit), Invoke timers, coroutines, Destroy,
+// Instantiate and 2D collisions. The host drives it (host hooks).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -63,6 +64,13 @@ namespace UnityEngine
 			AudioController.Reset(); Errors.Clear();
 		}
 
+		// The program quits: the scripts on active objects hear OnApplicationQuit.
+		public static void Quit()
+		{
+			foreach (Component c in scripts.ToArray())
+				if (!c.destroyed && c.go.activeInHierarchy) Call(c, "OnApplicationQuit");
+		}
+
 		// ---- frame loop ----
 		public static void Run(float seconds)
 		{
@@ -77,7 +85,13 @@ namespace UnityEngine
 			frame++;
 			time = frame * (double)FrameTime;
 			foreach (Component c in scripts.ToArray())
-				if (!c.destroyed && c.onEnabled && !c.started) { c.started = true; Call(c, "Start"); }
+				if (!c.destroyed && c.onEnabled && !c.started)
+				{
+					c.started = true;
+					// The program has focus from its start: a script hears it as it starts.
+					if (!Call(c, "OnApplicationFocus", new object[] { true })) Call(c, "OnApplicationFocus");
+					Call(c, "Start");
+				}
 			Message("Update");
 			RunTimers();
 			RunCoroutines();

@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// Jobs played through the host's scenes as a player would (issue 5): costumes, ending food and
-/// endings (J16-J20, J33), the shop (J23-J25), the bomb game (J26, J27), coins (J28), monsters
+/// endings (J16-J20, J33), the shop (J22-J25), the bomb game (J26, J27), coins (J28), monsters
 /// and the invincibility switch (J29, J36), the diary (J34); and the rules under them.
 /// </summary>
 public class GameJobsTests
@@ -197,16 +197,33 @@ public class GameJobsTests
 		}
 	}
 
-	// ---- J24, J25: gems buy speed and water ----
+	// ---- J22, J24, J25: gold buys hearts, gems buy speed and water ----
 
-	/// <summary>Short of gold for a costume, the player follows the message to the store, then picks a page.</summary>
+	/// <summary>Short of gold for a costume, the player follows the message to the store, then picks a page by its tab.</summary>
 	static void OpenStorePage(HostRun run, string tab)
 	{
 		Face<csEvent_4_9_ShowCustomize>(run, "4_9");
-		run.Run("tap mGamePadController ButtonAction_A", "tap mCustomize Button1", "tap mMessageControllerLayer ButtonActionOk");
-		// A tab button: its page is the button's argument, which tap cannot pass.
-		GameObject.Find("mCashPopupController").GetComponent<csCashStorePopupController>().ShowTab(tab);
-		run.Run("wait 0.1");
+		run.Run("tap mGamePadController ButtonAction_A", "tap mCustomize Button1", "tap mMessageControllerLayer ButtonActionOk",
+			"tap mCashPopupController ButtonActionTab" + tab, "wait 0.1");
+	}
+
+	[Fact]
+	public void J22_TheHeartPageBuysHeartsForGoldAndTheStoreClosesBackIntoPlay()
+	{
+		using (HostRun run = Run())
+		{
+			Save("CURRENT_PLAYER_GOLD", "2700");
+			OpenStorePage(run, "0");
+			Assert.Null(GameObject.Find("GoldPage"));
+			run.Run("tap HeartPageBuy2 ButtonAction", "tap HeartPageBuy1 ButtonAction");
+			Assert.Equal("0 11", Saved("CURRENT_PLAYER_GOLD") + " " + csHeartInfoManager.GetInstance().GetHeartCount());
+
+			// The store, opened from the costume shop, closes back into play: the player walks.
+			Vector2 from = Player().mCurrentIndex;
+			run.Run("tap mCashPopupController ButtonActionClose", "wait 0.5", "press DOWN", "release", "wait 1");
+			Assert.NotEqual(from, Player().mCurrentIndex);
+			Assert.Empty(Engine.Errors);
+		}
 	}
 
 	[Fact]

@@ -6,8 +6,7 @@ using Xunit;
 
 /// <summary>
 /// The game's servers (issue 6): hearts earned while away from the timer server's time (J21), and
-/// the house ads from the ad server's list (J35). Nothing in the game calls the ad manager, so the
-/// tests call it as the game's code would.
+/// the house ads from the ad server's list (J35), which SceneMain loads as it starts.
 /// </summary>
 public class ServerTests
 {
@@ -48,7 +47,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void HouseAdsShowFromTheServersListAndCountCallsAndClicks()
+	public void HouseAdsFromSceneMainsStartShowFromTheServersListAndCountCallsAndClicks()
 	{
 		using (HostRun run = new HostRun())
 		{
@@ -56,19 +55,14 @@ public class ServerTests
 			WWW.HostMap["ads.example"] = "127.0.0.1:" + server.Port;
 			try
 			{
-				csSolrofenLibManager ads = csSolrofenLibManager.GetInstance();
-				run.Run("wait 0.1");
-				ads.ShowSolrofenAd();
-				Assert.Contains("sprite mAdImage: http://localhost/ads/sample_puzzle/land.png", run.Run());
+				Assert.Contains("sprite mAdImage: http://localhost/ads/sample_puzzle/land.png", run.Run("wait 0.1", "tap SolrofenLibManager ShowSolrofenAd"));
 				run.Run("tap PopupSolrofenADFullAD_Land(Clone) ButtonActionClick", "wait 0.1");
 
 				// The dialog's list is sorted by order_mid, highest first.
-				ads.ShowSolrofenAd();
-				Assert.Contains("label mTitleLabel: Sample Runner", run.Run());
+				Assert.Contains("label mTitleLabel: Sample Runner", run.Run("tap SolrofenLibManager ShowSolrofenAd"));
 				run.Run("tap PopupSolrofenADDialog_Land(Clone) ButtonActionClose");
 
-				ads.ShowpopupSolrofenAdList();
-				string list = run.Run();
+				string list = run.Run("tap SolrofenLibManager ShowpopupSolrofenAdList");
 				Assert.Contains("label mTitleLabel_0: Sample Puzzle", list);
 				Assert.Contains("label mTitleLabel_1: Sample Runner", list);
 				Assert.Contains("label mDescLabel_2: Grow a little farm, one field at a time.", list);
@@ -78,6 +72,7 @@ public class ServerTests
 				Assert.Equal(5, server.CallCount);
 				Assert.Equal(2, server.ClickCount);
 				Assert.Equal("102 applist", server.LastState["ad_pid"] + " " + server.LastState["ad_type"]);
+				Assert.Empty(Engine.Errors);
 			}
 			finally
 			{

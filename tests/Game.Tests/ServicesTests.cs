@@ -13,11 +13,11 @@ using Xunit;
 /// </summary>
 public class ServicesTests
 {
-	/// <summary>A start of the program, on to SceneMain.</summary>
+	/// <summary>A start of the program, on to SceneMain, whose hearts have heard the timer server.</summary>
 	static HostRun Start(string prefsPath = null)
 	{
 		HostRun run = new HostRun(prefsPath);
-		Engine.Step();
+		Engine.Run(0.1f);
 		Assert.Equal("SceneMain", Engine.CurrentScene);
 		return run;
 	}
@@ -261,7 +261,7 @@ public class ServicesTests
 		{
 			csHeartInfoManager hearts = csHeartInfoManager.GetInstance();
 			hearts.SubHeartCount("1");
-			Engine.Run(598.5f);
+			Engine.Run(599);
 			Assert.Equal("4", hearts.GetHeartCount());
 			Engine.Run(1);
 			Assert.Equal("5", hearts.GetHeartCount());
@@ -274,7 +274,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void TheHeartCountdownGoesOnFromWhereTheLastStartLeftIt()
+	public void TheHeartCountdownIsKeptOverAQuitWithTheTimerServerOutOfReach()
 	{
 		string prefs;
 		using (HostRun run = Start())
@@ -283,9 +283,12 @@ public class ServicesTests
 			csHeartInfoManager.GetInstance().SubHeartCount("2");
 			Engine.Run(590);
 		}
-		using (Start(prefs))
+		// The quit kept the countdown; the next start takes it up again as it gets the focus.
+		using (new HostRun(prefs))
 		{
-			int left = int.Parse(Saved("CurrentCheckTimerCount"));
+			WWW.HostMap.Remove("timer.example");
+			Engine.Run(0.1f);
+			int left = int.Parse(Saved("QuitTime"));
 			Assert.InRange(left, 9, 11);
 			csHeartInfoManager hearts = csHeartInfoManager.GetInstance();
 			Engine.Run(left - 1.5f);
@@ -344,20 +347,6 @@ public class ServicesTests
 		button.mListener = listener;
 		button.mIndex = index;
 		return button;
-	}
-
-	[Fact]
-	public void J22_GoldBuysHeartsAtTheShopPrices()
-	{
-		using (Start())
-		{
-			csCashItemInfoManager.GetInstance().AddItemCount("CURRENT_PLAYER_GOLD", "2700");
-			csHeartBaseController shop = HeartShop();
-			Button(shop, "2").ButtonAction();
-			Assert.Equal("700 10", Saved("CURRENT_PLAYER_GOLD") + " " + csHeartInfoManager.GetInstance().GetHeartCount());
-			Button(shop, "1").ButtonAction();
-			Assert.Equal("0 11", Saved("CURRENT_PLAYER_GOLD") + " " + csHeartInfoManager.GetInstance().GetHeartCount());
-		}
 	}
 
 	[Fact]
