@@ -220,6 +220,7 @@ public class csCharacterController : MonoBehaviour
 		mAgoIndex = Vector2.zero;
 		mIsDie = false;
 		mIsWalk = false;
+		mIsBoom = false;
 
 		// Some callers give the idle state ("DOWN_idle") instead of the direction.
 		string dir = info["UserCurrentMapDirection"].Replace("_idle", string.Empty);

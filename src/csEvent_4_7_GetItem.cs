@@ -25,7 +25,7 @@ public class csEvent_4_7_GetItem : csEventObjectBase
 			
 			mPlayController.ShowActionPopup(tmpOptionText, this, "GetItem");
 		}
-		else if(_tag == "GetItem")
+		else if(_tag == "GetItem" && _info["RESULT"] == "0")
 		{
 			mHideObject.SetActive(false);
 			mPlayController.ShowMessagePopup(LO.String("text_4_7_1"), this);

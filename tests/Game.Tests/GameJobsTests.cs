@@ -324,6 +324,20 @@ public class GameJobsTests
 	}
 
 	[Fact]
+	public void TheBombGameEndsWhenTheMapIsEnteredAgainAndTheAButtonExaminesOnceMore()
+	{
+		using (HostRun run = Run())
+		{
+			// The bomb kills the player standing on it; the retry enters the map again.
+			StartBombGame(run, "1");
+			run.Run("tap mGamePadController ButtonAction_A", "wait 4", "tap PlayGameController ButtonActionRetry", "wait 1");
+			string screen = run.Run("press UP", "release", "tap mGamePadController ButtonAction_A", "wait 4");
+			Assert.Contains("label mMessageLabel: text_1_5_2", screen);
+			Assert.Null(GameObject.Find("mGameOverPanel"));
+		}
+	}
+
+	[Fact]
 	public void J27_GoldUpgradesTheBombsFireAndTheNextLevelCostsMore()
 	{
 		using (HostRun run = Run())

@@ -39,6 +39,23 @@ public class SlipTests : IDisposable
 	}
 
 	[Fact]
+	public void DoingNothingAtTheToyLeavesIt()
+	{
+		// The toy's event is the only one of map 4_7 without a tile of its own: row 1, x 1.
+		using (HostRun run = new HostRun())
+		{
+			run.SaveSlot("4_7", 1, 2);
+			run.Run("wait 1", "scene ScenePlayGame", "wait 1", "press UP", "release", "tap mGamePadController ButtonAction_A", "wait 1",
+			        "tap mMessagePopupController MessageButtonAction", "wait 1");
+			string screen = run.Run("tap PlayGameController ButtonActionChoice1", "wait 1");
+			Assert.DoesNotContain("text_4_7_1", screen);
+			Assert.Equal("0", GameObject.Find("PlayGameController").GetComponent<csGameInfoController>().ItemCount("item_4_7_toy_10"));
+			Assert.Contains("label mMessageLabel: text_4_5_3", run.Run("tap mGamePadController ButtonAction_A", "wait 1"));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
 	public void CostumeZeroBoughtOnceIsNotChargedAgainOnTheNextOpening()
 	{
 		PlayerPrefs.SetString("CURRENT_PLAYER_GOLD", "100000");
