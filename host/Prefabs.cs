@@ -85,6 +85,16 @@ public static class Prefabs
 		{ typeof(csEvent_1_1_5_SoupAnim), typeof(csEvent_1_1_5_Soup) },
 	};
 
+	/// <summary>
+	/// A script that one entry of a map's list holds alone ("map field index"), reporting back to
+	/// the list's script, and the animation events of that entry's clips: trigger, method, time.
+	/// </summary>
+	static readonly Dictionary<string, (Type Script, (string Trigger, string Method, float Time)[] Events)> EntryClips = new Dictionary<string, (Type, (string, string, float)[])>
+	{
+		// The 2_6 ending's girl brings the other two in, sends them off, then leaves.
+		{ "2_6 mGirlAnim 0", (typeof(csEvent_2_6_EndingAni), new[] { ("Move", "ShowGirl", 1f), ("Move", "GirlObjectDestroy", 2f), ("Move_1", "GirlHide", 1f) }) },
+	};
+
 	/// <summary>What the designer set on a map's pickups: one entry a copy of the event, on a tile of its own.</summary>
 	static readonly Dictionary<string, string[]> Copies = new Dictionary<string, string[]>
 	{
@@ -96,11 +106,12 @@ public static class Prefabs
 	/// <summary>
 	/// The bomb game's field, "map": "wall x_y" (not walkable), "box:NAME x_y" (a breakable object on a
 	/// walkable tile's mBoomItem, its name ending in 'r'; the coin box is found by its name) and "walker
-	/// x_y" (a csBombEnemy standing there), laid apart from the start tile's blast.
+	/// x_y" (a csBombEnemy standing there; "walker:NAME" the one that a field of that name holds), laid
+	/// apart from the start tile's blast.
 	/// </summary>
 	static readonly Dictionary<string, string> Arena = new Dictionary<string, string>
 	{
-		{ "1_5", "box:EVENT_object_name_8_8_flower 8_8 box:EVENT_object_name_6_5_flower 5_6 walker 6_6 wall 5_7 wall 6_5 wall 6_7 wall 7_6" },
+		{ "1_5", "box:EVENT_object_name_8_8_flower 8_8 box:EVENT_object_name_6_5_flower 5_6 walker 6_6 wall 5_7 wall 6_5 wall 6_7 wall 7_6 walker:mMonsterTutle 10_11" },
 	};
 
 	static readonly Type[] Character = { typeof(Animator), typeof(SpriteRenderer), typeof(csMonsterNavAni) };
@@ -246,8 +257,8 @@ public static class Prefabs
 			info.mEnableMove = field[i] != "wall";
 			if (field[i] == "wall")
 				continue;
-			bool walker = field[i] == "walker";
-			GameObject thing = Thing(walker ? "BombEnemy" : field[i].Substring(4), root, walker ? new[] { typeof(csMonsterNavAni), typeof(csBombEnemy) } : new[] { typeof(SpriteRenderer) }, tiles);
+			bool walker = field[i].StartsWith("walker");
+			GameObject thing = Thing(walker ? (field[i] == "walker" ? "BombEnemy" : field[i].Substring(7)) : field[i].Substring(4), root, walker ? new[] { typeof(csMonsterNavAni), typeof(csBombEnemy) } : new[] { typeof(SpriteRenderer) }, tiles);
 			thing.transform.position = tile.transform.position;
 			info.mBoomItem = thing;
 			if (walker)
@@ -380,6 +391,14 @@ public static class Prefabs
 					}
 					if (spec.Contains("hidden"))
 						go.SetActive(false);
+					(Type Script, (string Trigger, string Method, float Time)[] Events) clip;
+					if (EntryClips.TryGetValue(Key + " " + f.Name + " " + i, out clip))
+					{
+						Component relay = go.AddComponent(clip.Script);
+						clip.Script.GetFields().First(r => r.FieldType.IsInstanceOfType(c)).SetValue(relay, c);
+						foreach ((string Trigger, string Method, float Time) e in clip.Events)
+							go.GetComponent<Animator>().BindEvent(e.Trigger, e.Method, e.Time);
+					}
 					// Its clip-end scripts report back to the script that holds it.
 					foreach (Component own in go.GetComponents<Component>().Where(o => ClipEnds.ContainsKey(o.GetType())))
 						foreach (FieldInfo r in own.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(r => r.FieldType.IsInstanceOfType(c) && r.GetValue(own) == null))

@@ -12,6 +12,14 @@ public class csTilemap_1_5_Ending_Type_10 : csEventTileMapBase {
 	csCharacterNav mCharNav;
 	csBombPlayerController mBombController;
 
+	// Map 1_5 has no script of its own to start this part: it starts itself on the endings that
+	// pass through the map.
+	public override void CustomStart(){
+		string tState = mInfoController.GetStringData ("CURRENT_ENDING_STATE_LEVEL");
+		if (tState == "ENDING_TYPE_10" || tState == "ENDING_TYPE_4")
+			CustomStart_ ();
+	}
+
 	public void CustomStart_(){
 		LO.InitData(5);
 

@@ -178,6 +178,22 @@ public class GameJobsTests
 		}
 	}
 
+	[Fact]
+	public void TheEndingThroughTheBombRoomAndTheMonitorPlaysToItsEnd()
+	{
+		using (HostRun run = Run())
+		{
+			// Ending 10, chosen by the ending food in its outfit: 1_7, the bomb on 1_5, 5_7, the monitor on 1_7, 2_6.
+			FeedChicken(run, "item_4_8_basak_chichen", "8", "11");
+			Assert.Equal("Y", Saved("PlayerEndingSuccess_10"));
+			Assert.Contains("map: TileWork_1_5_generated", Until(run, "map: TileWork_1_5_generated", 60));
+			Assert.Contains("map: TileWork_5_7_generated", Until(run, "map: TileWork_5_7_generated", 60));
+			Assert.Contains("map: TileWork_2_6_generated", Until(run, "map: TileWork_2_6_generated", 200));
+			Assert.Contains("scene: SceneMain", Until(run, "scene: SceneMain", 60));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
 	// ---- J20: the album ----
 
 	[Fact]
@@ -310,11 +326,11 @@ public class GameJobsTests
 		{
 			Save("CURRENT_PLAYER_GOLD", "0");
 			StartBombGame(run, "1");
-			Assert.Single(Engine.Objects, o => o.GetComponent<csBombEnemy>() != null);
+			Assert.Single(Engine.Objects, o => o.name == "BombEnemy");
 			// Down the start column to the box at the mouth of the walker's pen (a wall below it), a
 			// bomb there, and back up out of the blast.
 			run.Run("press DOWN", "wait 3", "release", "wait 1", "tap mGamePadController ButtonAction_A", "press UP", "wait 3", "release", "wait 2");
-			Assert.DoesNotContain(Engine.Objects, o => o.GetComponent<csBombEnemy>() != null);
+			Assert.DoesNotContain(Engine.Objects, o => o.name == "BombEnemy");
 			Assert.Equal("0", Saved("CURRENT_PLAYER_GOLD"));
 			// Its coin lies where it stood, one step right of the box.
 			run.Run("press DOWN", "wait 3", "release", "press RIGHT", "wait 1", "release", "wait 1");
