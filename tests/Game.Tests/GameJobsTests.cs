@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs played through the host's scenes as a player would (issue 5): costumes, ending food and
+/// Jobs played through the host's scenes as a player would: costumes, ending food and
 /// endings (J16-J20, J33), the shop (J22-J25), the bomb game (J26, J27), coins (J28), monsters
 /// and the invincibility switch (J29, J36), the diary (J34); and the rules under them.
 /// </summary>
@@ -59,7 +59,6 @@ public class GameJobsTests
 
 	// ---- J16: costumes ----
 
-	// Left out of the run until the change in issue 5's report is made: the costume popup's ten price buttons (host/PlayScene.cs).
 	[Fact]
 	public void J16_GoldBuysACostumeInTheSpecialRoomAndThePlayerWearsIt()
 	{
@@ -295,7 +294,6 @@ public class GameJobsTests
 		}
 	}
 
-	// Left out of the run until the change in issue 5's report is made: the blast clip's DestroyEffect event on the BombEffect placeholder (host/Prefabs.cs, stubs Animator).
 	[Fact]
 	public void ABombsBlastStopsAtAWallAndItsFlamesGoOut()
 	{
@@ -408,7 +406,6 @@ public class GameJobsTests
 		}
 	}
 
-	// Left out of the run until the change in issue 5's report is made: destroys asked for between frames done before the next frame starts (stubs/UnityEngine/Engine.cs).
 	[Fact]
 	public void RetryAfterAGameOverEntersTheMapAgainWhereThePlayerEnteredIt()
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5: every map of chapters 1 to 5 starts (its scripts' CustomStart and first seconds) in
+/// Every map of chapters 1 to 5 starts (its scripts' CustomStart and first seconds) in
 /// ScenePlayGame without a script error.
 /// </summary>
 public class MapTests

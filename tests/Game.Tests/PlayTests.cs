@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The play jobs (issue 4) as a player runs them with the start command's commands, from save
+/// The play jobs as a player runs them with the start command's commands, from save
 /// slot "0" on a map (the map placeholders put a map's events on row 1 at x = 1, 3, 5, ... in
 /// type-name order), then the rules they rest on.
 /// </summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's servers (issue 6): hearts earned while away from the timer server's time (J21), and
+/// The game's servers: hearts earned while away from the timer server's time (J21), and
 /// the house ads from the ad server's list (J35), which SceneMain loads as it starts.
 /// </summary>
 public class ServerTests

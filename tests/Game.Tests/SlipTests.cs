@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test for each mended slip (issue 7): each fails on the first commit's line.
+/// One test for each mended slip: each fails on the first commit's line.
 /// </summary>
 public class SlipTests : IDisposable
 {
