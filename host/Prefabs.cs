@@ -18,8 +18,11 @@ public static class Prefabs
 	public const float CatTile = 0.32f;
 	static readonly Type[] GameTypes = typeof(csTileController).Assembly.GetTypes();
 
-	// The lift hall, where every floor's lift arrives (declared before the doors that lead there).
-	static readonly string[] LiftHall = { "TileWork_1_7_generated", "7", "14", "UP" };
+	// Each floor's lift spot, where the lift hall's floor buttons put the player (declared before the doors that lead there).
+	static readonly string[] Floor1 = { "TileWork_1_2_generated", "4", "4", "DOWN" };
+	static readonly string[] Floor2 = { "TileWork_2_2_generated", "16", "4", "DOWN" };
+	static readonly string[] Floor3 = { "TileWork_3_1_generated", "2", "4", "DOWN" };
+	static readonly string[] Floor4 = { "TileWork_4_2_generated", "4", "4", "DOWN" };
 
 	/// <summary>Where the doors that the code opens lead: "map mTile_y_x" to map, tile x, y and facing.</summary>
 	public static readonly Dictionary<string, string[]> Doors = new Dictionary<string, string[]>
@@ -28,16 +31,32 @@ public static class Prefabs
 		// The hydrant door opens with the bread man and the girl beside the hero; 2_6 starts with the three of them, entered at 17,6.
 		{ "2_2 mTile_3_13", new[] { "TileWork_2_6_generated", "17", "6", "LEFT" } },
 		{ "2_2 mTile_3_14", new[] { "TileWork_2_6_generated", "17", "6", "LEFT" } },
-		// 4_2 unlocks its tile 16_12 on the flag that this door's code sets: the door's other side.
+		// Where the code pairs two doors on one flag, each leads to the other's side.
 		{ "4_7 mTile_5_0", new[] { "TileWork_4_2_generated", "12", "15", "UP" } },
+		{ "4_2 mTile_16_12", new[] { "TileWork_4_7_generated", "1", "5", "RIGHT" } },
+		{ "4_6 mTile_3_10", new[] { "TileWork_4_7_generated", "4", "18", "UP" } },
+		{ "4_7 mTile_19_4", new[] { "TileWork_4_6_generated", "10", "4", "DOWN" } },
+		// The 4_4 key's door clears 4_8's coin flag: the way to 4_8, entered where ending 11 enters it.
+		{ "4_2 mTile_6_0", new[] { "TileWork_4_8_generated", "13", "8", "DOWN" } },
 		// The special room's key opens it; 4_9 plays the special room's music.
 		{ "4_7 mTile_19_8", new[] { "TileWork_4_9_generated", "5", "5", "DOWN" } },
-		// No map's script reads these doors' flags: the lift hall, where every floor's lift arrives.
-		{ "1_1_3 mTile_3_5", LiftHall },
-		{ "1_8 mTile_3_3", LiftHall },
-		{ "2_8 mTile_21_18", LiftHall },
-		{ "2_9 mTile_13_12", LiftHall },
-		{ "3_4 mTile_1_1", LiftHall },
+		// No map's script reads these doors' flags: their floor's lift spot, or 2_3 from that spot's own map.
+		{ "1_1_3 mTile_3_5", Floor1 },
+		{ "1_8 mTile_3_3", Floor1 },
+		{ "2_8 mTile_21_18", Floor2 },
+		{ "2_9 mTile_13_12", Floor2 },
+		{ "2_2 mTile_3_2", new[] { "TileWork_2_3_generated", "5", "12", "UP" } },
+		{ "3_4 mTile_1_1", Floor3 },
+		{ "3_7 mTile_10_0", Floor3 },
+		{ "3_7 mTile_17_10", Floor3 },
+		{ "4_5 mTile_14_3", Floor4 },
+	};
+
+	/// <summary>Tiles that are doors in their prefab, and the state they start in: locked where the code only unlocks them.</summary>
+	static readonly Dictionary<string, string> DoorStates = new Dictionary<string, string>
+	{
+		{ "4_2 mTile_6_0", "LOCK" }, { "4_2 mTile_16_12", "LOCK" }, { "4_5 mTile_14_3", "LOCK" }, { "4_6 mTile_3_10", "LOCK" },
+		{ "4_7 mTile_19_4", "LOCK" }, { "3_7 mTile_10_0", "" }, { "3_7 mTile_17_10", "" }, { "2_2 mTile_3_2", "" },
 	};
 
 	/// <summary>
@@ -62,7 +81,7 @@ public static class Prefabs
 		{ "1_7 mGirlFall", "hidden csEvent_1_7_EndingGirlAniFun" }, { "1_7 mBoyFall", "hidden csEvent_1_7_EndingGirlAniFun" },
 		{ "5_7 mDoorAnim", "csEvent_5_7_Door" },
 		{ "2_6 mDistance", "6_10" },
-		{ "1_1_5 mSoupAnim", "csEvent_1_1_5_SoupAnim" }, { "1_8 mDoor", "hidden Animator" },
+		{ "1_1_5 mSoupAnim", "csEvent_1_1_5_SoupAnim" }, { "1_8 mDoor", "hidden Animator" }, { "4_2 mTile_6_0_Event", "csEvebt_4_2_Door" },
 	};
 
 	/// <summary>
@@ -126,6 +145,16 @@ public static class Prefabs
 			return Map(name, map.Groups[1].Value);
 		if (path.StartsWith("SolrofenLibRes/"))
 			return AdPrefabs.Build(name);
+		// The bomb's own object keeps its name under the copy's "(Clone)" root, so its script explodes it.
+		if (name == "BombObject")
+		{
+			GameObject bomb = new GameObject(name);
+			GameObject own = new GameObject(name);
+			own.transform.parent = bomb.transform;
+			own.AddComponent<SpriteRenderer>();
+			own.AddComponent<csEvent_1_5_BombEffect>();
+			return bomb;
+		}
 		GameObject thing = Thing(name, null, Components(name), null);
 		// Seen from above, a body (the bread man) does not fall; its box is a tile of the game's own units.
 		if (thing.GetComponent<Rigidbody2D>() != null)
@@ -272,17 +301,24 @@ public static class Prefabs
 		foreach (Component e in All(root, typeof(csEventObjectBase)).ToArray())
 			foreach (FieldInfo f in e.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(csEventReceiver) && (f.GetValue(e) as UnityEngine.Object) == null))
 				f.SetValue(e, Listeners.ContainsKey(e.GetType()) ? All(root, Listeners[e.GetType()]).FirstOrDefault() : script);
-		// A door tile's destination.
+		// A door tile's destination, and the state of a tile that is a door in its prefab.
 		foreach (KeyValuePair<string, GameObject> tile in grid)
 		{
 			string[] door;
+			string state;
 			csItemHaveEvent itemEvent = tile.Value.GetComponent<csItemHaveEvent>();
 			string[] at = tile.Key.Split('_');
-			if (itemEvent != null && Doors.TryGetValue(key + " mTile_" + at[1] + "_" + at[0], out door))
+			string place = key + " mTile_" + at[1] + "_" + at[0];
+			if (itemEvent != null && Doors.TryGetValue(place, out door))
 			{
 				itemEvent.mMoveMapName = door[0];
 				itemEvent.mMoveMapPos = new Vector2(int.Parse(door[1]), int.Parse(door[2]));
 				itemEvent.mMoveMapDirection = door[3];
+			}
+			if (itemEvent != null && DoorStates.TryGetValue(place, out state))
+			{
+				itemEvent.mEventType = "DOOR";
+				itemEvent.mEventState = state;
 			}
 		}
 		tiles.AddGameObjectInfo(grid);

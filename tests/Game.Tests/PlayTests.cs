@@ -321,6 +321,22 @@ public class PlayTests
 		}
 	}
 
+	[Fact]
+	public void J10_The4_4KeyOpens4_2sLockedDoorTo4_8()
+	{
+		// Map 4_2's door (0,6), faced from the right: locked until the key is used on it.
+		using (HostRun run = Continue("4_2", 1, 6, "", "<item_4_4_del_key>1</item_4_4_del_key>"))
+		{
+			run.Run("press LEFT", "release");
+			Assert.Contains("label mMessageLabel", run.Run("tap mGamePadController ButtonAction_A", "wait 1"));
+			run.Run(Next);
+			run.Run(Use(0));
+			string screen = run.Run("tap mGamePadController ButtonAction_A", "wait 2");
+			Assert.Contains("map: TileWork_4_8_generated", screen);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
 	// ---- rules ----
 
 	[Fact]
