@@ -19,9 +19,14 @@ public class csCashStorePopupController : MonoBehaviour
 
 	private csEventReceiver mListener;
 
+	/// <summary>
+	/// Opens the store on a page; while it is open, it keeps the listener that opened it (one of its
+	/// own pages only turns it to another page).
+	/// </summary>
 	public void ShowStorePopup(string _tab, csEventReceiver _listener)
 	{
-		mListener = _listener;
+		if(!this.gameObject.activeSelf)
+			mListener = _listener;
 		this.gameObject.SetActive(true);
 		ShowTab(_tab);
 	}

@@ -55,7 +55,6 @@ public class csPlayGameController : MonoBehaviour
 	private csGameInfoController mInfoController;
 	private GameObject mMapObject;
 	private Dictionary<string, string> mReturnPlayerInfoDic;
-	private List<GameObject> mCarriedFollowers = new List<GameObject>();
 	private int mMapLoadFrames;
 	private string mAlbumEnding = string.Empty;
 
@@ -213,10 +212,13 @@ public class csPlayGameController : MonoBehaviour
 		SetEnableShadow(false);
 
 		CreateFollowers();
-		mCarriedFollowers.Clear();
-		AddCarriedFollower(mGirlObject);
-		AddCarriedFollower(mBreadManObject);
-		AddCarriedFollower(mSubBoyObejct);
+		// The followers stand on the player's tile of the new map before its scripts start, which may walk them.
+		csTileController tileController = mMapObject.GetComponent<csTileController>();
+		// The map's tiles are listed row by row; its tile index is built only as it starts.
+		GameObject playerTile = tileController.mTileContainer[int.Parse(mCurrentPlayerInfoDic["UserCurrentMapPosY"]) * tileController.mCellX + int.Parse(mCurrentPlayerInfoDic["UserCurrentMapPosX"])];
+		PlaceFollower(mGirlObject, tileController, playerTile);
+		PlaceFollower(mBreadManObject, tileController, playerTile);
+		PlaceFollower(mSubBoyObejct, tileController, playerTile);
 
 		mMapLoadFrames = 2;
 	}
@@ -260,15 +262,12 @@ public class csPlayGameController : MonoBehaviour
 		csCharacterFollow ahead = null;
 		for(int i = 0; i < order.Count; ++i)
 		{
-			if(order[i] == null)
+			// Each follower once, where the order first names it.
+			if(order[i] == null || order.IndexOf(order[i]) < i)
 			{
 				continue;
 			}
 			csCharacterFollow follow = order[i].GetComponent<csCharacterFollow>();
-			if(follow == ahead)
-			{
-				continue;
-			}
 			follow.mFirst = (ahead == null);
 			follow.mTargetFollow = ahead;
 			follow.mIsPlay = true;
@@ -276,20 +275,31 @@ public class csPlayGameController : MonoBehaviour
 		}
 	}
 
-	void AddCarriedFollower(GameObject _follower)
+	/// <summary>
+	/// A follower brought along (or just created) stands on the player's tile of the new map, with
+	/// the tiles queued on the old map gone.
+	/// </summary>
+	void PlaceFollower(GameObject _follower, csTileController _tileController, GameObject _playerTile)
 	{
 		if(_follower == null)
 		{
 			return;
 		}
-		mCarriedFollowers.Add(_follower);
-		// The tiles queued on the old map are gone with it.
-		_follower.GetComponent<csCharacterFollow>().mContainer.Clear();
+		csCharacterFollow follow = _follower.GetComponent<csCharacterFollow>();
+		follow.mContainer.Clear();
+		follow.mIsMoving = false;
+		follow.mAgoTarget = null;
+
+		csMonsterNavAni nav = _follower.GetComponent<csMonsterNavAni>();
+		nav.mTileController = _tileController;
+		nav.mStartPosition = _playerTile;
+		nav.mMoveToPos = Vector2.zero;
+		_follower.transform.position = _playerTile.transform.position;
 	}
 
 	/// <summary>
-	/// Runs once the new map has started: the lift's way back is restored, the followers brought
-	/// along stand on the player's tile of the new map, and an album ending is handed over.
+	/// Runs once the new map has started: the lift's way back is restored, the map's scripts hear
+	/// that it is set up, and an album ending is handed over.
 	/// </summary>
 	void AfterMapLoad()
 	{
@@ -298,28 +308,6 @@ public class csPlayGameController : MonoBehaviour
 			mCurrentPlayerInfoDic = mReturnPlayerInfoDic;
 			mReturnPlayerInfoDic = null;
 		}
-
-		csTileController tileController = mMapObject.GetComponent<csTileController>();
-		GameObject playerTile = mPlayerObject.GetComponent<csCharacterController>().mCurrentPlayerTile;
-		for(int i = 0; i < mCarriedFollowers.Count; ++i)
-		{
-			GameObject follower = mCarriedFollowers[i];
-			if(follower == null)
-			{
-				continue;
-			}
-			csCharacterFollow follow = follower.GetComponent<csCharacterFollow>();
-			follow.mContainer.Clear();
-			follow.mIsMoving = false;
-			follow.mAgoTarget = null;
-
-			csMonsterNavAni nav = follower.GetComponent<csMonsterNavAni>();
-			nav.mTileController = tileController;
-			nav.mStartPosition = playerTile;
-			nav.mMoveToPos = Vector2.zero;
-			follower.transform.position = mPlayerObject.transform.position;
-		}
-		mCarriedFollowers.Clear();
 
 		// The map is set up: its scripts hear it, as csTileController's MapSettingNotify implies.
 		foreach(csEventTileMapBase mapScript in mMapObject.GetComponents<csEventTileMapBase>())

@@ -28,7 +28,7 @@ public class csTileMap_1_7_Ending_Type_10 : csEventTileMapBase
 		string stringData = this.mInfoController.GetStringData("CURRENT_ENDING_STATE_LEVEL");
 		if (stringData == "ENDING_TYPE_10_1")
 		{
-			this.mPlayController.DisableBlackCoverUnderUI(this, "Black");
+			this.mPlayController.DisableBlackCoverUnderUI(this, string.Empty);
 			this.mGirlNav.MoveAndShowDirection(new Vector2(7f, 5f), "UP", this, "EndingType_10_1_Ani_1");
 		}
 		else

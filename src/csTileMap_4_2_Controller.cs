@@ -88,14 +88,12 @@ public class csTileMap_4_2_Controller : csEventTileMapBase
 						Listener ("ShowMonster_3");
 					}else
 					{
-						// Invoke calls by name with no arguments, so these three run with Start
-						// left at its default of false and keep whatever mStartPos already holds.
-						this.Invoke("CreateMonsterShuttle", 1.5f);
-						this.Invoke("CreateMonsterZzang", 1.5f);
-						this.Invoke("CreateSkull", 1.5f);
-						// MonsterMove runs 0.5 seconds after the three spawns above, so the
-						// monsters exist before their speeds are set; calling it first would hit
-						// null monster fields.
+						// Start false: each monster is placed at its mStartPos tile.
+						CreateMonsterShuttle(false);
+						CreateMonsterZzang(false);
+						CreateSkull(false);
+						// MonsterMove sets their speeds 2 seconds later; the monsters exist by then,
+						// so it never hits null monster fields.
 						this.Invoke("MonsterMove", 2.0f);
 					}
 

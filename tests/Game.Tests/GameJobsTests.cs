@@ -187,6 +187,9 @@ public class GameJobsTests
 			Assert.Equal("Y", Saved("PlayerEndingSuccess_10"));
 			Assert.Contains("map: TileWork_1_5_generated", Until(run, "map: TileWork_1_5_generated", 60));
 			Assert.Contains("map: TileWork_5_7_generated", Until(run, "map: TileWork_5_7_generated", 60));
+			string screen = Until(run, "text_5_5_92", 200);
+			Assert.Contains("text_5_5_92", screen);
+			Assert.Contains("map: TileWork_1_7_generated", screen);
 			Assert.Contains("map: TileWork_2_6_generated", Until(run, "map: TileWork_2_6_generated", 200));
 			Assert.Contains("scene: SceneMain", Until(run, "scene: SceneMain", 60));
 			Assert.Empty(Engine.Errors);
@@ -232,6 +235,10 @@ public class GameJobsTests
 			Assert.Null(GameObject.Find("GoldPage"));
 			run.Run("tap HeartPageBuy2 ButtonAction", "tap HeartPageBuy1 ButtonAction");
 			Assert.Equal("0 11", Saved("CURRENT_PLAYER_GOLD") + " " + csHeartInfoManager.GetInstance().GetHeartCount());
+
+			// Short again, the page's own "OK" turns the store to its gold page.
+			run.Run("tap HeartPageBuy1 ButtonAction", "tap mMessageControllerLayer ButtonActionOk");
+			Assert.NotNull(GameObject.Find("GoldPage"));
 
 			// The store, opened from the costume shop, closes back into play: the player walks.
 			Vector2 from = Player().mCurrentIndex;

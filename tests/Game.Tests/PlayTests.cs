@@ -273,6 +273,20 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void J38_OnAContinuedSaveTheBreadManLeadsAndTheGirlTrailsHimAndTheNextSaveKeepsIt()
+	{
+		using (HostRun run = Continue("1_2", 5, 3, "<FollowGirl>Y</FollowGirl><FollowBread>Y</FollowBread><WhoFirstFollow>Bread</WhoFirstFollow>"))
+		{
+			string screen = run.Run("press DOWN", "wait 2.45", "release", "wait 2");
+			Assert.Contains("player: 5,7", screen);
+			Assert.Contains("follower Monster_BreadMan_Base(Clone): 5,6", screen);
+			Assert.Contains("follower Character_Girl_Base(Clone): 5,5", screen);
+			run.Run("tap mGamePadController ButtonAction_B", "tap mInventoryPopupController ButtonActionSave");
+			Assert.Contains("<WhoFirstFollow>Bread</WhoFirstFollow>", csPlayerSecure.GetInstance().GetString("CurrentUserGameDataIndex0"));
+		}
+	}
+
+	[Fact]
 	public void J2_TheInventorysSaveIsContinuedAfterARestart()
 	{
 		string prefs;
