@@ -66,8 +66,9 @@ public class csBombEnemy : csEventReceiver
                     mTargetTile = lObj;
                     mIsPlay = true;
                     mCurrentTileIndex = lPos;
-                    // The previous tile is released only once a new target is chosen, so the enemy
-                    // always holds at least one tile.
+                    // The target is claimed as the step starts and the previous tile released, so
+                    // the enemy holds the tile it walks to for the whole walk.
+                    lInfo.mBoomItem = this.gameObject;
                     if (mAgoTile != null)
                     {
                         mAgoTile.GetComponent<csTileInfo>().mBoomItem = null;

@@ -72,7 +72,9 @@ public class csCharacterFollow : csEventReceiver
 							mListener.Listener(mTag,null);
 							mListener = null;
 						}
-						if (mContainer.Count > 1)
+						// A step that ended without MOVEDONE frees the next one; a step under way is
+						// never cut short.
+						if (mContainer.Count > 1 && mNavAni.mMoveToPos.Equals(Vector2.zero))
 							mIsMoving = false;
 					}
 					else
@@ -91,6 +93,10 @@ public class csCharacterFollow : csEventReceiver
 
 		else if (mNyangkkoPlay)
 		{
+			// The trail and any tile step from before the slide are given up, so tile following
+			// takes the trail up afresh when it resumes.
+			mContainer.Clear();
+			mIsMoving = false;
 			// Retargets only while the player has input or is jumping.
 			if (mCharacter.mInputString != "Default" || mCharacter.mIsJump){
 			mTargetPos = mCharacter.gameObject.transform.position;

@@ -179,6 +179,8 @@ public class csCharacterNav : MonoBehaviour
 			
 			mMoveToPos = mNextPosition.transform.position;
 
+			// As on every later step, followers see the first step's tile as it starts.
+			mPlayerController.mCurrentPlayerTile = mNextPosition;
 			
 			mTempPathContainer.RemoveAt(0);
 			

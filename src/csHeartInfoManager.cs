@@ -37,13 +37,21 @@ public class csHeartInfoManager : MonoBehaviour
 
     private int mCount = 600;
     public int mMaxCount = 5;
+    private bool mIsFocusRestored = false;
 
     /// <summary>
-    /// Restores the countdown saved on pause; an unsaved value reads as 0, which triggers a refill
-    /// on the next tick.
+    /// Restores the countdown saved on the last pause or quit as the program first gets the focus;
+    /// later focus changes keep the live countdown. An unsaved value reads as 0, which triggers a
+    /// refill on the next tick.
     /// </summary>
     private void OnApplicationFocus()
     {
+        if(mIsFocusRestored)
+        {
+            return;
+        }
+        mIsFocusRestored = true;
+
         string countString = csPlayerSecure.GetInstance().GetString("QuitTime");
 
         if(countString == string.Empty)

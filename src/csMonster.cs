@@ -24,12 +24,12 @@ public class csMonster : MonoBehaviour
 
 			if (dis < mDistance)
 			{
-				// Cleared first so contact triggers only once while the player stays in range.
-				mIsPlaying = false;
 				csCharacterController _Controller = mPlayerObject.GetComponent<csCharacterController>();
-				// Only a player with mIsEnable set is killed.
+				// Only a player with mIsEnable set is killed, and only that kill stops the contact
+				// checks; touched while he is not, the monster kills him later.
 				if (_Controller.mIsEnable)
 				{
+					mIsPlaying = false;
 					_Controller.CharacterDie("Default", 0.3f, false);
 				}
 			}

@@ -13,11 +13,11 @@ public class csPopupCustomizeBuy : csEventReceiver
     public UILabel mItemDec;
 
     /// <summary>
-    /// Indices 10 and 11 are never used to index mPriceButton, because both the start-up pass and
-    /// the swap below skip them.
+    /// 10 and 11 stand for nothing worn until Start finds a worn item; they are never used to index
+    /// mPriceButton, because both the start-up pass and the swap below skip them.
     /// </summary>
-    int mCurrentClothesIndex = 0;
-    int mCurrentAccIndex = 0;
+    int mCurrentClothesIndex = 10;
+    int mCurrentAccIndex = 11;
 
     public List<UIButton> mPriceButton = new List<UIButton>();
 

@@ -21,8 +21,11 @@ public class csPopupInputName : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Copied every frame so Done saves whatever the label shows at that moment.
+        // Copied every frame so Done saves whatever the label shows at that moment, cut to the
+        // length the popup was shown with.
         mHeroName = mUiInput.label.text;
+        if (mHeroName.Length > mMaxLength)
+            mHeroName = mHeroName.Substring(0, mMaxLength);
     }
 
     //ButtonActionClose

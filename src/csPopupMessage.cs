@@ -428,14 +428,19 @@ public class csPopupMessage : MonoBehaviour
 					if(checkStr == "[")
 					{
 						// A "[" that has a "]" seven places later is taken as an eight-character
-						// tag, e.g. an NGUI colour tag such as "[ff0000]", and is added in one
-						// step so no half tag is ever shown.
+						// tag, e.g. an NGUI colour tag such as "[ff0000]", and one with a "]" two
+						// places later as a three-character tag such as "[-]"; either is added in
+						// one step so no half tag is ever shown.
 						if(currentMesLabel.Length + 8 <= mCurrentString.Length)
 						{
 							string checkLastStr = mCurrentString.Substring(currentMesLabel.Length + 7, 1);
 							if(checkLastStr == "]")
 							{
 								str = mCurrentString.Substring(0, currentMesLabel.Length + 8);
+							}
+							else if(mCurrentString.Substring(currentMesLabel.Length + 2, 1) == "]")
+							{
+								str = mCurrentString.Substring(0, currentMesLabel.Length + 3);
 							}
 							else
 							{
@@ -560,6 +565,8 @@ public class csPopupMessage : MonoBehaviour
 			mClothesSprite[i].gameObject.SetActive(false);	
 		}
 
+		mBackGround[0].SetActive(true);
+		mBackGround[1].SetActive(false);
 		
         mMessageLabel.text = string.Empty;
 		
@@ -688,6 +695,8 @@ public class csPopupMessage : MonoBehaviour
 
 	    mMessageContainer.Clear();	
 		mMessageContainer.Add(_message);
+		// Keys left by an interrupted conversation would pick this line's portrait and name.
+		mInfoContainer.Clear();
 
         StartAnimationDone();
     }

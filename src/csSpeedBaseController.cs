@@ -63,14 +63,15 @@ public class csSpeedBaseController : csEventReceiver
 	{
 		base.Listener (_tag, _info);
 		
-		// If the player cannot pay, nothing happens; there is no message.
+		// If the player cannot pay, or is at the top speed of 20 that the gauge shows, nothing
+		// happens; there is no message.
 		if(_tag == "TRYBUY")
 		{
 			AudioController.Play ("sound_0_09_ui_click");
 			string _currentZem = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_ZEM");
 
 			int _cost = int.Parse(GetCurrentCostClock());
-			if(int.Parse(_currentZem ) >= _cost)
+			if(int.Parse(_currentZem ) >= _cost && int.Parse(csCashItemInfoManager.GetInstance ().GetCurrentPlayerSpeed ()) < 20)
 			{
 				 AddSpeed();
 			}

@@ -37,6 +37,8 @@ public class csStoryPopupController : MonoBehaviour
 	/// </summary>
 	public void ShowUserMessagePopup(List<StoryData> _container, csEventReceiver _listener = null, string _tag = "", float delayTime = 0.0f)
 	{
+		// A close still due from an earlier popup would close this one.
+		CancelInvoke("CloseDelayInvoke");
 		if(0.0f == delayTime)
 			mDelayType = false;
 		else

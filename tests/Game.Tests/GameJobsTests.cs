@@ -261,6 +261,12 @@ public class GameJobsTests
 			Assert.Equal(1.7f, Player().mSpeed, 3);
 			Assert.NotNull(GameObject.Find("mSpeedLevelGuage17"));
 			Assert.Null(GameObject.Find("mSpeedLevelGuage18"));
+			// At the top speed of 20 no more is sold.
+			Save("CURRENT_PLAYER_SPEED", "20");
+			Save("CURRENT_PLAYER_ZEM", "70");
+			run.Run("tap SpeedPageBuy ButtonAction");
+			Assert.Equal("20 70", Saved("CURRENT_PLAYER_SPEED") + " " + Saved("CURRENT_PLAYER_ZEM"));
+			Assert.Empty(Engine.Errors);
 		}
 	}
 
@@ -345,6 +351,26 @@ public class GameJobsTests
 	}
 
 	[Fact]
+	public void AWalkerHoldsTheTileItIsWalkingTo()
+	{
+		using (HostRun run = Run())
+		{
+			StartBombGame(run, "1");
+			// The turtle walks free on the field; caught between two tiles, it holds the one it walks to.
+			csBombEnemy walker = GameObject.Find("mMonsterTutle").GetComponent<csBombEnemy>();
+			GameObject to = null;
+			for (int i = 0; i < 300 && to == null; i++)
+			{
+				Engine.Step();
+				GameObject tile = walker.mTileController.GetGameObjectIndex((int)walker.mCurrentTileIndex.x, (int)walker.mCurrentTileIndex.y);
+				if ((Vector2)walker.transform.position != (Vector2)tile.transform.position)
+					to = tile;
+			}
+			Assert.Same(walker.gameObject, to.GetComponent<csTileInfo>().mBoomItem);
+		}
+	}
+
+	[Fact]
 	public void TheBombGameEndsWhenTheMapIsEnteredAgainAndTheAButtonExaminesOnceMore()
 	{
 		using (HostRun run = Run())
@@ -423,6 +449,23 @@ public class GameJobsTests
 			Assert.Null(GameObject.Find("mGameOverPanel"));
 			Assert.Contains("player: 6,6", screen);
 			Assert.True(Player().mIsEnable);
+		}
+	}
+
+	[Fact]
+	public void AMonsterThatTouchedThePlayerWhileHeCouldNotDieKillsHimOnceHeCan()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "1_2", 6, 6);
+			csMonster monster = new GameObject("monster").AddComponent<csMonster>();
+			monster.transform.position = Player().transform.position;
+			monster.mPlayerObject = Player().gameObject;
+			Player().mIsEnable = false;
+			run.Run("wait 0.5");
+			Player().mIsEnable = true;
+			run.Run("wait 1");
+			Assert.NotNull(GameObject.Find("mGameOverPanel"));
 		}
 	}
 

@@ -287,6 +287,38 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void J38_ACompanionBehindAFasterPlayerWalksEachTileOfHisWay()
+	{
+		// At the bought speed of 20 the hero outwalks the girl: she catches up along his way, not across its corner.
+		using (HostRun run = Slot("1_2", 5, 3, "<FollowGirl>Y</FollowGirl>"))
+		{
+			csPlayerSecure.GetInstance().SetString("CURRENT_PLAYER_SPEED", "20");
+			run.Run("wait 1", "scene ScenePlayGame", "wait 2", "press DOWN", "wait 2", "press RIGHT", "wait 1.5", "release");
+			Transform girl = GameObject.Find("PlayGameController").GetComponent<csPlayGameController>().mGirlObject.transform;
+			for (int i = 0; i < 150; i++)
+			{
+				Engine.Step();
+				Assert.True(girl.position.x % 1 == 0 || girl.position.y % 1 == 0, "between rows and columns at " + girl.position);
+			}
+			Assert.Contains("follower Character_Girl_Base(Clone): 7,7", run.Run());
+		}
+	}
+
+	[Fact]
+	public void J5_AScriptedWalkPutsThePlayerOnTheTileHeSetsOffForFromItsFirstStep()
+	{
+		using (HostRun run = Continue("1_2", 5, 3))
+		{
+			// As a map's script walks him; followers trail the tile he is on.
+			Transform player = GameObject.Find("Player").transform;
+			player.GetComponent<csCharacterNav>().MoveAndShowDirection(new Vector2(5, 6), "DOWN");
+			for (int i = 0; i < 60 && player.position.y == -3; i++)
+				Engine.Step();
+			Assert.Contains(" on object_name_4_5", run.Run());
+		}
+	}
+
+	[Fact]
 	public void J2_TheInventorysSaveIsContinuedAfterARestart()
 	{
 		string prefs;

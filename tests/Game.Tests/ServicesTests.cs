@@ -261,7 +261,11 @@ public class ServicesTests
 		{
 			csHeartInfoManager hearts = csHeartInfoManager.GetInstance();
 			hearts.SubHeartCount("1");
-			Engine.Run(599);
+			// A pause saves the countdown; the focus got back later keeps it running on.
+			hearts.gameObject.SendMessage("OnApplicationPause");
+			Engine.Run(300);
+			hearts.gameObject.SendMessage("OnApplicationFocus");
+			Engine.Run(299);
 			Assert.Equal("4", hearts.GetHeartCount());
 			Engine.Run(1);
 			Assert.Equal("5", hearts.GetHeartCount());
