@@ -72,7 +72,7 @@ public static class Prefabs
 		{ "2_4 mBreadManStartPos", "csEvent_2_4_BreadMan" }, { "2_6 mMonster", "3 hidden csNyangkkoController Animator BoxCollider2D" },
 		{ "2_6 mCharStartTile", "6_4 6_17" }, { "2_6 mGirlAnim", "3" }, { "2_8 mTile_21_18_Event", "csEvent_2_8_UnLockDoor" },
 		{ "2_9 mTile_13_12_Event", "csEvent_2_9_Door" }, { "2_9 mEvent_5_2", "csEvent_2_9_Mineral" }, { "2_9 mEvent_8_11", "csEvent_2_9_Mineral" },
-		{ "3_7 mMonsterTileInfo", "8_5" }, { "3_7 mEndingImage", "hidden SpriteRenderer" }, { "3_7 mEndingImage_2", "hidden SpriteRenderer" },
+		{ "3_7 mMonsterTileInfo", "8_5 csEvent_3_7_monster" }, { "3_7 mEndingImage", "hidden SpriteRenderer" }, { "3_7 mEndingImage_2", "hidden SpriteRenderer" },
 		{ "3_10 mChairDoll", "8" }, { "4_2 mShockObject", "4 hidden csEvent_1_Shock" }, { "4_2 mStartPos", "3" }, { "4_2 mStartPos_2", "3" },
 		{ "4_4 mJointDollAnim", "2" }, { "4_4 mSetDollObject", "8 hidden" }, { "4_6 mHideObject", "csMoveableObject" },
 		{ "4_7 mShockObject", "3 hidden csEvent_1_Shock" }, { "4_7 mTile_5_0_Event", "csEvent_4_7_PasswordDoor" }, { "4_7 mTile_19_8_Event", "csEvent_4_7_RoomDoor" },

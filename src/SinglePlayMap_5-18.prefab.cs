@@ -61,7 +61,8 @@ public class csTileMap_5_18_Controller : csEventTileMapBase {
 	void OnDisable()
 	{
 		// Runs when the object is disabled, including when the scene is unloaded by LoadSceneMain.
-		AudioController.IsPlaying("sound_5_114_paubg_pou_cinemes");
+		if (AudioController.IsPlaying("sound_5_114_paubg_pou_cinemes"))
+			AudioController.Stop("sound_5_114_paubg_pou_cinemes");
 	}
 
 	public override void Listener(string _tag = "", System.Collections.Generic.Dictionary<string, string> _info = null)

@@ -13,7 +13,7 @@ public class csEvent_1_1_6_Frideg : csEventObjectBase
         if(_tag == "ACTION")
         {
             AudioController.Play("sound_1_95_bookcase2");
-            // Nothing in this class sets this flag, so the locked message repeats on every touch.
+            // Set once the chicken is taken; until then the locked message shows on every touch.
             string str = mInfoController.GetStringData("UsedItemFidegKey");
             if(str == string.Empty)
             {
@@ -51,6 +51,7 @@ public class csEvent_1_1_6_Frideg : csEventObjectBase
                 // The key is removed together with granting the chicken, so declining keeps it for
                 // another try.
                 mInfoController.SubItemCount("item_1_8_refrigerator_key", "1");
+                mInfoController.SetStringData("UsedItemFidegKey", "Y");
             }
         }
     }

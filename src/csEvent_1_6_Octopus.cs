@@ -25,11 +25,13 @@ public class csEvent_1_6_Octopus : csEventObjectBase {
 		}
 		else if( _tag == "GetItem" )
 		{
-			// The item is granted whichever popup option was chosen, because RESULT is not read
-			// here.
-			mPlayController.ShowMessagePopup( LO.String( "text_1_6_18" ) , this , string.Empty ) ;
-			mInfoController.AddItemCount( "item_1_6_pickaxe" , "1" ) ;
-			mInfoController.SetStringData( "GetItemPickaxe" , "Y" ) ;
+			// Only the first choice, "0", grants the item.
+			if( _info[ "RESULT" ] == "0" )
+			{
+				mPlayController.ShowMessagePopup( LO.String( "text_1_6_18" ) , this , string.Empty ) ;
+				mInfoController.AddItemCount( "item_1_6_pickaxe" , "1" ) ;
+				mInfoController.SetStringData( "GetItemPickaxe" , "Y" ) ;
+			}
 		}
 	}
 }

@@ -95,10 +95,9 @@ public class csTileMap_1_7_Ending_Type_6 : csEventTileMapBase
 			List<ConversationData> list4 = new List<ConversationData>();
 			list4.Add(ConversationData.CreateData(LO.String("text_5_5_42", new object[0]), "boy_lovely", false));
 			list4.Add(ConversationData.CreateData(LO.String("text_5_5_43", new object[0]), "girl_angry", false));
-			// Passing "EndingAni_6" here as the follow-up tag would, if that callback fires, run
-			// the EndingAni_6 move again; the scene itself continues only through the "AnimEnd"
+			// Closing these lines moves nothing on; the scene continues only through the "AnimEnd"
 			// branch below.
-			this.mPlayController.ShowCharacterUserMessagePopup(list4, this, "EndingAni_6", 0f);
+			this.mPlayController.ShowCharacterUserMessagePopup(list4, this, string.Empty, 0f);
 			this.mBoyNav.SetCharAnimState("Push");
 			// The girl swaps to her fall object 0.2 seconds after the push animation starts, so
 			// the fall lines up with the push.

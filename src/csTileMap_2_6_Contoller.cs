@@ -161,9 +161,9 @@ public class csTileMap_2_6_Contoller : csEventTileMapBase
 
 	        if( mPlayController.mSubBoyObejct != null )
 	        {
-				mPlayController.mGirlObject.GetComponent<csCharacterFollow>().mNyangkkoPlay = true;
-				mPlayController.mGirlObject.GetComponent<csCharacterFollow>().mIsPlay       = false;
-				mPlayController.mGirlObject.GetComponent<csCharacterFollow>().mTargetPos    = mCharController.gameObject.transform.position;
+				mPlayController.mSubBoyObejct.GetComponent<csCharacterFollow>().mNyangkkoPlay = true;
+				mPlayController.mSubBoyObejct.GetComponent<csCharacterFollow>().mIsPlay       = false;
+				mPlayController.mSubBoyObejct.GetComponent<csCharacterFollow>().mTargetPos    = mCharController.gameObject.transform.position;
 			}
 	
 

@@ -319,6 +319,7 @@ public class csTileMap_2_9_Controller : csEventTileMapBase
                     mInfoController.SetStringData("Map2_9_TileEvent", "YYY");
                     mKeyObject.SetActive(true);
                     mEvent_8_11.GetComponent<csEvent_2_9_Mineral>().mGetItem = true;
+                    mEvent_8_11.GetComponent<csEvent_2_9_Mineral>().mMineralObject.SetActive(false);
                     mEvent_8_11.GetComponent<csTileInfo>().mEnableMove = false;
                 }
                 else

@@ -183,8 +183,9 @@ public class csTileMap_3_7_Controller : csEventTileMapBase
             
         	csCharacterController _PlayerController =mPlayController.mPlayerObject.GetComponent<csCharacterController>();
         	// Hands control back to the player, whose controller FirstMonsterSetting disabled for
-        	// the minigame.
+        	// the minigame, and ends his following of the lead hamster it set up.
         	_PlayerController.enabled = true;
+        	mPlayController.mPlayerObject.GetComponent<csCharacterFollow>().mIsPlay = false;
         	
             mPlayController.DisableBlackCoverUnderUI(this, "ALL_CLEAR_DONE");
 

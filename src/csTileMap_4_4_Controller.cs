@@ -123,20 +123,24 @@ public class csTileMap_4_4_Controller : csEventTileMapBase
 			}
 
 			// Either a held chicken item or the saved ending state selects the ending; the chicken
-			// items are checked first, so they win over a different saved state.
-			if(mInfoController.ItemCount("item_4_8_die_chichen") != "0" ||
-				endingStr == "ENDING_TYPE_9")
+			// items are checked first, so they win over a different saved state. A saved state is
+			// started by the block below alone, so an ending starts only once.
+			if(endingStr == string.Empty)
 			{
-				Listener("ENDING_TYPE_9");
-			}
-			else if(mInfoController.ItemCount("item_4_8_red_chichen") != "0" ||
-				endingStr == "ENDING_TYPE_11")
-			{
-				Listener("ENDING_TYPE_11");
-			}
-			else if(endingStr == "ENDING_TYPE_12")
-			{
-				Listener("DeadEnding");
+				if(mInfoController.ItemCount("item_4_8_die_chichen") != "0" ||
+					endingStr == "ENDING_TYPE_9")
+				{
+					Listener("ENDING_TYPE_9");
+				}
+				else if(mInfoController.ItemCount("item_4_8_red_chichen") != "0" ||
+					endingStr == "ENDING_TYPE_11")
+				{
+					Listener("ENDING_TYPE_11");
+				}
+				else if(endingStr == "ENDING_TYPE_12")
+				{
+					Listener("DeadEnding");
+				}
 			}
 		}
 
@@ -160,8 +164,7 @@ public class csTileMap_4_4_Controller : csEventTileMapBase
 				startpointInfo.mHaveEvent = true;
 			}
 
-			// Re-saves the chosen ending so a reload returns to the same one; this can fire
-			// Listener a second time for an ending already started above.
+			// Re-saves the chosen ending so a reload returns to the same one, and starts it.
 			if(mInfoController.ItemCount("item_4_8_die_chichen") != "0" ||
 				endingStr == "ENDING_TYPE_9")
 			{
@@ -507,8 +510,12 @@ public class csTileMap_4_4_Controller : csEventTileMapBase
 			// BGM 변경
 			csBGMManager.GetInstance().PlayBGM("BGM_deadtrap_Kevin_MacLeod_Deep_Horrors");
 
-			// Raised sorting order keeps the sub boy drawn above the scene during the trap.
-			mPlayController.mSubBoyObejct.GetComponentInChildren<SpriteRenderer>().sortingOrder = 9;
+			// Raised sorting order keeps the sub boy, when he is in the party, drawn above the scene
+			// during the trap.
+			if(mPlayController.mSubBoyObejct != null)
+			{
+				mPlayController.mSubBoyObejct.GetComponentInChildren<SpriteRenderer>().sortingOrder = 9;
+			}
 
 			mPlayController.DisableBlackCoverUnderUI(this,"DeadEnding_1");
 			// Loads the text set that holds the text_5_6 lines used in this ending.
@@ -575,10 +582,11 @@ public class csTileMap_4_4_Controller : csEventTileMapBase
 			float checkRange = 0.05f;
 
 			// With 0.02 steps and a 0.05 range, the monster's y and start must line up so some
-			// step lands within range of 3.0,-3.2; otherwise it passes and never kills. Once in
-			// range, CharacterDie is called every frame until mIsMonPlay is cleared.
+			// step lands within range of 3.0,-3.2; otherwise it passes and never kills. In range,
+			// it stops there and kills once.
 			if(Vector2.Distance(new Vector2(3.0f,-3.2f),mDeadMon.transform.position) <= checkRange)
 			{
+				mIsMonPlay = false;
 				mCharController.CharacterDie("Default",0.5f,false);
 			}
 		}

@@ -55,6 +55,7 @@ public class csTileMap_4_5_Controller : csEventTileMapBase
 		if(_tag == "Map_4_5_TileEvent")
 		{
 			AudioController.Play("sound_2_88_metal_handling_bars");
+			mHideButton.SetActive(false);
 			mHideWindow.SetActive(false);
 			// Tile 14_3 opens only through this event or the saved flag in CustomStart.
 			mTile_14_3_Event.mEventState = "UNLOCK";

@@ -147,7 +147,7 @@ public class csTileMap_5_20_Controller : csEventTileMapBase
 
 			List<ConversationData> tConversation = new List<ConversationData>();
 			tConversation.Add(ConversationData.CreateData(LO.String("text_5_19_32"), "hero_dismay"));
-			tConversation.Add(ConversationData.CreateData(LO.String("text_5_19_32"), "girl_dizziness"));
+			tConversation.Add(ConversationData.CreateData(LO.String("text_5_19_33"), "girl_dizziness"));
 			tConversation.Add(ConversationData.CreateData(LO.String("text_5_19_34"), "hero_basic"));
 			tConversation.Add(ConversationData.CreateData(LO.String("text_5_19_35"), "girl_basic"));
 

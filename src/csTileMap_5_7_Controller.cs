@@ -108,7 +108,7 @@ public class csTileMap_5_7_Controller : csEventTileMapBase
 		}
 		else if(_tag == "EndingAni_1")
 		{
-			mCharNav.MoveAndShowDirection(new Vector2(9, 5), "DONW", this, "EndingAni_2", false);
+			mCharNav.MoveAndShowDirection(new Vector2(9, 5), "DOWN", this, "EndingAni_2", false);
 		}
 		else if(_tag == "EndingAni_2")
 		{
@@ -151,7 +151,7 @@ public class csTileMap_5_7_Controller : csEventTileMapBase
 		}
 		else if(_tag == "EndingAni_11")
 		{
-			mGirlNav.SetCharAnimState("RIGHTI_idle");
+			mGirlNav.SetCharAnimState("RIGHT_idle");
 			mCharNav.MoveAndShowDirection(new Vector2(7, 5), "RIGHT", this, "EndingAni_12", false);
 		}
 		else if(_tag == "EndingAni_12")

@@ -196,6 +196,62 @@ public class GameJobsTests
 		}
 	}
 
+	[Fact]
+	public void ClosingTheLinesOfEnding6sPushWhileTheBoyStepsAsideGoesOnToTheNextTalk()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "1_7", 7, 14, "<CURRENT_ENDING_STATE_LEVEL>ENDING_TYPE_6</CURRENT_ENDING_STATE_LEVEL>");
+			Until(run, "text_5_5_42", 80);
+			// The girl's fall ends and the boy steps aside; the push's two lines are closed meanwhile.
+			GameObject boy = Engine.Objects.Select(o => o.GetComponent<csTileMap_1_7_Ending_Type_6>()).First(e => e != null).mBoyObject;
+			Vector3 at = boy.transform.position;
+			for (int i = 0; i < 40 && boy.transform.position == at; i++)
+				run.Run("wait 0.1");
+			run.Run("tap mMessagePopupController MessageButtonAction", "tap mMessagePopupController MessageButtonAction", "wait 0.1",
+			        "tap mMessagePopupController MessageButtonAction", "tap mMessagePopupController MessageButtonAction", "wait 1");
+			Assert.Contains("label mCharLabel0: text_5_5_44", run.Run());
+			Assert.Contains("map: TileWork_4_3_generated", Until(run, "map: TileWork_4_3_generated", 30));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	const string GirlLeftOn44 = "<GetOutGirl>Y</GetOutGirl><Map_4_4_StartAni>Y</Map_4_4_StartAni>";
+
+	[Fact]
+	public void ASavedEndingOnMap4_4StartsOnceAndEatsOneChicken()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "4_4", 1, 11, GirlLeftOn44 + "<FollowSubboy>Y</FollowSubboy><CURRENT_ENDING_STATE_LEVEL>ENDING_TYPE_9</CURRENT_ENDING_STATE_LEVEL>",
+			     "<item_4_8_die_chichen>1</item_4_8_die_chichen>");
+			Assert.Equal("0", GameObject.Find("PlayGameController").GetComponent<csGameInfoController>().ItemCount("item_4_8_die_chichen"));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void TheDeadEndingPlaysWithoutTheSubBoy()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "4_4", 1, 11, GirlLeftOn44 + "<CURRENT_ENDING_STATE_LEVEL>ENDING_TYPE_12</CURRENT_ENDING_STATE_LEVEL>");
+			Assert.Contains("text_5_6_97", Until(run, "text_5_6_97", 10));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void TheLastEndingsTalkAtTheDoorGivesTheGirlHerOwnLine()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "5_20", 12, 20);
+			Until(run, "text_5_19_32", 80);
+			Assert.Contains("label mCharLabel0: text_5_19_33", run.Run("tap mMessagePopupController MessageButtonAction", "wait 0.5"));
+		}
+	}
+
 	// ---- J20: the album ----
 
 	[Fact]
@@ -453,6 +509,20 @@ public class GameJobsTests
 	}
 
 	[Fact]
+	public void J29_OnAReturnToMap4_2ItsThreeMonstersComeBackAndChase()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "4_2", 4, 4, "<GetOutGirl>Y</GetOutGirl><CreateMap_4_Monster>Y</CreateMap_4_Monster>");
+			run.Run("wait 2");
+			csMonsterNav[] monsters = Engine.Objects.Select(o => o.GetComponent<csMonsterNav>()).Where(m => m != null).ToArray();
+			Assert.Equal(3, monsters.Length);
+			Assert.All(monsters, m => Assert.True(m.mSpeed > 0));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
 	public void AMonsterThatTouchedThePlayerWhileHeCouldNotDieKillsHimOnceHeCan()
 	{
 		using (HostRun run = Run())
@@ -480,6 +550,34 @@ public class GameJobsTests
 			run.Run("wait 4");
 			Assert.Null(GameObject.Find("mGameOverPanel"));
 			Assert.True(Player().mIsEnable);
+		}
+	}
+
+	// ---- the hamster herd on map 3_7 ----
+
+	[Fact]
+	public void TheCheeseStartsTheHamsterHerdAndItsClearGivesThePlayerHisOwnWalkBack()
+	{
+		using (HostRun run = Run())
+		{
+			// Below the hamster (5,8) with the one cheese: its talk, then the cheese used on it.
+			Play(run, "3_7", 5, 9, "", "<item_3_10_cheese>1</item_3_10_cheese>");
+			Until(run, "text_3_7_19", 30);
+			run.Run("tap mMessagePopupController MessageButtonAction", "wait 1", "press UP", "release", "tap mGamePadController ButtonAction_B",
+			        "tap ItemButton0 ButtonAction", "tap mInventoryPopupController ButtonActionUse", "wait 3");
+			// The lead hamster, on the pad, gathers the nine without crossing the line behind it.
+			foreach (char c in "LLLUURRRRRRDRRRRRRDDDLLLLLLLLLLDLLDRRRRRURDDLLLDRRD")
+				run.Run("press " + (c == 'L' ? "LEFT" : c == 'R' ? "RIGHT" : c == 'U' ? "UP" : "DOWN"), "release", "wait 0.75");
+			Assert.Contains("label mMessageLabel: text_3_7_27", Until(run, "text_3_7_27", 40));
+			Assert.Equal("1", GameObject.Find("PlayGameController").GetComponent<csGameInfoController>().ItemCount("item_3_7_figures"));
+			Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("baseHamzzi"));
+			// The player follows no one any more and walks on the pad.
+			Assert.False(Player().GetComponent<csCharacterFollow>().mIsPlay);
+			run.Run("tap mMessagePopupController MessageButtonAction", "wait 1");
+			Vector2 from = Player().mCurrentIndex;
+			run.Run("press DOWN", "release", "wait 1");
+			Assert.Equal(from + new Vector2(0, 1), Player().mCurrentIndex);
+			Assert.Empty(Engine.Errors);
 		}
 	}
 
@@ -528,6 +626,18 @@ public class GameJobsTests
 			Assert.Contains("player: 2,6 ", screen);
 			Assert.Contains("follower Character_Girl_Base(Clone): 3,6", screen);
 			Assert.Null(GameObject.Find("mGameOverPanel"));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void TheSubBoyWithoutTheGirlRunsBesideTheCat()
+	{
+		using (HostRun run = Run())
+		{
+			Play(run, "2_6", 17, 6, CatRun + "<FollowSubboy>Y</FollowSubboy>");
+			run.Run("wait 1");
+			Assert.True(GameObject.Find("PlayGameController").GetComponent<csPlayGameController>().mSubBoyObejct.GetComponent<csCharacterFollow>().mNyangkkoPlay);
 			Assert.Empty(Engine.Errors);
 		}
 	}

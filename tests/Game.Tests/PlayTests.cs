@@ -174,6 +174,20 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void J12_DoingNothingAtTheOctopusLeavesItsPickaxe()
+	{
+		// Map 1_6 once set: the octopus (x 17) offers the pickaxe.
+		using (HostRun run = Continue("1_6", 17, 2, "<Map_1_6_Set>Y</Map_1_6_Set>"))
+		{
+			run.Run(Examine);
+			run.Run(Next);
+			run.Run("tap PlayGameController ButtonActionChoice1", "wait 1");
+			Assert.Equal("0", Info().ItemCount("item_1_6_pickaxe"));
+			Assert.Contains("label mMessageLabel: text_1_6_17", run.Run(Examine));
+		}
+	}
+
+	[Fact]
 	public void J13_ThePasswordPopupShowsTheDigitsAndTheRightCodeOpensTheLock()
 	{
 		using (HostRun run = Continue("1_2", 5, 2))
