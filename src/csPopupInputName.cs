@@ -71,8 +71,11 @@ public class csPopupInputName : MonoBehaviour
     //IntpuName
     public void IntpuName()
     {
-        // Saves at once, so the name is stored even if the popup is later closed without Done.
+        // Saves at once, so the name is stored even if the popup is later closed without Done; it
+        // is cut to the popup's length as for Done.
         mHeroName = mUiInput.label.text;
+        if (mHeroName.Length > mMaxLength)
+            mHeroName = mHeroName.Substring(0, mMaxLength);
         csGameInfoController _gameInfoController = GameObject.Find("PlayGameController").GetComponent<csGameInfoController>();
         _gameInfoController.SetStringData("Hero_Name", mHeroName);
     }
