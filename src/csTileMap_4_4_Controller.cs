@@ -122,24 +122,17 @@ public class csTileMap_4_4_Controller : csEventTileMapBase
 				}
 			}
 
-			// Either a held chicken item or the saved ending state selects the ending; the chicken
-			// items are checked first, so they win over a different saved state. A saved state is
+			// Without a saved ending state a held chicken item selects the ending. A saved state is
 			// started by the block below alone, so an ending starts only once.
 			if(endingStr == string.Empty)
 			{
-				if(mInfoController.ItemCount("item_4_8_die_chichen") != "0" ||
-					endingStr == "ENDING_TYPE_9")
+				if(mInfoController.ItemCount("item_4_8_die_chichen") != "0")
 				{
 					Listener("ENDING_TYPE_9");
 				}
-				else if(mInfoController.ItemCount("item_4_8_red_chichen") != "0" ||
-					endingStr == "ENDING_TYPE_11")
+				else if(mInfoController.ItemCount("item_4_8_red_chichen") != "0")
 				{
 					Listener("ENDING_TYPE_11");
-				}
-				else if(endingStr == "ENDING_TYPE_12")
-				{
-					Listener("DeadEnding");
 				}
 			}
 		}
