@@ -74,9 +74,9 @@ public class csPopupPassword : MonoBehaviour
 
     public void ButtonActionClose()
     {
-    	GameObject keypad = GameObject.Find("PlayGameController");
-    	csPlayGameController keypadController = keypad.GetComponent<csPlayGameController>();
-    	keypadController.ShowKeyPad();
+    	GameObject playObject = GameObject.Find("PlayGameController");
+    	csPlayGameController playController = playObject.GetComponent<csPlayGameController>();
+    	playController.ShowKeyPad();
         
 		mType_1_Label.SetActive(false);
 		mType_2_Label.SetActive(false);
@@ -90,21 +90,21 @@ public class csPopupPassword : MonoBehaviour
 	
 	public void ButtonActionDone()
     {
-    	GameObject keypad = GameObject.Find("PlayGameController");
-    	csPlayGameController keypadController = keypad.GetComponent<csPlayGameController>();
-    	keypadController.ShowKeyPad();
+    	GameObject playObject = GameObject.Find("PlayGameController");
+    	csPlayGameController playController = playObject.GetComponent<csPlayGameController>();
+    	playController.ShowKeyPad();
         
 		mType_1_Label.SetActive(false);
 		mType_2_Label.SetActive(false);
 		
 		gameObject.SetActive(false);
     		
-    	Dictionary<string, string> ht = new Dictionary<string, string>();
-		ht.Add("RESULT",mStrPassWord);
+    	Dictionary<string, string> info = new Dictionary<string, string>();
+		info.Add("RESULT",mStrPassWord);
 		
     	// The code entered is passed under the "RESULT" key together with the tag that was given
     	// when the popup opened.
-    	mListenerObject.Listener(mTag, ht);
+    	mListenerObject.Listener(mTag, info);
     	
     	AudioController.Play("sound_0_09_ui_click");
     	mStrIndex = -1;
@@ -180,13 +180,13 @@ public class csPopupPassword : MonoBehaviour
     		
     		string discriminationStr = string.Empty;
 
-    		int num = int.Parse(_buttonType);
+    		int index = int.Parse(_buttonType);
 
-    		string spriteName = mLockCover[num].normalSprite;
+    		string spriteName = mLockCover[index].normalSprite;
     		
-    		string change = spriteName.Substring(14,1);
+    		string state = spriteName.Substring(14,1);
     		
-    		if(change == "1")
+    		if(state == "1")
     		{
     			discriminationStr = "2";
     			mStrPassWord += _buttonType;
@@ -200,7 +200,7 @@ public class csPopupPassword : MonoBehaviour
     		
     		spriteName = spriteName.Remove(spriteName.Length - 1);
     		
-    		mLockCover[num].normalSprite = spriteName + discriminationStr;
+    		mLockCover[index].normalSprite = spriteName + discriminationStr;
 	    	
     	}
     }
