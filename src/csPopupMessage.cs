@@ -181,9 +181,9 @@ public class csPopupMessage : MonoBehaviour
             CancelInvoke("TryToShowString");
         	gameObject.SetActive(false);
 
-            GameObject keypad = GameObject.Find("PlayGameController");
-       		csPlayGameController keypadController = keypad.GetComponent<csPlayGameController>();
-       		keypadController.ShowKeyPad();
+            GameObject playObject = GameObject.Find("PlayGameController");
+       		csPlayGameController playController = playObject.GetComponent<csPlayGameController>();
+       		playController.ShowKeyPad();
 			if(mListener != null)
 			{
 		   		mListener.Listener(mResultTag, null);		
@@ -816,12 +816,12 @@ public class csPopupMessage : MonoBehaviour
 	/// <summary>
 	/// Defaults are a false mSpriteType and atlas 0.
 	/// </summary>
-	public   CharacterInfoData CreateCharInfoData(string _name, string _fileName, bool _SpriteType = false, int _atlrasIndex = 0)
+	public   CharacterInfoData CreateCharInfoData(string _name, string _fileName, bool _SpriteType = false, int _atlasIndex = 0)
 	{
 		CharacterInfoData d = new CharacterInfoData{mUserPicName = _fileName, 
 													mCharName = _name, 
 													mSpriteType = _SpriteType, 
-													mAtlasIndex = _atlrasIndex};
+													mAtlasIndex = _atlasIndex};
 		return  d;
 	}
 
