@@ -102,8 +102,8 @@ public class csStoryPopupController : MonoBehaviour
 				// Requires a scene object named "PlayGameController" that carries
 				// csPlayGameController.
 				GameObject tGameObject = GameObject.Find("PlayGameController");
-				csPlayGameController tInComponet = tGameObject.GetComponent<csPlayGameController>();
-				tInComponet.ShowKeyPad();
+				csPlayGameController tPlayController = tGameObject.GetComponent<csPlayGameController>();
+				tPlayController.ShowKeyPad();
 				
 				this.gameObject.SetActive(false);
 				if(mListener != null)
@@ -176,8 +176,8 @@ public class csStoryPopupController : MonoBehaviour
 	{
 		mDelayType = false;
 		GameObject tGameObject = GameObject.Find("PlayGameController");
-		csPlayGameController tInComponet = tGameObject.GetComponent<csPlayGameController>();
-		tInComponet.ShowKeyPad();
+		csPlayGameController tPlayController = tGameObject.GetComponent<csPlayGameController>();
+		tPlayController.ShowKeyPad();
 		this.gameObject.SetActive(false);
 		mDataContainer.Clear();
 
