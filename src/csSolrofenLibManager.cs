@@ -181,10 +181,10 @@ public class csSolrofenLibManager : MonoBehaviour
 	{
 		for (int k=0;k<_container.Count;k++)
 		{
-			Dictionary<string,string> list_cpm_app 		= _container [k];
-			string order_cpm 							= list_cpm_app[_tag];
+			Dictionary<string,string> list_app 			= _container [k];
+			string order 								= list_app[_tag];
 
-			Debug.Log ("Print List " + _tag + "  :  "+  order_cpm + "    " + list_cpm_app ["title"]);
+			Debug.Log ("Print List " + _tag + "  :  "+  order + "    " + list_app ["title"]);
 		}
 	}
 
@@ -263,7 +263,7 @@ public class csSolrofenLibManager : MonoBehaviour
 			}
 
 			Dictionary<string,string> info = appContainer[idx];
-			GameObject UIPrefab = Instantiate (Resources.Load (designated_path, typeof(GameObject)) as GameObject) as GameObject;
+			GameObject UIPrefab = Instantiate (Resources.Load (designated_path, typeof(GameObject)) as GameObject);
 			csPopupSolrofenADDialog adDialogObj = UIPrefab.GetComponent<csPopupSolrofenADDialog> ();
 			adDialogObj.SettingData(info);
 
@@ -324,7 +324,7 @@ public class csSolrofenLibManager : MonoBehaviour
 			}
 
 			Dictionary<string,string> info_cpm = appContainer[idx];
-			GameObject UIPrefab_cpm = Instantiate (Resources.Load (designated_path, typeof(GameObject)) as GameObject) as GameObject;
+			GameObject UIPrefab_cpm = Instantiate (Resources.Load (designated_path, typeof(GameObject)) as GameObject);
 			csPopupFullADController fullADObj = UIPrefab_cpm.GetComponent<csPopupFullADController> ();
 			fullADObj.SettingData(info_cpm);
 			csAndroidPlugInManager.GetInstance().HideAd_ADMOB(); //팝업이 열리면 cpm이 열리면서 배너광고를 지워야한다.
@@ -376,7 +376,7 @@ public class csSolrofenLibManager : MonoBehaviour
 				designated_path = path_land;
 			}
 
-			GameObject UIPrefab = Instantiate (Resources.Load (designated_path, typeof(GameObject)) as GameObject) as GameObject;
+			GameObject UIPrefab = Instantiate (Resources.Load (designated_path, typeof(GameObject)) as GameObject);
 			csPopupSolrofenAdListController adListObj = UIPrefab.GetComponentInChildren<csPopupSolrofenAdListController> ();
 			adListObj.SettingData(mInfoContainer["order_applist"]);
 
