@@ -93,19 +93,19 @@ public class csCashItemInfoManager : MonoBehaviour
         }
 
 
-        int addedCount = int.Parse(strCount);
+        int remainingCount = int.Parse(strCount);
 
-        addedCount -= int.Parse(_count);
+        remainingCount -= int.Parse(_count);
 
         // Counts never go below zero; subtracting 5 from 3 stores 0.
-        if(addedCount < 0)
+        if(remainingCount < 0)
         {
-            addedCount = 0;
+            remainingCount = 0;
         }
 
-        csPlayerSecure.GetInstance().SetString(_key, addedCount.ToString());
+        csPlayerSecure.GetInstance().SetString(_key, remainingCount.ToString());
 
-        return addedCount.ToString();
+        return remainingCount.ToString();
     }
 
     /// <summary>
