@@ -69,15 +69,15 @@ internal static class AStar {
 
 	    PathNode currentNode = null;
 		csTileInfo endInfo = end.mGameObject.GetComponent<csTileInfo>();
-		csTileInfo currectInfo = null;
+		csTileInfo currentInfo = null;
 		
 	    while(openList.Count != 0) {
 	        currentNode = openList.Front();
 			
-			currectInfo = currentNode.mGameObject.GetComponent<csTileInfo>();
+			currentInfo = currentNode.mGameObject.GetComponent<csTileInfo>();
 			
 			// The goal is matched by tile indices, not by node reference.
-			if( ( currectInfo.mTileIndexX == endInfo.mTileIndexX ) && ( currectInfo.mTileIndexY == endInfo.mTileIndexY ) )
+			if( ( currentInfo.mTileIndexX == endInfo.mTileIndexX ) && ( currentInfo.mTileIndexY == endInfo.mTileIndexY ) )
 			{
 				break;
 			}
@@ -88,8 +88,8 @@ internal static class AStar {
 			{
                 PathNode endNode = links[i];
 				
-				csTileInfo currentTileInfo = endNode.mGameObject.GetComponent<csTileInfo>();
-				if( null != currentTileInfo.mBoomItem )
+				csTileInfo endNodeInfo = endNode.mGameObject.GetComponent<csTileInfo>();
+				if( null != endNodeInfo.mBoomItem )
 					continue;
 				
 				float incrementalCost = GetCost(currentNode, endNode);
@@ -129,7 +129,7 @@ internal static class AStar {
             }
         }
 		
-		if( ( currectInfo.mTileIndexX == endInfo.mTileIndexX ) && ( currectInfo.mTileIndexY == endInfo.mTileIndexY ) )
+		if( ( currentInfo.mTileIndexX == endInfo.mTileIndexX ) && ( currentInfo.mTileIndexY == endInfo.mTileIndexY ) )
 		{
 			List<PathNode> path = new List<PathNode>();
 			while(currentNode != null) {
