@@ -81,12 +81,12 @@ public class csBombPlayerController : MonoBehaviour
                         // Other bombs are skipped here; they still go off on their own timers.
                         if (lBoom.name != "BombObject(Clone)")
                         {
-                            string lParently = lBoom.name;
+                            string lBoomName = lBoom.name;
                             // Names ending in 'r' are handled as destructible objects; any other
                             // name is treated as a csBombEnemy.
-                            if (lParently[lParently.Length - 1] == 'r')
+                            if (lBoomName[lBoomName.Length - 1] == 'r')
                             {
-                                if (lParently == "EVENT_object_name_8_8_flower")
+                                if (lBoomName == "EVENT_object_name_8_8_flower")
                                 {
                                     // This named object pays a 500 coin only once, with the flag
                                     // kept in csPlayerSecure.
