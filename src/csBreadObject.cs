@@ -23,11 +23,9 @@ public class csBreadObject : MonoBehaviour
     {
         if (mDestroy)
         {
-            // This local hides the mTargetPos field; the distance check below uses the field
-            // through this.
-            Vector2 mTargetPos = gameObject.transform.position;
-            mTargetPos.y = mTargetPos.y - 0.1f;
-            gameObject.transform.position = mTargetPos;
+            Vector2 pos = gameObject.transform.position;
+            pos.y = pos.y - 0.1f;
+            gameObject.transform.position = pos;
 
             float fDis = 0.15f;
             float fResult = Vector2.Distance(gameObject.transform.position, this.mTargetPos);
