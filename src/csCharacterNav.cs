@@ -134,8 +134,8 @@ public class csCharacterNav : MonoBehaviour
 					mPlayerController.mCurrentPlayerTile = _TileObject;
 					if (mListener != null)
 					{
-						csCharacterController _Controll = gameObject.GetComponent<csCharacterController>();
-						_Controll.CheckCurrentPositionEvent();
+						csCharacterController _controller = gameObject.GetComponent<csCharacterController>();
+						_controller.CheckCurrentPositionEvent();
 
 						// The listener is cleared before the call, so the callback can start a new
 						// move with its own listener.
@@ -188,13 +188,13 @@ public class csCharacterNav : MonoBehaviour
 		}
 	}
 	
-	public void MoveAndShowDirection (Vector2 _pos, string _diection, csEventReceiver _listener = null, string _tag = "", bool Escape = false)
+	public void MoveAndShowDirection (Vector2 _pos, string _direction, csEventReceiver _listener = null, string _tag = "", bool _escape = false)
 	{
 		// 목적지
-		mEscape = Escape;
+		mEscape = _escape;
 
 		mResultVector = _pos;
-		mResultDirection = _diection;
+		mResultDirection = _direction;
 
 		mListener = _listener;
 		mListenerTag = _tag;
