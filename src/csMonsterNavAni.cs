@@ -175,7 +175,7 @@ public class csMonsterNavAni : MonoBehaviour
             mMoveToPos = mNextPosition.transform.position;
             mAgoPos = this.gameObject.transform.position;
             mTempPathContainer.RemoveAt(0);
-            mIsMove = true; ;
+            mIsMove = true;
         }
     }
 
@@ -183,10 +183,10 @@ public class csMonsterNavAni : MonoBehaviour
     /// Starts an asynchronous path search from mStartPosition; movement begins only when
     /// FindPathNextPosition is called back.
     /// </summary>
-    public void MoveAndShowDirection(Vector2 _pos, string _diection, csEventReceiver _listener = null, string _tag = "")
+    public void MoveAndShowDirection(Vector2 _pos, string _direction, csEventReceiver _listener = null, string _tag = "")
     {
         mResultVector = _pos;
-        mResultDirection = _diection;
+        mResultDirection = _direction;
         mListener = _listener;
         mListenerTag = _tag;
 
@@ -200,10 +200,10 @@ public class csMonsterNavAni : MonoBehaviour
     /// Moves straight to one tile without pathfinding, so the caller must ensure the tile is
     /// reachable in a straight line.
     /// </summary>
-    public void FollowMove(Vector2 _pos, string _diection, csEventReceiver _listener = null, string _tag = "")
+    public void FollowMove(Vector2 _pos, string _direction, csEventReceiver _listener = null, string _tag = "")
     {
         mResultVector = _pos;
-        mResultDirection = _diection;
+        mResultDirection = _direction;
         mListener = _listener;
         mListenerTag = _tag;
 
