@@ -173,7 +173,7 @@ public class csMonsterNav : MonoBehaviour
 	{
 		mIsCalPath = false;
 		
-		int testCount = 0;
+		int queuedCount = 0;
 		
 		for(int i = 0; i < _path.Count; i++)
 		{
@@ -183,10 +183,10 @@ public class csMonsterNav : MonoBehaviour
 			
 			// Takes at most mFindPathOffset tiles per result; with 3 and an 8-node path, nodes 1
 			// to 3 are queued.
-			if(testCount >= mFindPathOffset)
+			if(queuedCount >= mFindPathOffset)
 				break;
 			
-			testCount++;
+			queuedCount++;
 			mTempPathContainer.Add (_path[i]);
 		}
 		
