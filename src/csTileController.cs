@@ -109,12 +109,12 @@ public class csTileController : MonoBehaviour
 				GameObject targetObj	= _dicContainer [j + "_" + i];
 				csTileInfo ti			= targetObj.GetComponent<csTileInfo>();
 
-				string preffix			= string.Empty;
+				string prefix			= string.Empty;
 				if(ti.mHaveEvent)
 				{
-					preffix = "EVENT_";
+					prefix = "EVENT_";
 				}
-				targetObj.name			= preffix + "object_name_" + i + "_" + j;
+				targetObj.name			= prefix + "object_name_" + i + "_" + j;
 				Debug.Log(targetObj.name);
 				mTileContainer.Add(targetObj);
 			}
