@@ -14,7 +14,7 @@ public class csCharacterNyangkkoController : MonoBehaviour
 
 	private float mSpeed = 2.0f;
 	private Vector2 mLeftDoor = new Vector2(1.12f, -2.08f);
-	private Vector2 mRightdoor = new Vector2(5.92f, -2.08f);
+	private Vector2 mRightDoor = new Vector2(5.92f, -2.08f);
 	
 	private Animator mCharAnim;
 	private csGameJoyPadController mGamePadController;
@@ -109,7 +109,7 @@ public class csCharacterNyangkkoController : MonoBehaviour
 			mPlayController.ResetNextMap(new Vector2(3, 6));
 			SetAnimator("DOWN_idle");
 		}
-		else if(Vector2.Distance(mRightdoor, (Vector2)transform.position) <= offset)
+		else if(Vector2.Distance(mRightDoor, (Vector2)transform.position) <= offset)
 		{
 			Setting();
 
