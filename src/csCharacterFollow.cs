@@ -176,11 +176,11 @@ public class csCharacterFollow : csEventReceiver
 
 		if (mContainer.Count > 1)
 		{
-			csTileInfo _one = mContainer[0];
+			csTileInfo _next = mContainer[0];
 			// The next follower in the chain trails the tile this one is heading to.
 			mAgoTarget = mContainer[0].gameObject;
 			mContainer.RemoveAt(0);
-			mNavAni.FollowMove (new Vector2(_one.mTileIndexX, _one.mTileIndexY), string.Empty, this, "MOVEDONE");
+			mNavAni.FollowMove (new Vector2(_next.mTileIndexX, _next.mTileIndexY), string.Empty, this, "MOVEDONE");
 			mIsMoving = true;
 		}
 		else
