@@ -154,10 +154,10 @@ public class csHeartInfoManager : MonoBehaviour
     {
         string currentUserCount = GetHeartCount();
 
-        int Count = int.Parse(currentUserCount);
+        int nHeartCount = int.Parse(currentUserCount);
 
         // At full hearts the timer holds at 600 and nothing is saved.
-        if(Count >= mMaxCount)
+        if(nHeartCount >= mMaxCount)
         {
             mCount = mCoolDelayHP;
             return;
@@ -235,13 +235,13 @@ public class csHeartInfoManager : MonoBehaviour
         double nPrevTime = double.Parse(prevTime);
         double nCurrentTime = double.Parse(resultString);
 
-        double dDeferenceValue = nCurrentTime - nPrevTime;
+        double dDifferenceValue = nCurrentTime - nPrevTime;
 
         // Whole intervals elapsed become hearts; for a gap of 1500, 2 hearts and a remainder of
         // 300.
-        double addValue = dDeferenceValue / mCoolDelayHP;
+        double addValue = dDifferenceValue / mCoolDelayHP;
 
-        int remainderValue = (int)(dDeferenceValue % mCoolDelayHP);
+        int remainderValue = (int)(dDifferenceValue % mCoolDelayHP);
 
         // Manage heart count
         string heartCount = csHeartInfoManager.GetInstance().GetHeartCount();
