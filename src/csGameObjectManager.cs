@@ -21,6 +21,6 @@ public class csGameObjectManager
 	/// </summary>
 	public GameObject GetGameObjectFromPrefabString(string _prefabName)
 	{
-		return Object.Instantiate(Resources.Load(_prefabName, typeof(GameObject)) as GameObject) as GameObject;
+		return Object.Instantiate(Resources.Load(_prefabName, typeof(GameObject)) as GameObject);
 	}
 }
