@@ -42,9 +42,9 @@ public class csHeartBaseController : csEventReceiver
 		// Heart prices in gold: 700 for 1, 2000 for 5, 3500 for 9, 7000 for 20.
 		if(_tag == "TRYBUY1")
 		{
-			string _currentZem = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_GOLD");
+			string _currentGold = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_GOLD");
 			// int.Parse throws if the stored count is not numeric.
-			int _value = int.Parse(_currentZem);
+			int _value = int.Parse(_currentGold);
 			if(_value < 700)
 			{
 				MessageNotEnoughZem();
@@ -62,8 +62,8 @@ public class csHeartBaseController : csEventReceiver
 		}
 		else if (_tag == "TRYBUY2") 
 		{
-			string _currentZem = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_GOLD");
-			int _value = int.Parse(_currentZem);
+			string _currentGold = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_GOLD");
+			int _value = int.Parse(_currentGold);
 			if(_value < 2000)
 			{
 				MessageNotEnoughZem();
@@ -80,8 +80,8 @@ public class csHeartBaseController : csEventReceiver
 		}
 		else if (_tag == "TRYBUY3") 
 		{
-			string _currentZem = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_GOLD");
-			int _value = int.Parse(_currentZem);
+			string _currentGold = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_GOLD");
+			int _value = int.Parse(_currentGold);
 			if(_value < 3500)
 			{
 				MessageNotEnoughZem();
@@ -97,8 +97,8 @@ public class csHeartBaseController : csEventReceiver
 		}
 		else if (_tag == "TRYBUY4") 
 		{
-			string _currentZem = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_GOLD");
-			int _value = int.Parse(_currentZem);
+			string _currentGold = csCashItemInfoManager.GetInstance ().GetItemCount ("CURRENT_PLAYER_GOLD");
+			int _value = int.Parse(_currentGold);
 			if(_value < 7000)
 			{
 				MessageNotEnoughZem();
