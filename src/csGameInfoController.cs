@@ -123,12 +123,12 @@ public class csGameInfoController : MonoBehaviour {
 	/// Writes the slot summary, items and progress for _saveIndex. The companion positions and
 	/// WhoFirst are written only when _info_x is given.
 	/// </summary>
-	public void SaveData(string _saveIndex, string _mapName, string _posX, string _posY,bool Girl_ = false, bool Boy_ = false, Dictionary<string, string> _info_x = null, Dictionary<string, string> _info_y = null, string WhoFirst = "")
+	public void SaveData(string _saveIndex, string _mapName, string _posX, string _posY,bool _followGirl = false, bool _followBoy = false, Dictionary<string, string> _info_x = null, Dictionary<string, string> _info_y = null, string _whoFirst = "")
 	{
 
 		// Stores the current mStrTimer as the slot's play time, so a loaded slot resumes counting
 		// from it.
-		SetSaveInfoData (_saveIndex, _mapName, mStrTimer, Girl_, Boy_);
+		SetSaveInfoData (_saveIndex, _mapName, mStrTimer, _followGirl, _followBoy);
 		SaveItemData (_saveIndex);
 
 		if(_info_x != null)
@@ -149,7 +149,7 @@ public class csGameInfoController : MonoBehaviour {
 			{
 				this.SetStringData("GirlCurrentMapPosY", _info_y["GirlCurrentMapPosY"]);
 			}
-			this.SetStringData("WhoFirstFollow", WhoFirst);
+			this.SetStringData("WhoFirstFollow", _whoFirst);
 		}		
                 
 		this.SetStringData ("UserCurrentMapName", _mapName);
@@ -328,14 +328,14 @@ public class csGameInfoController : MonoBehaviour {
 	/// A slot counts as used once "CurrentSaveDataIndex_" is non-empty. Companion flags are "Y" or
 	/// empty.
 	/// </summary>
-	public void SetSaveInfoData(string _fileIndex, string _mapName, string _time, bool Girl_, bool Boy_)
+	public void SetSaveInfoData(string _fileIndex, string _mapName, string _time, bool _followGirl, bool _followBoy)
 	{
 		string _girlExist = string.Empty;
 		string _boyExist = string.Empty;
 
-		if(Girl_)
+		if(_followGirl)
 			_girlExist = "Y";
-		if(Boy_)
+		if(_followBoy)
 			_boyExist = "Y";
 
 		csPlayerSecure.GetInstance ().SetString("CurrentSaveDataIndex_" + _fileIndex, _fileIndex);
@@ -351,14 +351,14 @@ public class csGameInfoController : MonoBehaviour {
 	public Dictionary<string, string> GetSaveDataInfo(string _index)
 	{
 		Dictionary<string, string> _info = new Dictionary<string, string>();
-		string _indexd =  csPlayerSecure.GetInstance().GetString ("CurrentSaveDataIndex_" + _index);
+		string _savedIndex =  csPlayerSecure.GetInstance().GetString ("CurrentSaveDataIndex_" + _index);
 		string _name =  csPlayerSecure.GetInstance().GetString ("CurrentSaveDataMapName_" + _index);
 		string _time =  csPlayerSecure.GetInstance().GetString ("CurrentSaveDataTime" + _index);
 		
 		
-		if(_indexd != string.Empty)
+		if(_savedIndex != string.Empty)
 		{
-			_info.Add("INDEX", _indexd);
+			_info.Add("INDEX", _savedIndex);
 			_info.Add("NAME", _name);
 			_info.Add("TIME", _time);
 		}
