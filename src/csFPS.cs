@@ -11,12 +11,12 @@ public class csFPS : MonoBehaviour
 
     void Start()
     {
-      string content = "6";
+      string floor = "6";
 
         // Checks TileMap_6_1 through TileMap_6_12; the upper bound is exclusive.
         for(int i = 1; i < 13; ++i)
         {           
-            Test("TileMap_"+content +"_" + i.ToString() + "_generated");
+            Test("TileMap_"+floor +"_" + i.ToString() + "_generated");
         }
 
     }
