@@ -82,7 +82,7 @@ public class csBGMManager : MonoBehaviour
     /// Clearing the key means a later ResumePlay plays nothing, and PlayBGM with any key starts
     /// fresh.
     /// </summary>
-    public void CompusionStopBGM()
+    public void CompulsionStopBGM()
     {
         if (AudioController.IsPlaying(mCurrentPlaySound))
         {

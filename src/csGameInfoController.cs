@@ -221,7 +221,7 @@ public class csGameInfoController : MonoBehaviour {
 	/// Marks an item disabled by storing "N" under "&lt;key&gt;_Enable" among the progress flags,
 	/// so it is saved with the slot.
 	/// </summary>
-	public void SetItemDiable(string _key)
+	public void SetItemDisable(string _key)
 	{
 		string _dataKey = _key + "_Enable";
 		

@@ -175,7 +175,7 @@ public class csGameJoyPadController : MonoBehaviour
     }
 
     //MissionClear로 인한 컨트럴패드 컨트롤러블
-    public void CompusionPadControlEnable(bool _enable)
+    public void CompulsionPadControlEnable(bool _enable)
     {
         // While this is false, ShowKeyPad does nothing until it is called again with true.
         mEnableJoyPad = _enable;

@@ -47,7 +47,7 @@ public class csHeartBaseController : csEventReceiver
 			int _value = int.Parse(_currentGold);
 			if(_value < 700)
 			{
-				MessageNotEnoughZem();
+				MessageNotEnoughGold();
 			}
 			else
 			{
@@ -66,7 +66,7 @@ public class csHeartBaseController : csEventReceiver
 			int _value = int.Parse(_currentGold);
 			if(_value < 2000)
 			{
-				MessageNotEnoughZem();
+				MessageNotEnoughGold();
 			}
 			else
 			{
@@ -84,7 +84,7 @@ public class csHeartBaseController : csEventReceiver
 			int _value = int.Parse(_currentGold);
 			if(_value < 3500)
 			{
-				MessageNotEnoughZem();
+				MessageNotEnoughGold();
 			}
 			else
 			{
@@ -101,7 +101,7 @@ public class csHeartBaseController : csEventReceiver
 			int _value = int.Parse(_currentGold);
 			if(_value < 7000)
 			{
-				MessageNotEnoughZem();
+				MessageNotEnoughGold();
 			}
 			else
 			{
@@ -122,7 +122,7 @@ public class csHeartBaseController : csEventReceiver
 	}
 
 
-	public void MessageNotEnoughZem()
+	public void MessageNotEnoughGold()
 	{
 		mMessageControllerLayer.ShowMessageSelect (this, "NotEnough", "Store");
 	}

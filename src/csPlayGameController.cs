@@ -579,7 +579,7 @@ public class csPlayGameController : MonoBehaviour
 	/// </summary>
 	public void SettingEnableKeyPad(bool _enable)
 	{
-		mGamePadController.CompusionPadControlEnable(_enable);
+		mGamePadController.CompulsionPadControlEnable(_enable);
 	}
 
 	public void SetEnableShadow(bool _enable)

@@ -29,7 +29,7 @@ public class csTileMap_1_1_2_Controller : csEventTileMapBase {
 		// respawns the skull 1.5 s after entry.
 		if (deadskull == string.Empty && createskull == "Y") 
 		{
-			csBGMManager.GetInstance().CompusionStopBGM();
+			csBGMManager.GetInstance().CompulsionStopBGM();
 			csBGMManager.GetInstance().PlayBGM("BGM_ghost_monster");
 			string createletter = mInfoController.GetStringData("CreateLetter_1_2");
 			Invoke("CreateSkull",1.5f);

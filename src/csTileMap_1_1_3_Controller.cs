@@ -37,7 +37,7 @@ public class csTileMap_1_1_3_Controller : csEventTileMapBase {
             // CreateLetter_1_3.
             if (deadskull == string.Empty && createskull == "Y")
             {
-                csBGMManager.GetInstance().CompusionStopBGM();
+                csBGMManager.GetInstance().CompulsionStopBGM();
                 csBGMManager.GetInstance().PlayBGM("BGM_ghost_monster");
                 string createletter = mInfoController.GetStringData("CreateLetter_1_3");
                 Invoke("CreateSkull", 1.5f);

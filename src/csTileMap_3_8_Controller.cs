@@ -197,7 +197,7 @@ public class csTileMap_3_8_Controller : csEventTileMapBase
 			// The barcode item is counted once more and then disabled, so the wifi scene cannot be
 			// started again.
 			mInfoController.AddItemCount("item_3_6_room_barcode", "1");
-			mInfoController.SetItemDiable("item_3_6_room_barcode");
+			mInfoController.SetItemDisable("item_3_6_room_barcode");
 		}
 
 	}

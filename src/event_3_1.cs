@@ -59,7 +59,7 @@ public class csEvent_3_1_LockDoor : csEventObjectBase {
                 mInfoController.SetStringData ("MonsterFollowMode_Floor3", "N");
                 mInfoController.SetStringData ("Event_3_1_LockDoorOpened", "Y");
                 mInfoController.SubItemCount ("item_3_8_hint", "1");
-                mInfoController.SetItemDiable ("item_3_8_hint");
+                mInfoController.SetItemDisable ("item_3_8_hint");
                 mInfoController.SubItemCount ("item_3_6_room_barcode", "1");
                 
                 // Switches the csItemHaveEvent to EVENTDOOR in UNLOCK state so the door can be
@@ -153,7 +153,7 @@ public class csEvent_3_1_Water : csEventObjectBase
             mPlayController.ShowMessagePopup(LO.String("text_3_3_5"), this, "EVENT_4");
             mInfoController.AddItemCount("item_3_3_tears", "1");
             // The tears are also marked as no longer obtainable.
-            mInfoController.SetItemDiable("item_3_3_tears");
+            mInfoController.SetItemDisable("item_3_3_tears");
         }
         
 	}
@@ -240,7 +240,7 @@ public class csEvent_3_3_water : csEventObjectBase {
             AudioController.Play("sound_3_44_honey_get");
             mInfoController.SubItemCount("item_3_10_glass", "1");
             mInfoController.AddItemCount("item_3_3_tears", "1");
-            mInfoController.SetItemDiable("item_3_3_tears");
+            mInfoController.SetItemDisable("item_3_3_tears");
         }
     }
 }

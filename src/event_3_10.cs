@@ -92,7 +92,7 @@ public class csEvent_3_10_bottle : csEventObjectBase
         {
             // The glass is marked as no longer obtainable, so a later EVENT_1 on this bottle stops
             // after the first message.
-            mInfoController.SetItemDiable("item_3_10_glass");
+            mInfoController.SetItemDisable("item_3_10_glass");
             mInfoController.AddItemCount("item_3_10_glass", "1");
         }
     }
@@ -177,7 +177,7 @@ public class csEvent_3_10_chip : csEventObjectBase
         
         else if(_tag == "EVENT_2")
         {
-            mInfoController.SetItemDiable("item_1_2_memory_chip");
+            mInfoController.SetItemDisable("item_1_2_memory_chip");
             mInfoController.AddItemCount("item_1_2_memory_chip", "1");
         }
         else if(_tag == "AskGetItem")

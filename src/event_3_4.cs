@@ -93,8 +93,8 @@ public class csEvent_3_6_message : csEventObjectBase {
             {
                  mPlayController.ShowMessagePopup(LO.String("text_3_6_2"), this, "EVENT_3");
                 mInfoController.AddItemCount("item_3_8_hint", "1");
-                mInfoController.SetItemDiable("item_3_8_hint");
-                // Called after SetItemDiable, so the state read inside is already false and the
+                mInfoController.SetItemDisable("item_3_8_hint");
+                // Called after SetItemDisable, so the state read inside is already false and the
                 // note hides.
                 RefreshItemState();
             }

@@ -166,7 +166,7 @@ public class csEvent_3_7_key : csEventObjectBase
             mPlayController.ShowMessagePopup(LO.String("text_3_7_10"), this, "EVENT_NOTHING");
             
             mInfoController.AddItemCount("item_3_7_cafe_key", "1");
-            mInfoController.SetItemDiable("item_3_7_cafe_key");
+            mInfoController.SetItemDisable("item_3_7_cafe_key");
             RefreshState();
         }
 	}

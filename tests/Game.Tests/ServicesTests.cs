@@ -39,7 +39,7 @@ public class ServicesTests
 			csGameInfoController info = new GameObject("PlayGameController").AddComponent<csGameInfoController>();
 			info.SetStringData("Hero_Name", "Mina");
 			info.AddItemCount("item_1_2_cable", "2");
-			info.SetItemDiable("item_1_2_cable");
+			info.SetItemDisable("item_1_2_cable");
 			Engine.Run(3.5f);
 			info.SaveData("2", "TileWork_1_2_generated", "4", "5", true);
 		}
