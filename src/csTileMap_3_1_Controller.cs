@@ -123,9 +123,9 @@ public class csTileMap_3_1_Controller : csEventTileMapBase
 
         // The ghost starts on the tile the player entered on, so it appears right behind the
         // player.
-        GameObject blackTileObject = mPlayerController.mPlayerStartTile;
+        GameObject startTile = mPlayerController.mPlayerStartTile;
 
-        csMonsterNav.mStartPosition = blackTileObject;
+        csMonsterNav.mStartPosition = startTile;
         mMonster.transform.position = csMonsterNav.mStartPosition.transform.position;
 
         csMonsterDirection csMonsterDirection = mMonster.GetComponent<csMonsterDirection>();

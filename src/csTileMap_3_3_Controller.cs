@@ -47,8 +47,8 @@ public class csTileMap_3_3_Controller : csEventTileMapBase
     public void CheckMonsterFollowMode()
     {
         // No ghost spawns once the barcode item is enabled, so this room is safe after that.
-        bool ret = mInfoController.ItemEnableGetState("item_3_6_room_barcode");
-        if (ret == false)
+        bool barcodeEnabled = mInfoController.ItemEnableGetState("item_3_6_room_barcode");
+        if (barcodeEnabled == false)
         {
             string sData = mInfoController.GetStringData("MonsterFollowMode_Floor3");
             // Empty flag: first meeting, which plays the intro scene; the flag is set right after
@@ -95,9 +95,9 @@ public class csTileMap_3_3_Controller : csEventTileMapBase
 
         csMonsterNav.mTileController = gameObject.GetComponent<csTileController>();
 
-        GameObject blackTileObject = mStartTile;
+        GameObject startTile = mStartTile;
 
-        csMonsterNav.mStartPosition = blackTileObject;
+        csMonsterNav.mStartPosition = startTile;
         mMonster.transform.position = csMonsterNav.mStartPosition.transform.position;
 
         csMonsterDirection csMonsterDirection = mMonster.GetComponent<csMonsterDirection>();
@@ -149,9 +149,9 @@ public class csTileMap_3_3_Controller : csEventTileMapBase
 
         csMonsterNav.mTileController = gameObject.GetComponent<csTileController>();
 
-        GameObject blackTileObject = mPlayerController.mPlayerStartTile;
+        GameObject startTile = mPlayerController.mPlayerStartTile;
 
-        csMonsterNav.mStartPosition = blackTileObject;
+        csMonsterNav.mStartPosition = startTile;
         mMonster.transform.position = csMonsterNav.mStartPosition.transform.position;
 
         csMonsterDirection csMonsterDirection = mMonster.GetComponent<csMonsterDirection>();
