@@ -30,10 +30,10 @@ public class csTileMap_3_2_Controller : csEventTileMapBase
 	//몬스터 팔로우모드 체크
 	public void CheckMonsterFollowMode()
 	{
-		string mf = mInfoController.GetStringData( "MonsterFollowMode_Floor3" );
+		string followMode = mInfoController.GetStringData( "MonsterFollowMode_Floor3" );
 		// Only "Y" spawns the ghost here. The flag starts empty and is set to "Y" by the floor 3-5
 		// controller, so the ghost never appears on this map before that.
-		if( mf == "Y" )
+		if( followMode == "Y" )
 		{
 			// The one second delay runs after setup is done. It gives the map time to settle
 			// before the ghost appears.
@@ -73,9 +73,9 @@ public class csTileMap_3_2_Controller : csEventTileMapBase
 		csMonsterDirection monsterDir = mMonster.GetComponent<csMonsterDirection>();
 		monsterDir.mPlayerObject = ch;
 		
-		string monsterObject = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
+		string goggleUsed = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
 		// Once the item is used, the ghost moves at a quarter speed: 0.3 against 1.2.
-		if(monsterObject == "Y"){
+		if(goggleUsed == "Y"){
 			monsterNav.mSpeed = 0.3f;
 		} else {
 			monsterNav.mSpeed = 1.2f;

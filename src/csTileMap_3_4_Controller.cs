@@ -33,10 +33,10 @@ public class csTileMap_3_4_Controller : csEventTileMapBase
 	//몬스터 팔로우모드 체크
 	public void CheckMonsterFollowMode()
 	{
-		string mf = mInfoController.GetStringData( "MonsterFollowMode_Floor3" );
+		string followMode = mInfoController.GetStringData( "MonsterFollowMode_Floor3" );
 		// Only "Y" spawns the ghost. An empty flag means the first encounter on 3-5 has not
 		// happened yet.
-		if( mf == "Y" )
+		if( followMode == "Y" )
 		{
 			Invoke( "CreateMonsterShuttle", 1.0f );
 		}
@@ -70,9 +70,9 @@ public class csTileMap_3_4_Controller : csEventTileMapBase
 		csMonsterDirection monsterDir = mMonster.GetComponent<csMonsterDirection>();
 		monsterDir.mPlayerObject = ch;
 		
-		string monsterObject = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
+		string goggleUsed = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
 		// A used item gives speed 0.3. Otherwise the ghost moves at 1.2, four times faster.
-		if(monsterObject == "Y"){
+		if(goggleUsed == "Y"){
 			monsterNav.mSpeed = 0.3f;
 		} else {
 			monsterNav.mSpeed = 1.2f;

@@ -65,16 +65,16 @@ public class csTileMap_3_5_Controller : csEventTileMapBase
 		bool equipBarcode = mInfoController.ItemEnableGetState( "item_3_6_room_barcode" );
 		if( equipBarcode == false )
 		{
-			string mf = mInfoController.GetStringData( "MonsterFollowMode_Floor3" );
+			string followMode = mInfoController.GetStringData( "MonsterFollowMode_Floor3" );
 			// An empty flag means the first encounter. The flag is set to "Y" right after, so the
 			// intro plays once and later visits, including on 3-2 and 3-4, use
 			// CreateMonsterShuttle.
-			if( mf == string.Empty )
+			if( followMode == string.Empty )
 			{
 				CreateMonsterBegin();
 				mInfoController.SetStringData( "MonsterFollowMode_Floor3", "Y" );
 			}
-			else if( mf == "Y" )
+			else if( followMode == "Y" )
 			{
 				Invoke( "CreateMonsterShuttle", 1.0f );
 			}
@@ -123,9 +123,9 @@ public class csTileMap_3_5_Controller : csEventTileMapBase
 			LO.String( "text_3_3_6" ), "hero_dismay", this, "EVENT_1", 0
 		);					
 		
-		string monsterObject = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
+		string goggleUsed = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
 
-		if(monsterObject == "Y"){
+		if(goggleUsed == "Y"){
 			monsterNav.mSpeed = 0.3f;
 		} else {
 			monsterNav.mSpeed = 1.2f;
@@ -168,8 +168,8 @@ public class csTileMap_3_5_Controller : csEventTileMapBase
 		csMonsterDirection monsterDir = mMonster.GetComponent<csMonsterDirection>();
 		monsterDir.mPlayerObject = ch;
 		
-		string monsterObject = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
-		if(monsterObject == "Y"){
+		string goggleUsed = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
+		if(goggleUsed == "Y"){
 			monsterNav.mSpeed = 0.3f;
 		} else {
 			monsterNav.mSpeed = 1.2f;
