@@ -55,7 +55,7 @@ public class csTileMap_3_6_Controller : csEventTileMapBase
     	csPlayGameController iPlayGameController = _PlayController.GetComponent<csPlayGameController>();
     	GameObject _Char = iPlayGameController.mPlayerObject;
     
-    	mMonster = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");
+    	mMonster = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");
     	mMonster.transform.parent = iPlayGameController.mMapContainer.transform;
     
 		csCharacterController _CharController = _Char.GetComponent<csCharacterController>();

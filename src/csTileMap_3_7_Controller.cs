@@ -255,7 +255,7 @@ public class csTileMap_3_7_Controller : csEventTileMapBase
 			}
 			
 			Vector2 _Data = mContainer[i];
-			GameObject _Hamzzi = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("baseHamzziType" + _Mod.ToString());
+			GameObject _Hamzzi = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("baseHamzziType" + _Mod.ToString());
         	_Hamzzi.transform.parent = this.gameObject.transform;
 			GameObject _StartPos = _TileController.GetGameObjectIndex((int)_Data.x,(int)_Data.y);
 			_Hamzzi.GetComponent<csMonsterNavAni>().mTileController = _TileController;
@@ -275,7 +275,7 @@ public class csTileMap_3_7_Controller : csEventTileMapBase
 	public void FirstMonsterSetting()
 	{
 		csTileController _TileController = this.gameObject.GetComponent<csTileController>();
-		mMonsterFirst = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("baseHamzziType3");
+		mMonsterFirst = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("baseHamzziType3");
         mMonsterFirst.transform.parent = this.gameObject.transform;
 		mMonsterFirst.transform.position = mMonsterTileInfo.gameObject.transform.position;
 		csCharacterController _CharController = mMonsterFirst.GetComponent<csCharacterController>();
@@ -336,7 +336,7 @@ public class csTileMap_3_7_Controller : csEventTileMapBase
 		csTileController _TileController = this.gameObject.GetComponent<csTileController>();
 		GameObject _StartPos = _TileController.GetGameObjectIndex(5, 7);
 		
-		mPlayController.mGirlObject = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
+		mPlayController.mGirlObject = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
 		GameObject _Girl = mPlayController.mGirlObject;
         csMonsterNavAni _MonsterNav = _Girl.GetComponent<csMonsterNavAni>();
         _MonsterNav.mTileController = this.mCharController.mTileController;
@@ -384,7 +384,7 @@ public class csTileMap_3_7_Controller : csEventTileMapBase
     	csPlayGameController iPlayGameController = _PlayController.GetComponent<csPlayGameController>();
     	GameObject _Char = iPlayGameController.mPlayerObject;
     
-    	mMonster = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");
+    	mMonster = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");
     	mMonster.transform.parent = iPlayGameController.mMapContainer.transform;
     
 		csCharacterController _CharController = _Char.GetComponent<csCharacterController>();

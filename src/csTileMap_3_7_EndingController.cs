@@ -246,7 +246,7 @@ public class csTileMap_3_7_EndingController : csEventTileMapBase
     /// </summary>
     private void CreateMonster()
     {
-    	GameObject _Monster = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString(mMonName[mIndex]);
+    	GameObject _Monster = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString(mMonName[mIndex]);
     	if(mIndex == mMonName.Count -1)
     	{
     		// The last entry is shown at half size.
