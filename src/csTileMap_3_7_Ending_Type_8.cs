@@ -19,7 +19,7 @@ public class csTileMap_3_7_Ending_Type_8 : csEventTileMapBase
 		mCharNav = mPlayController.mPlayerObject.GetComponent<csCharacterNav>();
 		mCharNav.mSpeed = 2.0f;
 		
-	    GameObject _Girl = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
+	    GameObject _Girl = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
 	    _Girl.transform.parent = this.transform;
 	    _Girl.transform.position = mStartPos.transform.position;
 	    csMonsterNavAni _GirlNav = _Girl.GetComponent<csMonsterNavAni>();
@@ -27,12 +27,12 @@ public class csTileMap_3_7_Ending_Type_8 : csEventTileMapBase
 	    _GirlNav.mStartPosition = mStartPos;
 	    _GirlNav.SetCharAnimState("RIGHT_idle");
 	    _GirlNav.mSpeed = 2.0f;
-	    csCharacterFollow _GirlFollow = _Girl.GetComponent<csCharacterFollow>();
-	    _GirlFollow.mFirst = true;
-	    _GirlFollow.mIsPlay = true;
+	    csCharacterFollow _Follow = _Girl.GetComponent<csCharacterFollow>();
+	    _Follow.mFirst = true;
+	    _Follow.mIsPlay = true;
 	    
 		
-	    GameObject _subBoy = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Subboy_Base");
+	    GameObject _subBoy = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Subboy_Base");
 	    _subBoy.transform.parent = this.transform;
 	    _subBoy.transform.position = mStartPos.transform.position;
 	    csMonsterNavAni _subBoyNav = _subBoy.GetComponent<csMonsterNavAni>();
@@ -40,13 +40,12 @@ public class csTileMap_3_7_Ending_Type_8 : csEventTileMapBase
 	    _subBoyNav.mStartPosition = mStartPos;
 	    _subBoyNav.SetCharAnimState("RIGHT_idle");
 	    _subBoyNav.mSpeed = 2.0f;
-	    // The variable names are reused: _subBoyFollow holds the previous link and _GirlFollow the
-	    // newest one while the chain is built.
-	    csCharacterFollow _subBoyFollow = _GirlFollow;
-	    _GirlFollow = _subBoy.GetComponent<csCharacterFollow>();
-	    _GirlFollow.mFirst = false;
-	    _GirlFollow.mTargetFollow = _subBoyFollow;
-	    _GirlFollow.mIsPlay = true;
+	    // _PrevFollow holds the previous link and _Follow the newest one while the chain is built.
+	    csCharacterFollow _PrevFollow = _Follow;
+	    _Follow = _subBoy.GetComponent<csCharacterFollow>();
+	    _Follow.mFirst = false;
+	    _Follow.mTargetFollow = _PrevFollow;
+	    _Follow.mIsPlay = true;
 		
 		for(int i = 1; i < 4; i++)
 		{
@@ -56,7 +55,7 @@ public class csTileMap_3_7_Ending_Type_8 : csEventTileMapBase
 			{
 				i = 4;
 			}
-		    GameObject _Hamzzi = (GameObject) csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("baseHamzziType" + i);
+		    GameObject _Hamzzi = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("baseHamzziType" + i);
 		    _Hamzzi.transform.parent = this.transform;
 		    _Hamzzi.transform.position = mStartPos.transform.position;
 		    csMonsterNavAni _HamziaNav = _Hamzzi.GetComponent<csMonsterNavAni>();
@@ -64,11 +63,11 @@ public class csTileMap_3_7_Ending_Type_8 : csEventTileMapBase
 		    _HamziaNav.mStartPosition = mStartPos;
 		    _HamziaNav.SetCharAnimState("RIGHT_idle");
 		    _HamziaNav.mSpeed = 2.0f;
-		    _subBoyFollow = _GirlFollow;
-		    _GirlFollow = _Hamzzi.GetComponent<csCharacterFollow>();
-		    _GirlFollow.mFirst = false;
-		    _GirlFollow.mTargetFollow = _subBoyFollow;
-		    _GirlFollow.mIsPlay = true;
+		    _PrevFollow = _Follow;
+		    _Follow = _Hamzzi.GetComponent<csCharacterFollow>();
+		    _Follow.mFirst = false;
+		    _Follow.mTargetFollow = _PrevFollow;
+		    _Follow.mIsPlay = true;
 		}
 		
         List<ConversationData> mSaveList = new List<ConversationData>();
