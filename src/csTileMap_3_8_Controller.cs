@@ -95,8 +95,8 @@ public class csTileMap_3_8_Controller : csEventTileMapBase
 		}
 		else if (_tag == "CUSTOMPASSWIFI")
 		{
-			bool _ynStore = mInfoController.ItemEnableGetState ("item_3_6_room_barcode");
-			if (_ynStore) // 아이템을 가졌나?
+			bool _barcodeEnabled = mInfoController.ItemEnableGetState ("item_3_6_room_barcode");
+			if (_barcodeEnabled) // 아이템을 가졌나?
 			{
 				mPlayController.ShowCharacterMessagePopup (LO.String ("text_3_8_17"), "hero_kakao", this, "EVENT_13", 2);
 			}
@@ -265,9 +265,9 @@ public class csTileMap_3_8_Controller : csEventTileMapBase
 	// 몬스터 출현.
 	public void CheckMonsterFollowMode()
 	{
-		string _doAction = mInfoController.GetStringData ("MonsterFollowMode_Floor3");
+		string _followMode = mInfoController.GetStringData ("MonsterFollowMode_Floor3");
 		// The ghost appears only while the floor 3 follow flag is "Y", one second after setup.
-		if(_doAction == "Y")
+		if(_followMode == "Y")
 		{
 			// 출현 액션.
 			Invoke ("CreateMonsterShuttle", 1.0f);
@@ -296,19 +296,19 @@ public class csTileMap_3_8_Controller : csEventTileMapBase
 		
 		csMonsterNav _monsterNav = mMonster.GetComponent<csMonsterNav>();
 		_monsterNav.mTileController = this.gameObject.GetComponent<csTileController>();
-		GameObject _currentPlayerTile = _charController.mPlayerStartTile;
+		GameObject _startTile = _charController.mPlayerStartTile;
 		// The ghost spawns on the player's start tile for this map.
-		_monsterNav.mStartPosition = _currentPlayerTile;
+		_monsterNav.mStartPosition = _startTile;
 		
 		mMonster.transform.position = _monsterNav.mStartPosition.transform.position;
 		
 		csMonsterDirection _monsterDirection = mMonster.GetComponent<csMonsterDirection>();
 		_monsterDirection.mPlayerObject = _playerObject;
 		
-		string _statusSpeed = mInfoController.GetStringData ("Event_Item_Goosle_Used_Floor_3");
+		string _goggleUsed = mInfoController.GetStringData ("Event_Item_Goosle_Used_Floor_3");
 		// After the goggle item has been used on floor 3 the ghost is four times slower, 0.3
 		// instead of 1.2.
-		if(_statusSpeed == "Y")
+		if(_goggleUsed == "Y")
 		{
 			_monsterNav.mSpeed = 0.3f;
 		}
