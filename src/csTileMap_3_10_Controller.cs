@@ -148,9 +148,9 @@ public class csTileMap_3_10_Controller : csEventTileMapBase
             if( kValue == "Y" )
             {
                 //서브보이 있나?
-                string kValue2 = mInfoController.GetStringData("SubboyJoin");
+                string kSubboyJoin = mInfoController.GetStringData("SubboyJoin");
 
-                if (kValue2 != "Y")
+                if (kSubboyJoin != "Y")
                 {                    
                     // The keypad stays hidden while the boy walks in and talks; the chain ends at
                     // SettingSubBoy.
@@ -317,8 +317,8 @@ public class csTileMap_3_10_Controller : csEventTileMapBase
         // The ghost appears exactly on the player's start tile, where pathfinding begins.
         mMonster.transform.position = nav.mStartPosition.transform.position;
 
-        csMonsterDirection mDirection = mMonster.GetComponent<csMonsterDirection>();
-        mDirection.mPlayerObject = kPlayer;
+        csMonsterDirection kDirection = mMonster.GetComponent<csMonsterDirection>();
+        kDirection.mPlayerObject = kPlayer;
 
         string kValue = mInfoController.GetStringData("Event_Item_Goosle_Used_Floor_3");
         // Using the Goosle item slows the ghost to a quarter of its normal speed: 0.3 versus 1.2.

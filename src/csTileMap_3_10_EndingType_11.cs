@@ -45,14 +45,14 @@ public class csTileMap_3_10_EndingType_11 : csEventTileMapBase
 		
 		mCharNav = mPlayController.mPlayerObject.GetComponent<csCharacterNav>();
 		
-		GameObject corpsePrefab = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString( "Character_boy_2_blood_Base" );
-		corpsePrefab.transform.parent = gameObject.transform;
-		mBoyNav = corpsePrefab.GetComponent<csMonsterNavAni>();
+		GameObject boyPrefab = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString( "Character_boy_2_blood_Base" );
+		boyPrefab.transform.parent = gameObject.transform;
+		mBoyNav = boyPrefab.GetComponent<csMonsterNavAni>();
 		mBoyNav.mStartPosition = mBoyStartPos;
 		// Unlike the other maps, the tile controller is taken from mCharController rather than
 		// from this GameObject.
 		mBoyNav.mTileController = mCharController.mTileController;
-		corpsePrefab.transform.position = mBoyStartPos.transform.position;
+		boyPrefab.transform.position = mBoyStartPos.transform.position;
 		mBoyNav.SetCharAnimState( "DOWN_idle" );
 		
 		Talk_();
