@@ -147,7 +147,7 @@ public class csTileMap_4_2_Controller : csEventTileMapBase
 			mInfoController.SetStringData("Current_1_7_Floor", "4"); //1.7층 Enter_Level부터 E/D를 체크 후 분기 해 주므로 미리 값 지정.
 
 		}else if(_tag == "EndingAni_1"){
-			csCharacterNav lCharacterNav = mCharController.gameObject.GetComponent<csCharacterNav> () as csCharacterNav;
+			csCharacterNav lCharacterNav = mCharController.gameObject.GetComponent<csCharacterNav> ();
 			lCharacterNav.mPlayerController = this.mCharController;
 			lCharacterNav.MoveAndShowDirection(new Vector2 (6, 5), "UP", this,string.Empty,false );
 			this.Invoke ("MoveAni", 0.3f);	
@@ -174,17 +174,17 @@ public class csTileMap_4_2_Controller : csEventTileMapBase
 
 			// The monsters were just deactivated, but their transforms can still be rotated, so
 			// they show turned over (skull on its side) when FightEnd turns them back on.
-			Quaternion mRot = mBreadManMon.transform.rotation;
-			mRot.eulerAngles = new Vector3(0.0f,0.0f,180.0f);
-			mBreadManMon.transform.rotation = mRot;
+			Quaternion lRot = mBreadManMon.transform.rotation;
+			lRot.eulerAngles = new Vector3(0.0f,0.0f,180.0f);
+			mBreadManMon.transform.rotation = lRot;
 
-			mRot = mZzangMon.transform.rotation;
-			mRot.eulerAngles = new Vector3(0.0f,0.0f,180.0f);
-			mZzangMon.transform.rotation = mRot;
+			lRot = mZzangMon.transform.rotation;
+			lRot.eulerAngles = new Vector3(0.0f,0.0f,180.0f);
+			mZzangMon.transform.rotation = lRot;
 
-			mRot = mSkullMon.transform.rotation;
-			mRot.eulerAngles = new Vector3(0.0f,0.0f,90.0f);
-			mSkullMon.transform.rotation = mRot;
+			lRot = mSkullMon.transform.rotation;
+			lRot.eulerAngles = new Vector3(0.0f,0.0f,90.0f);
+			mSkullMon.transform.rotation = lRot;
 		}
 		else if(_tag == "FightEnd")
 		{
@@ -335,8 +335,8 @@ public class csTileMap_4_2_Controller : csEventTileMapBase
 		if(lEndingType != "ENDING"){
 			csBGMManager.GetInstance ().PlayBGM ("BGM_Volcano_Trap");
 		}
-		GameObject _player = GameObject.Find ("PlayGameController");
-		csPlayGameController _controller = _player.GetComponent ("csPlayGameController") as csPlayGameController;
+		GameObject _playGameObject = GameObject.Find ("PlayGameController");
+		csPlayGameController _controller = _playGameObject.GetComponent ("csPlayGameController") as csPlayGameController;
 		GameObject lPlayerObject = _controller.mPlayerObject;
 		mBreadManMon = csGameObjectManager.GetInstance ().GetGameObjectFromPrefabString ("monster_shuttle_ghost_Base");
 		mBreadManMon.transform.parent = _controller.mMapContainer.transform;
@@ -370,8 +370,8 @@ public class csTileMap_4_2_Controller : csEventTileMapBase
 	
 	void CreateMonsterZzang( bool Start = false)
 	{
-		GameObject _player = GameObject.Find ("PlayGameController");
-		csPlayGameController _controller = _player.GetComponent ("csPlayGameController") as csPlayGameController;
+		GameObject _playGameObject = GameObject.Find ("PlayGameController");
+		csPlayGameController _controller = _playGameObject.GetComponent ("csPlayGameController") as csPlayGameController;
 		GameObject lPlayerObject = _controller.mPlayerObject;
 		mZzangMon = csGameObjectManager.GetInstance ().GetGameObjectFromPrefabString ("Monster_zzang_Base");
 		mZzangMon.transform.parent = _controller.mMapContainer.transform;
