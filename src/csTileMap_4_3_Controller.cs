@@ -22,12 +22,12 @@ public class csTileMap_4_3_Controller : csEventTileMapBase
 			
 			// The ending controller does not receive these references any other way, so they are
 			// copied across before CustomStart_ uses mPlayController.
-			csTileMap_4_3_EndingController _3_3Controller = gameObject.GetComponent<csTileMap_4_3_EndingController>();
+			csTileMap_4_3_EndingController _endingController = gameObject.GetComponent<csTileMap_4_3_EndingController>();
 			
-			_3_3Controller.mPlayController = this.mPlayController;
-			_3_3Controller.mCharController = this.mCharController;
+			_endingController.mPlayController = this.mPlayController;
+			_endingController.mCharController = this.mCharController;
 			
-			_3_3Controller.CustomStart_();
+			_endingController.CustomStart_();
 		}
 		else if(ending_check == "ENDING_TYPE_3")
 		{
