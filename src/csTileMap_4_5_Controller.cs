@@ -17,7 +17,7 @@ public class csTileMap_4_5_Controller : csEventTileMapBase
 		csBGMManager.GetInstance().PlayBGM("BGM_floor4");	
 
 				
-		string selvedData = mInfoController.GetStringData("Map_4_5_TileEvent");
+		string solvedData = mInfoController.GetStringData("Map_4_5_TileEvent");
 		string beraData = mInfoController.GetStringData("GetItemBearDoll");
 
 
@@ -33,7 +33,7 @@ public class csTileMap_4_5_Controller : csEventTileMapBase
 		
 		// Restores the solved state on reload: the event never fires again, so the window, button
 		// and tile must be set here to match what Listener did.
-		if(selvedData == "Y")
+		if(solvedData == "Y")
 		{
 			mHideButton.SetActive(false);
 			mHideWindow.SetActive(false);
@@ -82,8 +82,8 @@ public class csTileMap_4_5_Controller : csEventTileMapBase
 		monsterNav.mStartPosition = mCharController.mPlayerStartTile;
         newMonster.transform.position = monsterNav.mStartPosition.transform.position;
 		
-		csSkullKillPlayer lookAt = newMonster.GetComponent<csSkullKillPlayer>();
-		lookAt.mPlayerObject = thePlayer;
+		csSkullKillPlayer skullKill = newMonster.GetComponent<csSkullKillPlayer>();
+		skullKill.mPlayerObject = thePlayer;
     }	
 	
 	
@@ -98,11 +98,11 @@ public class csTileMap_4_5_Controller : csEventTileMapBase
 			csBGMManager.GetInstance().PlayBGM("BGM_Volcano_Trap");
 			        
         GameObject thePlayGameController = GameObject.Find("PlayGameController");
-		csPlayGameController p31PlayController = thePlayGameController.GetComponent<csPlayGameController>();
-		GameObject thePlayer = p31PlayController.mPlayerObject;
+		csPlayGameController playController = thePlayGameController.GetComponent<csPlayGameController>();
+		GameObject thePlayer = playController.mPlayerObject;
 
         GameObject newShuttle = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");
-        newShuttle.transform.parent = p31PlayController.mMapContainer.transform;
+        newShuttle.transform.parent = playController.mMapContainer.transform;
 
         csCharacterController charController = thePlayer.GetComponent<csCharacterController>();
         csMonsterNav monsterNav = newShuttle.GetComponent<csMonsterNav>();
@@ -120,11 +120,11 @@ public class csTileMap_4_5_Controller : csEventTileMapBase
 	private void CreateMonsterZzang()
     {		        
         GameObject thePlayGameController = GameObject.Find("PlayGameController");
-		csPlayGameController p31PlayController = thePlayGameController.GetComponent<csPlayGameController>();
-		GameObject thePlayer = p31PlayController.mPlayerObject;
+		csPlayGameController playController = thePlayGameController.GetComponent<csPlayGameController>();
+		GameObject thePlayer = playController.mPlayerObject;
 
         GameObject theMonster = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Monster_zzang_Base");
-        theMonster.transform.parent = p31PlayController.mMapContainer.transform;
+        theMonster.transform.parent = playController.mMapContainer.transform;
 
         csCharacterController charController = thePlayer.GetComponent<csCharacterController>();
         csMonsterNav monsterNav = theMonster.GetComponent<csMonsterNav>();
