@@ -89,20 +89,20 @@ public class csTileMap_4_6_Controller : csEventTileMapBase
 	{
 		GameObject tPlayerObject = mPlayController.mPlayerObject;
 		
-		GameObject tGirl = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("SkullBase");
-		tGirl.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-		tGirl.transform.parent = mPlayController.mMapContainer.transform;
+		GameObject tNewSkull = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("SkullBase");
+		tNewSkull.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+		tNewSkull.transform.parent = mPlayController.mMapContainer.transform;
 		
 		csCharacterController tPlayerController = tPlayerObject.GetComponent<csCharacterController>();
-		csMonsterNav tMonsterNav = tGirl.GetComponent<csMonsterNav>();
+		csMonsterNav tMonsterNav = tNewSkull.GetComponent<csMonsterNav>();
 		tMonsterNav.mTileController = gameObject.GetComponent<csTileController>();
 		tMonsterNav.mSpeed = 0.7f;
 		// Every monster starts on the player's start tile, so it comes in from where the player
 		// entered.
 		tMonsterNav.mStartPosition =  mCharController.mPlayerStartTile;
-		tGirl.transform.position = tMonsterNav.mStartPosition.transform.position;
+		tNewSkull.transform.position = tMonsterNav.mStartPosition.transform.position;
 		
-		csSkullKillPlayer tSkull = tGirl.GetComponent<csSkullKillPlayer>();
+		csSkullKillPlayer tSkull = tNewSkull.GetComponent<csSkullKillPlayer>();
         tSkull.mPlayerObject = tPlayerObject;
 	}
 	
@@ -124,7 +124,7 @@ public class csTileMap_4_6_Controller : csEventTileMapBase
 		csPlayGameController tPlayGameController = tPlayGameObject.GetComponent<csPlayGameController>();
 		GameObject tPlayerObject = tPlayGameController.mPlayerObject;
 		
-		GameObject tNewShuttle = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");;
+		GameObject tNewShuttle = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");
 		tNewShuttle.transform.parent = tPlayGameController.mMapContainer.transform;
 		
 		csCharacterController tPlayerController = tPlayerObject.GetComponent<csCharacterController>();
@@ -145,7 +145,7 @@ public class csTileMap_4_6_Controller : csEventTileMapBase
 		csPlayGameController tPlayGameController = tPlayGameObject.GetComponent<csPlayGameController>();
 		GameObject tPlayerObject = tPlayGameController.mPlayerObject;
 		
-		GameObject tZzang = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Monster_zzang_Base");;
+		GameObject tZzang = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Monster_zzang_Base");
 		tZzang.transform.parent = tPlayGameController.mMapContainer.transform;
 		
 		csCharacterController tPlayerController = tPlayerObject.GetComponent<csCharacterController>();
