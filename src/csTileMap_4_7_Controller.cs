@@ -27,19 +27,19 @@ public class csTileMap_4_7_Controller : csEventTileMapBase
 		string tResult = mInfoController.GetStringData("GetItem_item_4_7_toy_10");
 		string tUpDoor = mInfoController.GetStringData("Map_4_7_UpDoorLock");
 		
-		string tSkull = mInfoController.GetStringData("CreateMap_4_Monster");
+		string tCreate = mInfoController.GetStringData("CreateMap_4_Monster");
 		// A cleared 4_6 set game unlocks the event on tile 19_4 here.
-		string tShuttle = mInfoController.GetStringData("Map_4_6_SetGame");
+		string tSetGame = mInfoController.GetStringData("Map_4_6_SetGame");
 		
 		string tDoor = mInfoController.GetStringData("DesignerRoomDoor");
 		if (tDoor == "Y") {
 			mTile_19_8_Event.mEventType = "DOOR";
 		}
-		if (tShuttle == "Y") {
+		if (tSetGame == "Y") {
 			mTile_19_4_Event.mEventState = "UNLOCK";
 		}
 		
-		if (tSkull == "Y") {
+		if (tCreate == "Y") {
 			// Same delayed spawn of the three floor 4 monsters as on map 4_6, driven by the same
 			// flag.
 			Invoke("CreateMonsterShuttle", 1.5f);
@@ -86,18 +86,18 @@ public class csTileMap_4_7_Controller : csEventTileMapBase
 	{
 		GameObject tPlayerObject = mPlayController.mPlayerObject;
 		
-		GameObject tGirl = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("SkullBase");
-		tGirl.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-		tGirl.transform.parent = mPlayController.mMapContainer.transform;
+		GameObject tNewSkull = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("SkullBase");
+		tNewSkull.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+		tNewSkull.transform.parent = mPlayController.mMapContainer.transform;
 		
 		csCharacterController tPlayerController = tPlayerObject.GetComponent<csCharacterController>();
-		csMonsterNav tMonsterNav = tGirl.GetComponent<csMonsterNav>();
+		csMonsterNav tMonsterNav = tNewSkull.GetComponent<csMonsterNav>();
 		tMonsterNav.mTileController = gameObject.GetComponent<csTileController>();
 		tMonsterNav.mSpeed = 0.7f;
 		tMonsterNav.mStartPosition =  mCharController.mPlayerStartTile;
-		tGirl.transform.position = tMonsterNav.mStartPosition.transform.position;
+		tNewSkull.transform.position = tMonsterNav.mStartPosition.transform.position;
 		
-		csSkullKillPlayer tSkull = tGirl.GetComponent<csSkullKillPlayer>();
+		csSkullKillPlayer tSkull = tNewSkull.GetComponent<csSkullKillPlayer>();
         tSkull.mPlayerObject = tPlayerObject;
 	}
 	
@@ -118,7 +118,7 @@ public class csTileMap_4_7_Controller : csEventTileMapBase
 		csPlayGameController tPlayGameController = tPlayGameObject.GetComponent<csPlayGameController>();
 		GameObject tPlayerObject = tPlayGameController.mPlayerObject;
 		
-		GameObject tNewShuttle = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");;
+		GameObject tNewShuttle = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("monster_shuttle_ghost_Base");
 		tNewShuttle.transform.parent = tPlayGameController.mMapContainer.transform;
 		
 		csCharacterController tPlayerController = tPlayerObject.GetComponent<csCharacterController>();
@@ -138,7 +138,7 @@ public class csTileMap_4_7_Controller : csEventTileMapBase
 		csPlayGameController tPlayGameController = tPlayGameObject.GetComponent<csPlayGameController>();
 		GameObject tPlayerObject = tPlayGameController.mPlayerObject;
 		
-		GameObject tZzang = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Monster_zzang_Base");;
+		GameObject tZzang = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Monster_zzang_Base");
 		tZzang.transform.parent = tPlayGameController.mMapContainer.transform;
 		
 		csCharacterController tPlayerController = tPlayerObject.GetComponent<csCharacterController>();
