@@ -131,10 +131,10 @@ public class csTileMap_5_1_Controller : csEventTileMapBase
 		}
 		else if(_tag == "EVENT_4")
 		{
-			csTileController tTileConteoller = gameObject.GetComponent<csTileController>();
+			csTileController tTileController = gameObject.GetComponent<csTileController>();
 			// The ending character spawns on tile (15, 5) and walks to (10, 5) facing left, then
 			// raises EVENT_5.
-			GameObject tTileObject = tTileConteoller.GetGameObjectIndex(15, 5);
+			GameObject tTileObject = tTileController.GetGameObjectIndex(15, 5);
 
 			mEndingKamaObject = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("CharacterNetkama_Base");
 			mEndingKamaObject.transform.parent = gameObject.transform;
