@@ -131,7 +131,7 @@ public class csTileMap_5_7_Controller : csEventTileMapBase
 		else if(_tag == "DoorAnimEnd")
 		{
 			// The object must be active before its move starts.
-			mGirl_2_Nav.gameObject.gameObject.SetActive(true);
+			mGirl_2_Nav.gameObject.SetActive(true);
 			mGirl_2_Nav.MoveAndShowDirection(new Vector2(8, 5), "LEFT", this, "EndingAni_10");
 		}
 		else if(_tag == "EndingAni_10")
