@@ -71,9 +71,9 @@ public class csTileMap_2_8_Contoller : csEventTileMapBase
 
 			// "RESULT" holds the chosen button index: "0" for the first option, "1" for the
 			// second.
-			string OsType = _info[ "RESULT" ];
+			string tResult = _info[ "RESULT" ];
 			
-			if( OsType == "0" )
+			if( tResult == "0" )
 			{
 				mCharController.SetCharAnimStateCompulsionDirection( mCharController.mCurrCharDirection + "_recovery" );
 
@@ -83,7 +83,7 @@ public class csTileMap_2_8_Contoller : csEventTileMapBase
 				Listener("GirlDie");
 			}
 
-			else if( OsType == "1" )
+			else if( tResult == "1" )
 			{
 				AudioController.Play( "sound_2_126_sampleuser_cartoon_throw" );
 				
@@ -95,10 +95,10 @@ public class csTileMap_2_8_Contoller : csEventTileMapBase
 
 		else if( _tag == "ZombieDie" )
 		{
-			GameObject obj = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString( "Drink_Base" );
-			obj.transform.position = mPlayController.mGirlObject.transform.position;
+			GameObject drink = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString( "Drink_Base" );
+			drink.transform.position = mPlayController.mGirlObject.transform.position;
 			
-			csDrinkMove move	= obj.GetComponent<csDrinkMove>();
+			csDrinkMove move	= drink.GetComponent<csDrinkMove>();
 			// The thrown drink flies to the tile where the zombie was found, and that tile later
 			// holds the key.
 			move.mTargetPos		= mShowKeyObject.transform.position;
@@ -226,9 +226,9 @@ public class csTileMap_2_8_Contoller : csEventTileMapBase
 						}
 					}
 				
-					GameObject obj = tile.mFriendTiles[Direction];
+					GameObject nextTile = tile.mFriendTiles[Direction];
 				
-					CheckUsedItem( obj , Direction , _Count + 1 , 5 );
+					CheckUsedItem( nextTile , Direction , _Count + 1 , 5 );
 				}
 			}
 		}
