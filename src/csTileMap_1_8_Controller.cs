@@ -28,22 +28,22 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 	public override void CustomStart()
 	{
 		csBGMManager.GetInstance().PlayBGM("BGM_floor1_katalk_voicetalk_song");
-		string stringData = this.mInfoController.GetStringData("WifiOn");
-		string stringData2 = this.mInfoController.GetStringData("GetItemPenguinDoll");
-		string stringData3 = this.mInfoController.GetStringData("ShowTextCount");
-		string stringData4 = this.mInfoController.GetStringData("GirlFriendOn");
-		string stringData5 = this.mInfoController.GetStringData("Map_1_8_NextDoor");
-		string stringData6 = this.mInfoController.GetStringData("UsedItemChicken");
-		string stringData7 = this.mInfoController.GetStringData("RoomMoveKeybordOn");
+		string tWifiOn = this.mInfoController.GetStringData("WifiOn");
+		string tGotPenguinDoll = this.mInfoController.GetStringData("GetItemPenguinDoll");
+		string tShowTextCount = this.mInfoController.GetStringData("ShowTextCount");
+		string tGirlFriendOn = this.mInfoController.GetStringData("GirlFriendOn");
+		string tNextDoor = this.mInfoController.GetStringData("Map_1_8_NextDoor");
+		string tUsedChicken = this.mInfoController.GetStringData("UsedItemChicken");
+		string tKeyboardOn = this.mInfoController.GetStringData("RoomMoveKeybordOn");
 		// A collected doll is removed and its tile changes from an event tile to a walkable one,
 		// so the pickup cannot happen twice.
-		if (stringData2 == "Y")
+		if (tGotPenguinDoll == "Y")
 		{
 			this.mPenguinDoll.SetActive(false);
 			this.mTile_7_2_info.mHaveEvent = false;
 			this.mTile_7_2_info.mEnableMove = true;
 		}
-		if (stringData == "Y")
+		if (tWifiOn == "Y")
 		{
 			for (int i = 0; i < this.mWifiMsg.Count; i++)
 			{
@@ -52,49 +52,49 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 			}
 			this.mWifiOnImage.SetActive(false);
 		}
-		if (stringData4 == "Y")
+		if (tGirlFriendOn == "Y")
 		{
 			// The fallen girl is spawned only once: not after the chicken item has been used, and
 			// not when the play controller already has a girl object.
-			if (stringData6 == string.Empty && this.mPlayController.mGirlObject == null)
+			if (tUsedChicken == string.Empty && this.mPlayController.mGirlObject == null)
 			{
-				GameObject gameObjectFromPrefabString = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
-				gameObjectFromPrefabString.GetComponent<csMonsterNavAni>().mStartPosition = this.mGirlTile.gameObject;
-				gameObjectFromPrefabString.GetComponent<csMonsterNavAni>().mTileController = base.gameObject.GetComponent<csTileController>();
-				gameObjectFromPrefabString.transform.position = this.mGirlTile.gameObject.transform.position;
-				gameObjectFromPrefabString.GetComponent<csMonsterNavAni>().SetCharAnimState("Fall_Left");
-				this.mPlayController.mGirlObject = gameObjectFromPrefabString;
+				GameObject tGirl = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
+				tGirl.GetComponent<csMonsterNavAni>().mStartPosition = this.mGirlTile.gameObject;
+				tGirl.GetComponent<csMonsterNavAni>().mTileController = base.gameObject.GetComponent<csTileController>();
+				tGirl.transform.position = this.mGirlTile.gameObject.transform.position;
+				tGirl.GetComponent<csMonsterNavAni>().SetCharAnimState("Fall_Left");
+				this.mPlayController.mGirlObject = tGirl;
 				// Her tile is blocked and marked as an event tile so that walking into her starts
 				// her event.
 				this.mGirlTile.mEnableMove = false;
 				this.mGirlTile.mHaveEvent = true;
 			}
 		}
-		else if (stringData3 != string.Empty)
+		else if (tShowTextCount != string.Empty)
 		{
 			base.Invoke("ShowText", 0.5f);
 		}
-		if (stringData5 == "Y")
+		if (tNextDoor == "Y")
 		{
 			this.mDoor.SetActive(true);
 			this.mTile_3_3_Event.mEventType = "DOOR";
 		}
-		if (stringData7 == "Y")
+		if (tKeyboardOn == "Y")
 		{
 			// The second spawn is skipped once the barcode has been obtained, so finishing the
 			// chat choice ends this scene for good.
-			string stringData8 = this.mInfoController.GetStringData("GetItemp_4Page_Barcode");
-			if (stringData8 != "Y")
+			string tGotBarcode = this.mInfoController.GetStringData("GetItemp_4Page_Barcode");
+			if (tGotBarcode != "Y")
 			{
 				this.mPlayController.HideKeyPad();
-				GameObject gameObjectFromPrefabString2 = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
-				gameObjectFromPrefabString2.GetComponent<csMonsterNavAni>().mStartPosition = this.mGirlStartSecondPos;
-				gameObjectFromPrefabString2.GetComponent<csMonsterNavAni>().mTileController = base.gameObject.GetComponent<csTileController>();
-				gameObjectFromPrefabString2.transform.position = this.mGirlStartSecondPos.transform.position;
-				csMonsterNavAni component = gameObjectFromPrefabString2.GetComponent<csMonsterNavAni>();
-				component.SetCharAnimState("RIGHT_idle");
-				component.MoveAndShowDirection(new Vector2(12f, 5f), "RIGHT", this, "Event_Ani_1");
-				this.mPlayController.mGirlObject = gameObjectFromPrefabString2;
+				GameObject tGirl = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
+				tGirl.GetComponent<csMonsterNavAni>().mStartPosition = this.mGirlStartSecondPos;
+				tGirl.GetComponent<csMonsterNavAni>().mTileController = base.gameObject.GetComponent<csTileController>();
+				tGirl.transform.position = this.mGirlStartSecondPos.transform.position;
+				csMonsterNavAni tGirlNav = tGirl.GetComponent<csMonsterNavAni>();
+				tGirlNav.SetCharAnimState("RIGHT_idle");
+				tGirlNav.MoveAndShowDirection(new Vector2(12f, 5f), "RIGHT", this, "Event_Ani_1");
+				this.mPlayController.mGirlObject = tGirl;
 			}
 		}
 	}
@@ -153,16 +153,16 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 		{
 			// RESULT is the index of the chosen option: "0" and "1" lead to death and "2" leads to
 			// the reward. Any other value, or a missing key, ends the chain.
-			string a = _info["RESULT"];
-			if (a == "0")
+			string tResult = _info["RESULT"];
+			if (tResult == "0")
 			{
 				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_63", new object[0]), "boy_kakao", this, "CharacterDie", 2f);
 			}
-			else if (a == "1")
+			else if (tResult == "1")
 			{
 				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_65", new object[0]), "boy_kakao", this, "CharacterDie", 2f);
 			}
-			else if (a == "2")
+			else if (tResult == "2")
 			{
 				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_67", new object[0]), "boy_kakao", this, "Event_Ani_5", 2f);
 			}
@@ -174,9 +174,9 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 			this.mInfoController.SetStringData("GetItemp_4Page_Barcode", "Y");
 			// The girl object spawned in CustomStart starts following the player, and the
 			// FollowGirl flag is saved so the follow state is kept.
-			csCharacterFollow component = this.mPlayController.mGirlObject.GetComponent<csCharacterFollow>();
-			component.mFirst = true;
-			component.mIsPlay = true;
+			csCharacterFollow tFollow = this.mPlayController.mGirlObject.GetComponent<csCharacterFollow>();
+			tFollow.mFirst = true;
+			tFollow.mIsPlay = true;
 			this.mInfoController.SetStringData("FollowGirl", "Y");
 			AudioController.Play("sound_0_31_foley_four_retro_bonus_pickup_sfx");
 		}
@@ -188,11 +188,11 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 
 	private void ShowText()
 	{
-		string stringData = this.mInfoController.GetStringData("ShowTextCount");
+		string tShowTextCount = this.mInfoController.GetStringData("ShowTextCount");
 		// int.Parse throws on an empty or non-numeric value. The loop includes the count itself,
 		// so a count of 2 replays entries 0 to 2, and mTextList needs at least count+1 entries.
-		int num = int.Parse(stringData);
-		for (int i = 0; i <= num; i++)
+		int tCount = int.Parse(tShowTextCount);
+		for (int i = 0; i <= tCount; i++)
 		{
 			this.mTextList[i].Listener("ShowText", null);
 		}
