@@ -25,8 +25,8 @@ public class csTileMap_1_7_Ending_Type_10 : csEventTileMapBase
 	/// </summary>
 	public void CustomStart_()
 	{
-		string stringData = this.mInfoController.GetStringData("CURRENT_ENDING_STATE_LEVEL");
-		if (stringData == "ENDING_TYPE_10_1")
+		string tState = this.mInfoController.GetStringData("CURRENT_ENDING_STATE_LEVEL");
+		if (tState == "ENDING_TYPE_10_1")
 		{
 			this.mPlayController.DisableBlackCoverUnderUI(this, string.Empty);
 			this.mGirlNav.MoveAndShowDirection(new Vector2(7f, 5f), "UP", this, "EndingType_10_1_Ani_1");
