@@ -26,12 +26,12 @@ public class csTileMap_2_3_Coltroller : csEventTileMapBase
 	
 	public override void CustomStart()
 	{
-		string mText = mInfoController.GetStringData ( "Map_2_3_StartAni" );
-		string mText2 = mInfoController.GetStringData ( "Map_2_3_UnlockGirl" );
+		string tStartAni = mInfoController.GetStringData ( "Map_2_3_StartAni" );
+		string tUnlockGirl = mInfoController.GetStringData ( "Map_2_3_UnlockGirl" );
 
 		// First visit only: the intro plays with the keypad hidden. On later visits the thugs are
 		// placed directly with no animation.
-		if ( mText == string.Empty )
+		if ( tStartAni == string.Empty )
 		{
 			csBGMManager.GetInstance ().PlayBGM ( "BGM_Volcano_Trap" );
 
@@ -41,10 +41,10 @@ public class csTileMap_2_3_Coltroller : csEventTileMapBase
 		}
 		else
 		{
-			string mText1 = mInfoController.GetStringData ( "EscapeHooligan" );
+			string tEscape = mInfoController.GetStringData ( "EscapeHooligan" );
 			// The intro has played but the escape has not. The thugs stand on their tiles and
 			// block them with an event, so their tiles must match mHooliganNavAni index for index.
-			if ( mText1 == string.Empty )
+			if ( tEscape == string.Empty )
 			{
 				csBGMManager.GetInstance ().PlayBGM ( "BGM_Volcano_Trap" );
 
@@ -75,10 +75,10 @@ public class csTileMap_2_3_Coltroller : csEventTileMapBase
 		}
 
 		// "Y" is compared exactly, so any other value, including empty, leaves the girl unplaced.
-		if ( mText2 == "Y" ) 
+		if ( tUnlockGirl == "Y" ) 
 		{
-			string mText3 = mInfoController.GetStringData ( "UsedItem_Map_2_3_Chicken" );
-			if ( mText3 == string.Empty )
+			string tUsedChicken = mInfoController.GetStringData ( "UsedItem_Map_2_3_Chicken" );
+			if ( tUsedChicken == string.Empty )
 			{
 				// The girl is rebuilt lying on tile 8_3 and set to follow the bread man, not the
 				// player. Her tile is blocked with an event until the chicken item is used.
