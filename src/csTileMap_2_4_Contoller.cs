@@ -20,10 +20,10 @@ public class csTileMap_2_4_Contoller : csEventTileMapBase
 	
 	public override void CustomStart()
 	{
-		string mText = mInfoController.GetStringData ("CURRENT_ENDING_STATE_LEVEL");
+		string tState = mInfoController.GetStringData ("CURRENT_ENDING_STATE_LEVEL");
 		// Ending 8 hands the bread man to the ending controller on this same object, so that
 		// component must be present.
-		if (mText == "ENDING_TYPE_8") {
+		if (tState == "ENDING_TYPE_8") {
 						mBreadMan = csGameObjectManager.GetInstance ().GetGameObjectFromPrefabString ("Monster_BreadMan_Base");
 						mBreadMan.transform.parent = gameObject.transform;
 						csMonsterNavAni mNavAni = mBreadMan.GetComponent<csMonsterNavAni> ();
@@ -43,12 +43,12 @@ public class csTileMap_2_4_Contoller : csEventTileMapBase
 				else {
 
 						csBGMManager.GetInstance ().PlayBGM ( "BGM_floor2_class" );
-						string mText1 = mInfoController.GetStringData ("EscapeZzang");
-						string mText3 = mInfoController.GetStringData ("ThrowBread");
+						string tEscapeZzang = mInfoController.GetStringData ("EscapeZzang");
+						string tThrowBread = mInfoController.GetStringData ("ThrowBread");
 
 						// The bread man appears only until "EscapeZzang" is set, which the map 2_3
 						// escape writes.
-						if (mText1 == string.Empty) {
+						if (tEscapeZzang == string.Empty) {
 								mBreadMan = csGameObjectManager.GetInstance ().GetGameObjectFromPrefabString ("Monster_BreadMan_Base");
 								mBreadMan.transform.parent = gameObject.transform;
 								csMonsterNavAni mNavAni = mBreadMan.GetComponent<csMonsterNavAni> ();
@@ -63,9 +63,9 @@ public class csTileMap_2_4_Contoller : csEventTileMapBase
 						}
 						// The bread already fell on an earlier visit but wasn't collected, so it
 						// is placed straight onto the Hopang tile.
-						if (mText3 == "Y") {
-								string mText2 = mInfoController.GetStringData ("GetItemHopang");
-								if (mText2 == string.Empty) {
+						if (tThrowBread == "Y") {
+								string tGotHopang = mInfoController.GetStringData ("GetItemHopang");
+								if (tGotHopang == string.Empty) {
 										mBreadObject.SetActive (true);
 										mBreadObject.transform.position = mHopang_Info.gameObject.transform.position;
 										mHopang_Info.mEnableMove = false;
@@ -90,8 +90,8 @@ public class csTileMap_2_4_Contoller : csEventTileMapBase
 			float mDis = 0.15f;
 			if ( Vector2.Distance ( mBreadObject.transform.position, mHopang_Info.gameObject.transform.position ) <= mDis )
 			{
-				string mText = mInfoController.GetStringData ( "ThrowBread" );
-				if ( mText == string.Empty )
+				string tThrowBread = mInfoController.GetStringData ( "ThrowBread" );
+				if ( tThrowBread == string.Empty )
 				{
 					mInfoController.SetStringData ( "ThrowBread", "Y" );
 					mBreadThrow = false;
@@ -109,9 +109,9 @@ public class csTileMap_2_4_Contoller : csEventTileMapBase
 		// decoy, and the bread man hides.
 		if ( _tag == "ThrowBread" )		// 맞음 ...
 		{
-			string mText = mInfoController.GetStringData ( "ThrowBread" );
+			string tThrowBread = mInfoController.GetStringData ( "ThrowBread" );
 			
-			if ( mText == string.Empty )
+			if ( tThrowBread == string.Empty )
 			{
 				mBreadObject.SetActive ( true );
 				mBreadObject.GetComponent <csMonster> ().mPlayerObject = mPlayController.mPlayerObject;
