@@ -11,18 +11,18 @@ public class csTileMap_2_5_Contoller : csEventTileMapBase
 
 	private float mPos_y;
 	private float mCurrentPos_y;
-	private bool mIsUpDonw = true;
+	private bool mIsHeadingDown = true;
 	
 	
 	public override void CustomStart ()
 	{
 		csBGMManager.GetInstance ().PlayBGM ( "BGM_floor2_class" );
 		// The entry tile picks the direction. Arriving on mUpObject means heading down. If neither
-		// tile matches, mIsUpDonw stays true.
+		// tile matches, mIsHeadingDown stays true.
 		if ( mUpObject.Equals ( mCharController.mCurrentPlayerTile ) )
-			mIsUpDonw = true;
+			mIsHeadingDown = true;
 		else if ( mDownObject.Equals ( mCharController.mCurrentPlayerTile ) )
-			mIsUpDonw = false;
+			mIsHeadingDown = false;
 
 		mPos_y = mCharController.gameObject.transform.position.y;
 	}
@@ -31,7 +31,7 @@ public class csTileMap_2_5_Contoller : csEventTileMapBase
 	public override void CustomUpdate ()
 	{
 		mCurrentPos_y = mCharController.gameObject.transform.position.y;
-		if ( !mIsUpDonw )
+		if ( !mIsHeadingDown )
 		{
 			// Heading up, y must rise strictly every frame. Any frame with no movement, for
 			// example 2.0 then 2.0, triggers death.
