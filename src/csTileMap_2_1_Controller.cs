@@ -65,9 +65,9 @@ public class csTileMap_2_1_Controller : csEventTileMapBase {
 				EnterState = !EnterState;
 			}
 		} else if (_tag == "Next") {
-			string tTileCount = csCashItemInfoManager.GetInstance().GetItemCount("CURRENT_PLAYER_GOLD");
+			string tGoldCount = csCashItemInfoManager.GetInstance().GetItemCount("CURRENT_PLAYER_GOLD");
 			// int.Parse throws if the stored gold string is not numeric.
-			int tCount = int.Parse (tTileCount);
+			int tCount = int.Parse (tGoldCount);
 			// With less than 100 gold nothing happens and the gate stays locked. Nothing tells the
 			// player about the shortfall.
 			if (tCount >= 100) {
