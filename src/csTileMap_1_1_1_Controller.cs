@@ -30,19 +30,19 @@ public class csTileMap_1_1_1_Controller : csEventTileMapBase {
         {
             mPlayController.DisableBlackCoverUnderUI(this, string.Empty);
             LO.InitData(5);
-            GameObject obj = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("character_producer4_Base");
-            obj.transform.position = mStartPos.transform.position;
-            obj.transform.parent = transform;
-            csMonsterNavAni csmon = obj.GetComponent<csMonsterNavAni>();
+            GameObject producer4 = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("character_producer4_Base");
+            producer4.transform.position = mStartPos.transform.position;
+            producer4.transform.parent = transform;
+            csMonsterNavAni csmon = producer4.GetComponent<csMonsterNavAni>();
             csmon.mTileController = gameObject.GetComponent<csTileController>();
             csmon.mStartPosition = mStartPos;
             csmon.SetCharAnimState("RIGHT_idle");
             // The second character is spawned at the same start tile and then sent one column
             // further right, so the two don't end up on the same tile.
-            GameObject obj1 = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("character_producer2_Base");
-            obj1.transform.position = mStartPos.transform.position;
-            obj1.transform.parent = transform;
-            csMonsterNavAni csmon1 = obj1.GetComponent<csMonsterNavAni>();
+            GameObject producer2 = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("character_producer2_Base");
+            producer2.transform.position = mStartPos.transform.position;
+            producer2.transform.parent = transform;
+            csMonsterNavAni csmon1 = producer2.GetComponent<csMonsterNavAni>();
             csmon1.mTileController = gameObject.GetComponent<csTileController>();
             csmon1.mStartPosition = mStartPos;
             csmon1.SetCharAnimState("RIGHT_idle");
