@@ -100,18 +100,18 @@ public class csTileMap_2_7_Contoller : csEventTileMapBase
 				{
 					// Prefab names are built from the index, so prefabs monster_zombie_0_Base and
 					// upward must exist for every start object.
-					GameObject obj = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString( "monster_zombie_" + i.ToString() + "_Base" );
-					obj.transform.parent = mPlayController.mMapContainer.transform;
+					GameObject zombie = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString( "monster_zombie_" + i.ToString() + "_Base" );
+					zombie.transform.parent = mPlayController.mMapContainer.transform;
 	
-					obj.transform.position = mZombieStartObj[i].transform.position;
+					zombie.transform.position = mZombieStartObj[i].transform.position;
 					
 	
-					csMonsterNav nav = obj.GetComponent<csMonsterNav>();
+					csMonsterNav nav = zombie.GetComponent<csMonsterNav>();
 					nav.mTileController  = gameObject.GetComponent<csTileController>();
 					nav.mStartPosition   = mZombieStartObj[i];
 					
 					
-					csMonsterDirection controller = obj.GetComponent<csMonsterDirection>();
+					csMonsterDirection controller = zombie.GetComponent<csMonsterDirection>();
 					controller.mPlayerObject      = mPlayController.mPlayerObject;
 	
 					mInfoController.SetStringData( "CreateZombie", "Y" );
@@ -130,18 +130,18 @@ public class csTileMap_2_7_Contoller : csEventTileMapBase
 	{
 		for( int i = 0; i < mZombieStartObj.Count; ++i )
 		{
-			GameObject obj = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString( "monster_zombie_" + i.ToString() + "_Base" );
-			obj.transform.parent = mPlayController.mMapContainer.transform;
+			GameObject zombie = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString( "monster_zombie_" + i.ToString() + "_Base" );
+			zombie.transform.parent = mPlayController.mMapContainer.transform;
 			// On respawn all zombies appear at the player's start tile, not at their original
 			// start objects.
-			obj.transform.position = mCharController.mPlayerStartTile.transform.position;
+			zombie.transform.position = mCharController.mPlayerStartTile.transform.position;
 	
-			csMonsterNav nav = obj.GetComponent<csMonsterNav>();
+			csMonsterNav nav = zombie.GetComponent<csMonsterNav>();
 			nav.mTileController  = gameObject.GetComponent<csTileController>();
 			nav.mStartPosition   = mCharController.mPlayerStartTile;
 			
 			
-			csMonsterDirection controller = obj.GetComponent<csMonsterDirection>();
+			csMonsterDirection controller = zombie.GetComponent<csMonsterDirection>();
 			controller.mPlayerObject      = mPlayController.mPlayerObject;
 
 			mInfoController.SetStringData( "CreateZombie", "Y" );
