@@ -144,12 +144,12 @@ public class csTilemap_1_1_3_Ending_Type_9 : csEventTileMapBase {
 	}
 
 	void CreateSkull(){
-		GameObject Char = mPlayController.mPlayerObject;
+		GameObject player = mPlayController.mPlayerObject;
 
 		GameObject SkullBase = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("SkullBase");
 		SkullBase.transform.parent = mPlayController.mMapContainer.transform;
 
-		csCharacterController tCharController = Char.GetComponent<csCharacterController>();
+		csCharacterController tCharController = player.GetComponent<csCharacterController>();
 		
 		MonsNav = SkullBase.GetComponent<csMonsterNav> ();
 		MonsNav.mTileController = this.gameObject.GetComponent<csTileController>();
