@@ -1,9 +1,5 @@
-#region
-
 using System.Collections.Generic;
 using UnityEngine;
-
-#endregion
 
 public class csTileMap_2_9_Controller : csEventTileMapBase
 {
