@@ -27,14 +27,14 @@ public class csTilemap_1_5_Ending_Type_10 : csEventTileMapBase {
 
 		mCharNav = mPlayController.mPlayerObject.GetComponent<csCharacterNav>();
 
-		GameObject Base = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
-		Base.transform.parent = this.transform;
-		Base.transform.position = mStartPos.transform.position;
-		csMonsterNavAni tNav = Base.GetComponent<csMonsterNavAni>();
+		GameObject tGirl = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
+		tGirl.transform.parent = this.transform;
+		tGirl.transform.position = mStartPos.transform.position;
+		csMonsterNavAni tNav = tGirl.GetComponent<csMonsterNavAni>();
 		tNav.mTileController = this.gameObject.GetComponent<csTileController>();
 		tNav.mStartPosition = mStartPos;
 		tNav.SetCharAnimState("RIGHT_idle");
-		csCharacterFollow tFollow = Base.GetComponent<csCharacterFollow> ();
+		csCharacterFollow tFollow = tGirl.GetComponent<csCharacterFollow> ();
 		// The girl follows the hero as the first in the follow chain.
 		tFollow.mFirst = true;
 		tFollow.mIsPlay = true;
