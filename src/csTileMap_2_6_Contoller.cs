@@ -112,9 +112,9 @@ public class csTileMap_2_6_Contoller : csEventTileMapBase
 
 		// "CheckNyangkko" is still empty only during the intro; once "MonsterStart" sets it,
 		// monsters are no longer frozen at mDistance.
-		string state = mInfoController.GetStringData( "CheckNyangkko" );
+		string checkNyangkko = mInfoController.GetStringData( "CheckNyangkko" );
 
-		if( state == string.Empty )
+		if( checkNyangkko == string.Empty )
 		{
 			float dis = 0.1f;
 
