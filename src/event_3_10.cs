@@ -222,8 +222,8 @@ public class csEvent_3_10_counter : csEventObjectBase
         
         if(_tag == "ACTION")
         {
-            string _n_e_t_b_a = mInfoController.GetStringData("GetItem_item_3_10_ball_bag");
-            if(_n_e_t_b_a != "Y")
+            string _get_ball_bag = mInfoController.GetStringData("GetItem_item_3_10_ball_bag");
+            if(_get_ball_bag != "Y")
             {
                 // While the boy is visible he only repeats the crying lines; the tears have to be
                 // given through ITEMUSE.

@@ -41,9 +41,9 @@ public class csEvent_3_7_first_rat : MonoBehaviour {
 	        Debug.Log ("ratObject == NULL");
 	        
 	        Vector2 _v = transform.position;
-	        Vector2 _play_v = _monster.transform.position;
+	        Vector2 _monster_v = _monster.transform.position;
 	        
-	        float _distance =Vector2.Distance(_v, _play_v);
+	        float _distance =Vector2.Distance(_v, _monster_v);
 	        
 	        // Within 0.1 world units counts as standing on this tile.
 	        if(_distance < 0.1f)
@@ -64,18 +64,18 @@ public class csEvent_3_7_first_rat : MonoBehaviour {
 	                
 	                
 
-                    csCharacterFollow _play_follow = _target_object.GetComponent<csCharacterFollow>();
+                    csCharacterFollow _target_follow = _target_object.GetComponent<csCharacterFollow>();
                     // The rat is placed on the leader's previous tile if it has one, else its
                     // current one, so it lands right behind the leader.
-                    GameObject v_s = _play_follow.mAgoTarget == null ? _play_follow.mCurrentTarget : _play_follow.mAgoTarget;
+                    GameObject _start_tile = _target_follow.mAgoTarget == null ? _target_follow.mCurrentTarget : _target_follow.mAgoTarget;
 
-                    _monster.GetComponent<csMonsterNavAni>().mStartPosition = v_s;
-                    _monster.transform.position = v_s.transform.position;
+                    _monster.GetComponent<csMonsterNavAni>().mStartPosition = _start_tile;
+                    _monster.transform.position = _start_tile.transform.position;
 
 	                // The leader reports MOVEDONE to the new rat, passing movement down the chain
 	                // link by link.
-	                _play_follow.mListener = _follow;
-	                _play_follow.mTag ="MOVEDONE";
+	                _target_follow.mListener = _follow;
+	                _target_follow.mTag ="MOVEDONE";
 	                _follow.mIsPlay = true;
 	                _follow.mIsMoving = false;
 	                
