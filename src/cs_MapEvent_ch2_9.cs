@@ -56,33 +56,33 @@ public class csEvent_2_9_Mineral : csEventObjectBase
 			{
 				AudioController.Play("sound_2_125_sampleuser_pickaxe_mining_stone");
 
-				int ran = -1;
-				int haveCoin = -1;
+				int coinRoll = -1;
+				int trapRoll = -1;
 
 				if (!mPassTileEvent)
 				{
 					// A roll of 0 from the range 0 to 2 gives a coin, so a one in three chance per
 					// mining.
-					ran = Random.Range(0, 3);
+					coinRoll = Random.Range(0, 3);
 
 					// Trap rolls happen only when no hidden item sits under the rock and the tile
-					// has no pass event; haveCoin otherwise stays -1 and never matches.
+					// has no pass event; trapRoll otherwise stays -1 and never matches.
 					if (mGetItemObject == null)
 					{
-						haveCoin = Random.Range(0, 100);
+						trapRoll = Random.Range(0, 100);
 
 					}
 
 				}
 
-				if (ran == 0)
+				if (coinRoll == 0)
 				{
 					gameObject.GetComponent<csTileInfo>().mCoinItem = true;
 
 				}
 
 				// Six listed values out of 0 to 99 give a 6 in 100 chance of a trap.
-				if (haveCoin == 10 || haveCoin == 23 || haveCoin == 34 || haveCoin == 56 || haveCoin == 70 || haveCoin == 92)
+				if (trapRoll == 10 || trapRoll == 23 || trapRoll == 34 || trapRoll == 56 || trapRoll == 70 || trapRoll == 92)
 				{
 					mTrapAction = true;
 					// The receiver is replaced with the map container's, so TrapAction on PASSTILE
