@@ -56,12 +56,12 @@ public class csEvent_4_4_SetDoll : csEventObjectBase {
 	public override void CustomStart()
 	{
 		// An empty value leaves the count at 0, its default.
-		string SetDoll = mInfoController.GetStringData("Map_4_4_SetDollCount");
+		string savedCount = mInfoController.GetStringData("Map_4_4_SetDollCount");
 
-		if (SetDoll != string.Empty)
+		if (savedCount != string.Empty)
 		{
 			// Restores the count from saved data, so it must hold an integer.
-			mSetDollCount = int.Parse(SetDoll);
+			mSetDollCount = int.Parse(savedCount);
 		}
 
 	}
@@ -163,10 +163,10 @@ public class csEvent_4_4_SetDoll : csEventObjectBase {
 	/// </summary>
 	bool ItemKeyCheck(string _itemKey)
 	{
-		string valid1 = "item_1_6_toy_9";
+		string invalid1 = "item_1_6_toy_9";
 		string invalid2 = "item_1_6_toy_10";
 
-		if (valid1 == _itemKey || invalid2 == _itemKey)
+		if (invalid1 == _itemKey || invalid2 == _itemKey)
 		{
 			return false;
 		}
