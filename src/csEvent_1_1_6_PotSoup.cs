@@ -48,15 +48,15 @@ public class csEvent_1_1_6_PotSoup : csEventObjectBase
             } else {
                 // Oil is accepted only after the fryers, and chicken only after the oil; items out
                 // of order are silently ignored and not consumed.
-                string holder = mInfoController.GetStringData("Useditem_1_1_6_fryers");
-                if (holder == "Y") {
+                string usedFryers = mInfoController.GetStringData("Useditem_1_1_6_fryers");
+                if (usedFryers == "Y") {
                     if (itemName == "item_1_1_5_oil") {
                         mInfoController.SetStringData("Used" + itemName, "Y");
                         mInfoController.SubItemCount(itemName, "1");
                         mChicken.GetComponent<Animator>().SetTrigger("Normal");
                     } else {
-                        string holder2 = mInfoController.GetStringData("Useditem_1_1_5_oil");
-                        if (holder2 == "Y" && itemName == "item_1_1_6_raw_chicken") {
+                        string usedOil = mInfoController.GetStringData("Useditem_1_1_5_oil");
+                        if (usedOil == "Y" && itemName == "item_1_1_6_raw_chicken") {
                             mInfoController.SetStringData("Used" + itemName, "Y");
                             mInfoController.SubItemCount(itemName, "1");
                         }
@@ -81,13 +81,13 @@ public class csEvent_1_1_6_PotSoup : csEventObjectBase
     /// True only when all three step flags are "Y".
     /// </summary>
     bool ItemKeyCheck() {
-        string holder = mInfoController.GetStringData("Useditem_1_1_6_fryers");
-        string holder2 = mInfoController.GetStringData("Useditem_1_1_5_oil");
-        string holder3 = mInfoController.GetStringData("Useditem_1_1_6_raw_chicken");
+        string usedFryers = mInfoController.GetStringData("Useditem_1_1_6_fryers");
+        string usedOil = mInfoController.GetStringData("Useditem_1_1_5_oil");
+        string usedChicken = mInfoController.GetStringData("Useditem_1_1_6_raw_chicken");
 
-         if (holder == "Y" &
-            holder2 == "Y" &&
-        holder3 == "Y") {
+         if (usedFryers == "Y" &
+            usedOil == "Y" &&
+        usedChicken == "Y") {
             return true;
         }
         return false;
