@@ -24,8 +24,8 @@ public class csEvent_1_5_Block : csEventObjectBase
             }
             
         }else if(_tag == "ACTION") {
-            string StrData = mInfoController.GetStringData("Map_1_5_13_13_Event");
-            if (StrData == string.Empty) {
+            string eventDone = mInfoController.GetStringData("Map_1_5_13_13_Event");
+            if (eventDone == string.Empty) {
                 string str = mInfoController.GetStringData("CenterRoomKey");
                 if (str == string.Empty) {
                     List<ConversationData> convList = new List<ConversationData>();
