@@ -17,20 +17,20 @@ public class csEvent_1_6_Fishbowl : csEventObjectBase {
 			string aItemKey = _info[ "ITEM" ] ;
 			if( aItemKey == "item_1_6_fish"  )
 			{
-				string aIndex = mInfoController.GetStringData( "UsedItemFish" + mIndex_.ToString() ) ;
+				string aFilled = mInfoController.GetStringData( "UsedItemFish" + mIndex_.ToString() ) ;
 				// A bowl that is already filled is not refilled, but the pair check below still
 				// runs.
-				if( aIndex == string.Empty )
+				if( aFilled == string.Empty )
 				{
 					mInfoController.SetStringData( "UsedItemFish" + mIndex_.ToString() , "Y" ) ;
 					mFullFish.SetActive( true ) ;
 				}
 				
-				string aIndex0 = mInfoController.GetStringData( "UsedItemFish0" ) ;
-				string aIndex1 = mInfoController.GetStringData( "UsedItemFish1" ) ;
+				string aFilled0 = mInfoController.GetStringData( "UsedItemFish0" ) ;
+				string aFilled1 = mInfoController.GetStringData( "UsedItemFish1" ) ;
 				// Example: fill bowl 0 and only its flag is set, so the item is kept. Filling bowl
 				// 1 then sets both flags, and the fish is subtracted once.
-				if( aIndex0 == "Y" && aIndex1 == "Y" )
+				if( aFilled0 == "Y" && aFilled1 == "Y" )
 				{
 					mInfoController.SubItemCount( aItemKey , "1" ) ;
 					mInfoController.SetStringData( "UsedItemFish" , "Y" ) ;

@@ -16,8 +16,8 @@ public class csEvent_1_7_Chip : csEventObjectBase {
 			// The count is reset on every use, so it is recomputed from saved flags rather than
 			// accumulated.
 			mCount = 0 ;
-			string aIndex = mInfoController.GetStringData( "UsedItemChip_" + mChipIndex.ToString() ) ;
-			if( aIndex == string.Empty )
+			string aUsed = mInfoController.GetStringData( "UsedItemChip_" + mChipIndex.ToString() ) ;
+			if( aUsed == string.Empty )
 			{
 				AudioController.Play("sound_1_112_fblack_button");
 				string aItemKey = _info[ "ITEM" ] ;
