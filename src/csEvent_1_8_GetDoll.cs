@@ -11,8 +11,8 @@ public class csEvent_1_8_GetDoll : csEventObjectBase
 	{
 		if( _tag == "ACTION" )
 		{
-			string aItemKey = mInfoController.GetStringData( "GetItemPenguinDoll" ) ;
-			if( aItemKey == string.Empty )
+			string aItemGet = mInfoController.GetStringData( "GetItemPenguinDoll" ) ;
+			if( aItemGet == string.Empty )
 			{
 				AudioController.Play("sound_1_45_Penguin");
 				mPlayController.ShowMessagePopup( LO.String( "text_1_8_1" ) , this , "AskGetItem" ) ;

@@ -36,10 +36,10 @@ public class csEvent_1_8_SelectText : csEventObjectBase
 		}
 		else if (_tag == "AskSelect")
 		{
-            string tReslut = _info["RESULT"];
+            string tResult = _info["RESULT"];
             // RESULT is the zero-based index of the chosen line, so "2" means the third option;
             // any other choice leads to the death popup.
-            if (tReslut == "2")
+            if (tResult == "2")
             {
                 mGirlFriend = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
 

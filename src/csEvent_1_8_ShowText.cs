@@ -29,10 +29,10 @@ public class csEvent_1_8_ShowText : csEventObjectBase
             }
             else
             {
-                string mUserItem = mInfoController.GetStringData("UsedItemChicken");
+                string mUsedChicken = mInfoController.GetStringData("UsedItemChicken");
                 // The activeSelf check makes the reveal happen once; stepping here again after
                 // mNextText is shown does nothing.
-                if (mUserItem == string.Empty && mNextText.activeSelf == false)
+                if (mUsedChicken == string.Empty && mNextText.activeSelf == false)
                 {
                     AudioController.Play("sound_1_107_creatorone_newmessage");
                     mNextText.SetActive(true);
