@@ -21,8 +21,8 @@ public class csEvent_2_4_BreadMan : csEventObjectBase
 	{
 		if (_tag == "ACTION")
 		{
-            string mZzang = mInfoController.GetStringData("ThrowBread");
-            if (mZzang == string.Empty)
+            string mThrowBread = mInfoController.GetStringData("ThrowBread");
+            if (mThrowBread == string.Empty)
             {
                 mBreadMan.GetComponent<csMonsterNavAni>().SetCharAnimState("Throw");
                 // mSetHide false makes the animation's SetHide callback skip its Hide trigger, so
@@ -32,9 +32,9 @@ public class csEvent_2_4_BreadMan : csEventObjectBase
             }
             else
             {
-                string mResult = mInfoController.GetStringData("EscapeZzang");
+                string mEscapeZzang = mInfoController.GetStringData("EscapeZzang");
                 string mTalk = mInfoController.GetStringData("BreadManTalk");
-                if (mResult == string.Empty)
+                if (mEscapeZzang == string.Empty)
                 {
                     // The long dialogue plays only once; after "BreadManTalk" is set, interacting
                     // before the escape does nothing.
