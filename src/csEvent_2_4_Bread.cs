@@ -28,16 +28,16 @@ public class csEvent_2_4_Bread : csEventObjectBase
         }
         else if(_tag == "AskGetItem")
         {
-            List<string> mResult = new List<string>();
-            mResult.Add(LO.SysString("sys_event_item_get"));
-            mResult.Add(LO.SysString("sys_event_nothing"));
+            List<string> mSelectString = new List<string>();
+            mSelectString.Add(LO.SysString("sys_event_item_get"));
+            mSelectString.Add(LO.SysString("sys_event_nothing"));
 
-            mPlayController.ShowActionPopup(mResult, this, "GetItem");
+            mPlayController.ShowActionPopup(mSelectString, this, "GetItem");
         }
         else if (_tag == "GetItem")
         {
-            string mReslut = _info["RESULT"];
-            if (mReslut == "0")
+            string mResult = _info["RESULT"];
+            if (mResult == "0")
             {
                 mPlayController.ShowMessagePopup(LO.String("text_2_4_24"), this, string.Empty);
                 mInfoController.AddItemCount("item_2_4_hopang", "1");
@@ -45,7 +45,7 @@ public class csEvent_2_4_Bread : csEventObjectBase
                 mBread.SetActive(false);
                 // Only mEnableMove is cleared; mHaveEvent stays set, so the tile still triggers
                 // ACTION, which the flag then blocks.
-                base.gameObject.GetComponent<csTileInfo>().mEnableMove = true;
+                gameObject.GetComponent<csTileInfo>().mEnableMove = true;
             }
         }
 	}

@@ -30,16 +30,16 @@ public class csEvent_2_4_GetItem : csEventObjectBase
 		}
         else if(_tag == "AskRead")
         {
-            List<string> mResult = new List<string>();
-            mResult.Add(LO.SysString("sys_event_item_get"));
-            mResult.Add(LO.SysString("sys_event_nothing"));
+            List<string> mSelectString = new List<string>();
+            mSelectString.Add(LO.SysString("sys_event_item_get"));
+            mSelectString.Add(LO.SysString("sys_event_nothing"));
 
-            mPlayController.ShowActionPopup(mResult, this, "GetItem");
+            mPlayController.ShowActionPopup(mSelectString, this, "GetItem");
         }
         else if (_tag == "GetItem")
         {
-            string mReslut = _info["RESULT"];
-            if (mReslut == "0")
+            string mResult = _info["RESULT"];
+            if (mResult == "0")
             {
                 mPlayController.ShowMessagePopup(LO.String(mSecendMsg), this, string.Empty);
                 mInfoController.AddItemCount(mKeyStr, "1");
