@@ -34,10 +34,10 @@ public class csEvent_2_3_GrilLock : csEventObjectBase
         else if (_tag == "UnLock")
         {
             string mPassword = _info["RESULT"];
-            string Match = "9728";
+            string mMatch = "9728";
             // The check only tests which digits appear, not their order, so for example "8279"
             // also opens.
-            if (PasswordCheck(Match, mPassword))
+            if (PasswordCheck(mMatch, mPassword))
             {
                  AudioController.Play("sound_0_08_start_enter");
                 mPlayController.EnableBlackCoverUnderUI(this, "ShowGirl");
@@ -104,14 +104,14 @@ public class csEvent_2_3_GrilLock : csEventObjectBase
     /// Counts the code digits that occur anywhere in the input. Repeated digits in the input still
     /// count once per code digit, for example code "9728" and input "9728" give 4.
     /// </summary>
-    bool PasswordCheck(string Result_, string Input_)
+    bool PasswordCheck(string _code, string _input)
     {
         int count = 0;
-        for (int i = 0; i < Result_.Length; i++)
+        for (int i = 0; i < _code.Length; i++)
         {
-            for (int j = 0; j < Input_.Length; j++)
+            for (int j = 0; j < _input.Length; j++)
             {
-                if (Result_[i] == Input_[j])
+                if (_code[i] == _input[j])
                 {
                     count++;
                     break;

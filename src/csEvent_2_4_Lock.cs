@@ -18,8 +18,8 @@ public class csEvent_2_4_Lock : csEventObjectBase
 	{
 		if (_tag == "ACTION")
 		{
-            string mChicken = mInfoController.GetStringData("Map_2_4_UnLock");
-            if (mChicken == string.Empty)
+            string mUnLock = mInfoController.GetStringData("Map_2_4_UnLock");
+            if (mUnLock == string.Empty)
             {
                 AudioController.Play("sound_2_119_creatorfive_metal_cabinet_closed");
                 mPlayController.ShowMessagePopup(LO.String("text_2_4_5"), this, "ShowPassword");
@@ -47,11 +47,11 @@ public class csEvent_2_4_Lock : csEventObjectBase
         }
         else if (_tag == "AskChicken")
         {
-            List<string> Str = new List<string>();
-            Str.Add(LO.SysString("sys_event_item_get"));
-            Str.Add(LO.SysString("sys_event_nothing"));
+            List<string> mSelectString = new List<string>();
+            mSelectString.Add(LO.SysString("sys_event_item_get"));
+            mSelectString.Add(LO.SysString("sys_event_nothing"));
 
-            mPlayController.ShowActionPopup(Str, this, "GetChicken");
+            mPlayController.ShowActionPopup(mSelectString, this, "GetChicken");
         }
         else if (_tag == "GetChicken")
         {
@@ -73,14 +73,14 @@ public class csEvent_2_4_Lock : csEventObjectBase
     /// Counts the code digits found anywhere in the input; it passes at exactly 4, so the order of
     /// digits is ignored.
     /// </summary>
-    bool PasswordCheck(string Result_, string Input_)
+    bool PasswordCheck(string _code, string _input)
     {
         int count = 0;
-        for (int i = 0; i < Result_.Length; i++)
+        for (int i = 0; i < _code.Length; i++)
         {
-            for (int j = 0; j < Input_.Length; j++)
+            for (int j = 0; j < _input.Length; j++)
             {
-                if (Result_[i] == Input_[j])
+                if (_code[i] == _input[j])
                 {
                     count++;
                     break;
