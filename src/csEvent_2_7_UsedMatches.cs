@@ -13,8 +13,8 @@ public class csEvent_2_7_UsedMatches : csEventObjectBase
 		{
 			// An empty value means the matches have not been used here yet, so the prompt plays;
 			// any stored value silences it.
-			string UseItem = mInfoController.GetStringData("UesdItem_2_7_Matches");
-			if (UseItem == string.Empty)
+			string usedMatches = mInfoController.GetStringData("UesdItem_2_7_Matches");
+			if (usedMatches == string.Empty)
 			{
 				AudioController.Play("sound_1_79_fireplaces");
 				mPlayController.ShowMessagePopup(LO.String("text_2_7_5"), this, string.Empty);
@@ -38,4 +38,4 @@ public class csEvent_2_7_UsedMatches : csEventObjectBase
 
     }
 
-};
+}
