@@ -26,8 +26,8 @@ public class csEvent_2_1_Enter : csEventObjectBase
 		}
         else if (_tag == "Next")
         {
-            base.gameObject.GetComponent<csTileInfo>().mEnableMove = true;
-            base.gameObject.GetComponent<csTileInfo>().mHaveEvent = false;
+            gameObject.GetComponent<csTileInfo>().mEnableMove = true;
+            gameObject.GetComponent<csTileInfo>().mHaveEvent = false;
 
             // Flag is saved only after the popup closes, so leaving mid-popup shows it again.
             mInfoController.SetStringData("Map_2_1_Enter", "Y");
