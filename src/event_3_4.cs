@@ -44,8 +44,8 @@ public class csEvent_3_4_CafeDoor : csEventObjectBase {
 	
 	public void RefreshState()
 	{
-	    string _type = mInfoController.GetStringData("GetItem_3_7_CafeKey");
-        if(_type== "Y")
+	    string _key = mInfoController.GetStringData("GetItem_3_7_CafeKey");
+        if(_key== "Y")
         {
             gameObject.GetComponent<csItemHaveEvent>().mEventType = "DOOR";
         }
