@@ -9,8 +9,8 @@ public class csEvent_4_8_ShowChicken : csEventObjectBase
 		if(_tag == "ACTION")
 		{
 			// The chicken popup opens only while GetEndingChicken is unset.
-			string strCount = mInfoController.GetStringData("GetEndingChicken");
-			if(strCount == string.Empty)
+			string strCheck = mInfoController.GetStringData("GetEndingChicken");
+			if(strCheck == string.Empty)
 			{
 				AudioController.Play("sound_0_10_inventory_on");
 				mPlayController.mChickenPopup.ShowChicken();
