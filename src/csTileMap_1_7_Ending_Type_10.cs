@@ -37,7 +37,7 @@ public class csTileMap_1_7_Ending_Type_10 : csEventTileMapBase
 			// after the monitor branch, or they would dereference null.
 			this.mCharNav = this.mPlayController.mPlayerObject.GetComponent<csCharacterNav>();
 			List<ConversationData> list = new List<ConversationData>();
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_76", new object[0]), "boy_lovely", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_76"), "boy_lovely", false));
 			list.Add(ConversationData.CreateData(LO.SysString("sys_event_ellipsis"), "hero_angry", false));
 			this.mPlayController.ShowCharacterUserMessagePopup(list, this, "EndingAni_1", 0f);
 		}
@@ -61,7 +61,7 @@ public class csTileMap_1_7_Ending_Type_10 : csEventTileMapBase
 			this.mCharNav.SetCharAnimState("Push");
 			this.mBoyFall.SetActive(true);
 			this.mBoyNav.gameObject.SetActive(false);
-			this.mPlayController.ShowCharacterMessagePopup(LO.String("text_5_5_77", new object[0]), "boy_cry", this, "EndingAni_3_1");
+			this.mPlayController.ShowCharacterMessagePopup(LO.String("text_5_5_77"), "boy_cry", this, "EndingAni_3_1");
 		}
 		else if (_tag == "EndingAni_3_1")
 		{
@@ -71,21 +71,21 @@ public class csTileMap_1_7_Ending_Type_10 : csEventTileMapBase
 		{
 			this.mGirlNav.SetCharAnimState("UP_idle");
 			List<ConversationData> list = new List<ConversationData>();
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_78", new object[0]), "girl_dizziness", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_79", new object[0]), "hero_angry", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_80", new object[0]), "girl_dizziness", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_81", new object[0]), "hero_blush", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_82", new object[0]), "girl_dizziness", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_83", new object[0]), "hero_blush", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_84", new object[0]), "girl_basic", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_85", new object[0]), "hero_blush", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_86", new object[0]), "girl_basic", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_87", new object[0]), "hero_blush", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_78"), "girl_dizziness", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_79"), "hero_angry", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_80"), "girl_dizziness", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_81"), "hero_blush", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_82"), "girl_dizziness", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_83"), "hero_blush", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_84"), "girl_basic", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_85"), "hero_blush", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_86"), "girl_basic", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_87"), "hero_blush", false));
 			list.Add(ConversationData.CreateData(LO.SysString("sys_event_ellipsis"), "girl_basic", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_88", new object[0]), "hero_angry", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_89", new object[0]), "girl_blush", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_90", new object[0]), "hero_smile", false));
-			list.Add(ConversationData.CreateData(LO.String("text_5_5_91", new object[0]), "girl_blush", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_88"), "hero_angry", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_89"), "girl_blush", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_90"), "hero_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_5_5_91"), "girl_blush", false));
 			this.mPlayController.ShowCharacterUserMessagePopup(list, this, "EndingAni_4", 0f);
 		}
 		else if (_tag == "EndingAni_4")
@@ -107,7 +107,7 @@ public class csTileMap_1_7_Ending_Type_10 : csEventTileMapBase
 			this.mMonitor.SetActive(true);
 			// The swap to the second monitor is timed rather than driven by a callback, so it
 			// fires 2.5 seconds later even if the typing sound is shorter or longer.
-			base.Invoke("ChangeMonitor", 2.5f);
+			Invoke("ChangeMonitor", 2.5f);
 		}
 		else if (_tag == "EndingType_10_1_Ani_2")
 		{
@@ -141,6 +141,6 @@ public class csTileMap_1_7_Ending_Type_10 : csEventTileMapBase
 		AudioController.Play("sound_5_119_foley_two_success");
 		this.mMonitor_After.SetActive(true);
 		this.mMonitor.SetActive(false);
-		this.mPlayController.ShowCharacterMessagePopup(LO.String("text_5_5_92", new object[0]), "girl_smile", this, "EndingType_10_1_Ani_2");
+		this.mPlayController.ShowCharacterMessagePopup(LO.String("text_5_5_92"), "girl_smile", this, "EndingType_10_1_Ani_2");
 	}
 }

@@ -60,7 +60,7 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 			{
 				GameObject tGirl = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
 				tGirl.GetComponent<csMonsterNavAni>().mStartPosition = this.mGirlTile.gameObject;
-				tGirl.GetComponent<csMonsterNavAni>().mTileController = base.gameObject.GetComponent<csTileController>();
+				tGirl.GetComponent<csMonsterNavAni>().mTileController = gameObject.GetComponent<csTileController>();
 				tGirl.transform.position = this.mGirlTile.gameObject.transform.position;
 				tGirl.GetComponent<csMonsterNavAni>().SetCharAnimState("Fall_Left");
 				this.mPlayController.mGirlObject = tGirl;
@@ -72,7 +72,7 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 		}
 		else if (tShowTextCount != string.Empty)
 		{
-			base.Invoke("ShowText", 0.5f);
+			Invoke("ShowText", 0.5f);
 		}
 		if (tNextDoor == "Y")
 		{
@@ -89,7 +89,7 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 				this.mPlayController.HideKeyPad();
 				GameObject tGirl = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("Character_Girl_Base");
 				tGirl.GetComponent<csMonsterNavAni>().mStartPosition = this.mGirlStartSecondPos;
-				tGirl.GetComponent<csMonsterNavAni>().mTileController = base.gameObject.GetComponent<csTileController>();
+				tGirl.GetComponent<csMonsterNavAni>().mTileController = gameObject.GetComponent<csTileController>();
 				tGirl.transform.position = this.mGirlStartSecondPos.transform.position;
 				csMonsterNavAni tGirlNav = tGirl.GetComponent<csMonsterNavAni>();
 				tGirlNav.SetCharAnimState("RIGHT_idle");
@@ -105,48 +105,48 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 		{
 			this.mPlayController.HideKeyPad();
 			List<ConversationData> list = new List<ConversationData>();
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_42", new object[0]), "hero_dismay", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_43", new object[0]), "girl_cry", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_44", new object[0]), "hero_dismay", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_45", new object[0]), "girl_dizziness", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_46", new object[0]), "hero_dismay", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_47", new object[0]), "girl_smile", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_48", new object[0]), "hero_smile", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_49", new object[0]), "girl_smile", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_50", new object[0]), "hero_smile", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_51", new object[0]), "girl_blush", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_42"), "hero_dismay", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_43"), "girl_cry", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_44"), "hero_dismay", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_45"), "girl_dizziness", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_46"), "hero_dismay", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_47"), "girl_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_48"), "hero_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_49"), "girl_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_50"), "hero_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_51"), "girl_blush", false));
 			list.Add(ConversationData.CreateData(LO.SysString("sys_event_question"), "hero_smile", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_52", new object[0]), "girl_smile", false));
-			list.Add(ConversationData.CreateData(LO.String("text_1_8_53", new object[0]), "hero_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_52"), "girl_smile", false));
+			list.Add(ConversationData.CreateData(LO.String("text_1_8_53"), "hero_smile", false));
 			this.mPlayController.ShowCharacterUserMessagePopup(list, this, "Event_Ani_2_1", 0f);
 		}
 		else if (_tag == "Event_Ani_2_1")
 		{
 			// The chat dialogue starts two seconds after the previous lines end, through
 			// ListenerReturn.
-			base.Invoke("ListenerReturn", 2f);
+			Invoke("ListenerReturn", 2f);
 			this.mPlayController.HideKeyPad();
 		}
 		else if (_tag == "Event_Ani_2")
 		{
 			List<ConversationData> list2 = new List<ConversationData>();
-			list2.Add(ConversationData.CreateData(LO.String("text_1_8_54", new object[0]), "boy_kakao", false));
-			list2.Add(ConversationData.CreateData(LO.String("text_1_8_55", new object[0]), "hero_kakao", false));
-			list2.Add(ConversationData.CreateData(LO.String("text_1_8_56", new object[0]), "boy_kakao", false));
-			list2.Add(ConversationData.CreateData(LO.String("text_1_8_57", new object[0]), "hero_kakao", false));
-			list2.Add(ConversationData.CreateData(LO.String("text_1_8_58", new object[0]), "boy_kakao", false));
-			list2.Add(ConversationData.CreateData(LO.String("text_1_8_59", new object[0]), "hero_kakao", false));
-			list2.Add(ConversationData.CreateData(LO.String("text_1_8_60", new object[0]), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_54"), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_55"), "hero_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_56"), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_57"), "hero_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_58"), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_59"), "hero_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_60"), "boy_kakao", false));
 			list2.Add(ConversationData.CreateData(LO.SysString("sys_event_ellipsis"), "hero_kakao", false));
-			list2.Add(ConversationData.CreateData(LO.String("text_1_8_61", new object[0]), "boy_kakao", false));
+			list2.Add(ConversationData.CreateData(LO.String("text_1_8_61"), "boy_kakao", false));
 			this.mPlayController.ShowCharacterUserMessagePopup(list2, this, "Event_Ani_3", 2f);
 		}
 		else if (_tag == "Event_Ani_3")
 		{
 			List<string> list3 = new List<string>();
-			list3.Add(LO.String("text_1_8_62", new object[0]));
-			list3.Add(LO.String("text_1_8_64", new object[0]));
-			list3.Add(LO.String("text_1_8_66", new object[0]));
+			list3.Add(LO.String("text_1_8_62"));
+			list3.Add(LO.String("text_1_8_64"));
+			list3.Add(LO.String("text_1_8_66"));
 			this.mPlayController.ShowActionPopup(list3, this, "Event_Ani_4");
 		}
 		else if (_tag == "Event_Ani_4")
@@ -156,20 +156,20 @@ public class csTileMap_1_8_Controller : csEventTileMapBase
 			string tResult = _info["RESULT"];
 			if (tResult == "0")
 			{
-				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_63", new object[0]), "boy_kakao", this, "CharacterDie", 2f);
+				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_63"), "boy_kakao", this, "CharacterDie", 2f);
 			}
 			else if (tResult == "1")
 			{
-				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_65", new object[0]), "boy_kakao", this, "CharacterDie", 2f);
+				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_65"), "boy_kakao", this, "CharacterDie", 2f);
 			}
 			else if (tResult == "2")
 			{
-				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_67", new object[0]), "boy_kakao", this, "Event_Ani_5", 2f);
+				this.mPlayController.ShowCharacterMessagePopup(LO.String("text_1_8_67"), "boy_kakao", this, "Event_Ani_5", 2f);
 			}
 		}
 		else if (_tag == "Event_Ani_5")
 		{
-			this.mPlayController.ShowMessagePopup(LO.String("text_1_8_68", new object[0]), this, string.Empty);
+			this.mPlayController.ShowMessagePopup(LO.String("text_1_8_68"), this, string.Empty);
 			this.mInfoController.AddItemCount("item_1_8_4page_barcode", "1");
 			this.mInfoController.SetStringData("GetItemp_4Page_Barcode", "Y");
 			// The girl object spawned in CustomStart starts following the player, and the
