@@ -29,7 +29,7 @@ public class csTileMap_1_1_1_Controller : csEventTileMapBase {
         if (endingState == "ENDING_TYPE_7")
         {
             mPlayController.DisableBlackCoverUnderUI(this, string.Empty);
-            LO.InitData(5);
+            LO.InitData(LO.DATA_TYPE.FLOOR_5);
             GameObject producer4 = csGameObjectManager.GetInstance().GetGameObjectFromPrefabString("character_producer4_Base");
             producer4.transform.position = mStartPos.transform.position;
             producer4.transform.parent = transform;

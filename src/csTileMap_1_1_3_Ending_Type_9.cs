@@ -23,7 +23,7 @@ public class csTilemap_1_1_3_Ending_Type_9 : csEventTileMapBase {
 
 	public void CustomStart_(){
 	
-		LO.InitData(5);
+		LO.InitData(LO.DATA_TYPE.FLOOR_5);
 
 		mCharNav = mPlayController.mPlayerObject.GetComponent<csCharacterNav>();
 

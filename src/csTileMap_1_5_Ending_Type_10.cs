@@ -21,7 +21,7 @@ public class csTilemap_1_5_Ending_Type_10 : csEventTileMapBase {
 	}
 
 	public void CustomStart_(){
-		LO.InitData(5);
+		LO.InitData(LO.DATA_TYPE.FLOOR_5);
 
 		mBombController = mPlayController.mPlayerObject.GetComponent<csBombPlayerController> ();
 

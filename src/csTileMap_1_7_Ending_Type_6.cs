@@ -19,7 +19,7 @@ public class csTileMap_1_7_Ending_Type_6 : csEventTileMapBase
 	{
 		// Loads the localized text set before the first LO.String call in EndingAni_1; moving this
 		// below the Listener call would look up strings before their data is ready.
-		LO.InitData(5);
+		LO.InitData(LO.DATA_TYPE.FLOOR_5);
 		// mBoyNav must be fetched before the scene starts, because later steps move the boy
 		// through it.
 		this.mBoyNav = this.mBoyObject.GetComponent<csMonsterNavAni>();

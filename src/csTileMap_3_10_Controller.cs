@@ -37,7 +37,7 @@ public class csTileMap_3_10_Controller : csEventTileMapBase
                 mChairDoll[i - 1].SetActive(false);
             }
 
-            LO.InitData(5);
+            LO.InitData(LO.DATA_TYPE.FLOOR_5);
 
             // The ending component must already be on this GameObject; it gets the controllers
             // before CustomStart_ runs, since it has no other source for them.
@@ -56,7 +56,7 @@ public class csTileMap_3_10_Controller : csEventTileMapBase
                 mChairDoll[i - 1].SetActive(false);
             }
 
-            LO.InitData(5);
+            LO.InitData(LO.DATA_TYPE.FLOOR_5);
 
             csTileMap_3_10_EndingType_11 kController = gameObject.GetComponent<csTileMap_3_10_EndingType_11>();
             kController.mCharController = mCharController;

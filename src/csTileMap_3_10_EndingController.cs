@@ -28,7 +28,7 @@ public class csTileMap_3_10_EndingController : csEventTileMapBase
 	{
 		// The argument 5 is passed as given. The LO.String keys used below all come from the
 		// text_5_8_ group.
-		LO.InitData( 5 );
+		LO.InitData( LO.DATA_TYPE.FLOOR_5 );
 		
 		mCeo.SetActive( true );
 		

@@ -32,7 +32,7 @@ public class csTileMap_3_7_Controller : csEventTileMapBase
     	{
             // Both ending branches skip base.CustomStart, so nothing from the normal map setup
             // runs before the cutscene.
-            LO.InitData(5);
+            LO.InitData(LO.DATA_TYPE.FLOOR_5);
             
             mListener = this.gameObject.GetComponent<csTileMap_3_7_EndingController>();
             mListener.mCharController = this.mCharController;

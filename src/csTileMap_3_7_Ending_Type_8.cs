@@ -13,7 +13,7 @@ public class csTileMap_3_7_Ending_Type_8 : csEventTileMapBase
 	
     public void CustomStart_()
     {
-    	LO.InitData(5);
+    	LO.InitData(LO.DATA_TYPE.FLOOR_5);
         mPlayController.DisableBlackCoverUnderUI(this, string.Empty);
 		
 		mCharNav = mPlayController.mPlayerObject.GetComponent<csCharacterNav>();

@@ -22,7 +22,7 @@ public class csTileMap_3_8_EndingController : csEventTileMapBase
 	public void CustomStart_()
 	{	
 		// Loads text table 5, because the ending dialogue uses the text_5_* keys.
-		LO.InitData (5);
+		LO.InitData (LO.DATA_TYPE.FLOOR_5);
 
 		mPlayController.DisableBlackCoverUnderUI (this, string.Empty);
 		

@@ -31,7 +31,7 @@ public class csTileMap_4_2_Controller : csEventTileMapBase
 		// monster chase and no RandShock.
 		if (lEndingType4 == "ENDING_TYPE_4") {
 			mPlayController.DisableBlackCoverUnderUI (this, string.Empty);
-			LO.InitData (5);
+			LO.InitData (LO.DATA_TYPE.FLOOR_5);
 
 			// Every shock object is hidden so none shows during the cutscene.
 			for (int i = 0; i < mShockObject.Count; i++) {

@@ -18,7 +18,7 @@ public class csTileMap_4_3_Controller : csEventTileMapBase
 		{
 			// Both ending branches call LO.InitData with the same argument before any LO.String
 			// lookup that their dialogue makes.
-			LO.InitData(5);
+			LO.InitData(LO.DATA_TYPE.FLOOR_5);
 			
 			// The ending controller does not receive these references any other way, so they are
 			// copied across before CustomStart_ uses mPlayController.
@@ -33,7 +33,7 @@ public class csTileMap_4_3_Controller : csEventTileMapBase
 		{
 			mPlayController.DisableBlackCoverUnderUI(this);
 
-			LO.InitData(5);
+			LO.InitData(LO.DATA_TYPE.FLOOR_5);
 			
 			csTileController _tileCtrl = this.gameObject.GetComponent<csTileController>();
 			// The girl spawns at tile (17,7) and walks left to (9,7). ChangeGirlObjectEnding later

@@ -512,7 +512,7 @@ public class csTileMap_4_4_Controller : csEventTileMapBase
 
 			mPlayController.DisableBlackCoverUnderUI(this,"DeadEnding_1");
 			// Loads the text set that holds the text_5_6 lines used in this ending.
-			LO.InitData(5);
+			LO.InitData(LO.DATA_TYPE.FLOOR_5);
 			mPlayController.SettingEnableKeyPad(false);
 
 			// 카메라 타겟 변경

@@ -28,7 +28,7 @@ public class csTileMap_4_4_EndingController : csEventTileMapBase
 	/// </summary>
 	public void CustomStart_()
 	{
-		LO.InitData(5);
+		LO.InitData(LO.DATA_TYPE.FLOOR_5);
 		mPlayController.SettingEnableKeyPad(false);
 		// Requires an active object named "EndingGameController" in the scene; Find returns null
 		// otherwise.

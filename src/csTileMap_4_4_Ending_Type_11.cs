@@ -21,7 +21,7 @@ public class csTileMap_4_4_Ending_Type_11 : csEventTileMapBase
 	{
 		mPlayController.DisableBlackCoverUnderUI(this, string.Empty);
 		
-		LO.InitData(5);
+		LO.InitData(LO.DATA_TYPE.FLOOR_5);
 		
 		mCharNav = mPlayController.mPlayerObject.GetComponent<csCharacterNav>();
 		mEndingController = GameObject.Find("EndingGameController").GetComponent<csPlayEndingController>();

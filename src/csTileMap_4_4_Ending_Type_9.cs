@@ -19,7 +19,7 @@ public class csTileMap_4_4_Ending_Type_9 : csEventTileMapBase
 	{
 		mPlayController.DisableBlackCoverUnderUI(this, string.Empty);
 		
-		LO.InitData(5);
+		LO.InitData(LO.DATA_TYPE.FLOOR_5);
 		// The keypad stays off for the whole scene. No step turns it back on before the scene is
 		// changed.
 		mPlayController.SettingEnableKeyPad(false);

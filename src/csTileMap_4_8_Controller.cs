@@ -22,7 +22,7 @@ public class csTileMap_4_8_Controller : csEventTileMapBase
 		if (tEnding == "ENDING_TYPE_11") {
 			mPlayController.DisableBlackCoverUnderUI(this);
 			
-			LO.InitData(5);
+			LO.InitData(LO.DATA_TYPE.FLOOR_5);
 			
 			mCharNav = mPlayController.mPlayerObject.GetComponent<csCharacterNav>();
 			mCharNav.MoveAndShowDirection(new Vector2(3, 6), "UP", this, "EndigAni_1");
