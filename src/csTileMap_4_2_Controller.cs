@@ -168,8 +168,7 @@ public class csTileMap_4_2_Controller : csEventTileMapBase
 			mZzangMon.SetActive(false);
 			mSkullMon.SetActive(false);
 			mFightObject.SetActive(true);
-			// Passing false presumably ends the shake started during the fight lead-in, but only
-			// the argument is shown here.
+			// false gives the short shake as the fight starts; true would shake for longer.
 			mPlayController.ShakeScreen (false);
 
 			// The monsters were just deactivated, but their transforms can still be rotated, so
