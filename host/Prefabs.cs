@@ -66,7 +66,7 @@ public static class Prefabs
 	/// </summary>
 	static readonly Dictionary<string, string> Parts = new Dictionary<string, string>
 	{
-		{ "1_1_2 mLetterObj", "4 hidden" }, { "1_1_3 mLetterObj", "4 hidden" }, { "1_6 mBookCase", "2" }, { "1_7 mkeybord", "2" },
+		{ "1_1_2 mLetterObj", "5 hidden" }, { "1_1_2 MletterObj_1", "4 hidden" }, { "1_1_3 mLetterObj", "4 hidden" }, { "1_6 mBookCase", "2" }, { "1_7 mkeybord", "2" },
 		{ "1_7 mEndingStartPos", "2" }, { "1_8 mTile_3_3_Event", "csEvent_1_8_NextDoor" },
 		{ "2_2 mDoor_13_14", "3_13 3_14" }, { "2_3 mHooliganNavAni", "3" }, { "2_3 mHooliganInfo", "3" },
 		{ "2_4 mBreadManStartPos", "csEvent_2_4_BreadMan" }, { "2_6 mMonster", "3 hidden csNyangkkoController Animator BoxCollider2D" },

@@ -413,6 +413,18 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void WalkingDownMap1_1_2ShowsItsLettersRowByRowAndSavesTheLastOne()
+	{
+		// Rows 12, 14, 16 and 18 each show a letter; row 18 saves the set.
+		using (HostRun run = Continue("1_1_2", 6, 10))
+		{
+			Assert.Contains("player: 6,19", run.Run("press DOWN", "wait 6", "release", "wait 1"));
+			Assert.Empty(Engine.Errors);
+			Assert.Equal("Y", Info().GetStringData("SetLetter_1"));
+		}
+	}
+
+	[Fact]
 	public void UsingTheWrongItemChangesNothing()
 	{
 		using (HostRun run = Continue("1_7", 7, 2, "", "<item_1_2_cable>1</item_1_2_cable><item_1_1_8_stone>1</item_1_1_8_stone>"))
